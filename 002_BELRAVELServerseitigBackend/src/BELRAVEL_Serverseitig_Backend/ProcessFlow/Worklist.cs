@@ -1,0 +1,74 @@
+namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
+{
+    using System;
+    using System.Runtime.Serialization;
+
+    /// <summary>
+    /// Der Datensatz zu einem Dokument, welches per Drag&amp;Drop, E-Mail oder SAP-Schnittstelle reinkommt. Der wird gebraucht um den Workflow
+    /// i.d.R. für alle Workgroups zu initialisieren.
+    /// Die Bearbeitung in den Workgroups und zurück geht nicht über dieses, sondern über FileAssignmentTransaction. Deswegen dann da auch
+    /// 'nur' eine FileID für den TransactionStart und TransactionEnd notwendig und dann auch ausreichend ist.
+    /// </summary>
+    [DataContract(IsReference=true)]
+    public class Worklist
+    {
+        [DataMember]
+        public int WorklistId { get; set; }
+
+        [DataMember]
+        public int TransactionId { get; set; }
+
+        [DataMember]
+        public AssignmentTransaction Transaction { get; set; }
+
+        [DataMember]
+        public DateTime DateCreated { get; set; }
+
+        [DataMember]
+        public DateTime? DateModified { get; set; }
+
+        [DataMember]
+        public string UsernameModified { get; set; }
+
+        [DataMember]
+        public User UserModified { get; set; }
+
+        [DataMember]
+        public string TargetUsername { get; set; }
+
+        [DataMember]
+        public User TargetUser { get; set; }
+
+        [DataMember]
+        public int TargetGroupId { get; set; }
+
+        [DataMember]
+        public Group TargetGroup { get; set; }
+
+        [DataMember]
+        public WorklistStatuses Status { get; set; }
+
+        [DataMember]
+        public WorklistWorkRequests WorkRequest { get; set; }
+
+        /// <summary>
+        /// Der Kommentar, welcher der Workgruppenleiter an die QK gestellt hat bei Weitergabe an diese.
+        /// Nimmt die erste Zuweisung mit WorkRequest == Approval. Das kommt also aus FileEmailAssignmentTransaction.ApprovalComment.
+        /// </summary>
+        [DataMember]
+        [Obsolete] // Alles nur noch über DocumentSignificance!
+        public string _ApprovalComment { get; set; }
+
+        [DataMember]
+        public ObjectContext Context
+        {
+            get;
+            set;
+        }
+
+        public Worklist()
+        {
+            this.Context = new ObjectContext();
+        }
+    }
+}

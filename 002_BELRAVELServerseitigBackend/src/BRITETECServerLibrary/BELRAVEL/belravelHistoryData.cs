@@ -1,0 +1,93 @@
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+using Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow;
+using System.ComponentModel;
+
+namespace Torrilix.Utilities.BRITETEC.BELRAVEL
+{
+    [ComVisible(true)]
+    public class belravelHistoryData
+    {
+        private BindingList<belravelHistoryEntry> _HistoryEntries;
+
+        public belravelHead ParentHead { get; set; }
+        public belravelHead Parent { get { return ParentHead; } set { ParentHead = value; } }
+
+        public belravelHistoryData() { }
+
+        public void Delete()
+        {
+            ParentHead.ClearHistoryData();
+        }
+        public belravelHistoryData Clone()
+        {
+            belravelHistoryData r = new belravelHistoryData();
+            foreach (belravelHistoryEntry aHistoryEntry in HistoryEntries)
+            {
+                r.AddHistoryEntry(aHistoryEntry.Clone());
+            }
+            return r;
+        }
+
+        public BindingList<belravelHistoryEntry> HistoryEntries
+        {
+            get
+            {
+                if (_HistoryEntries == null)
+                    ClearHistoryEntries();
+                return _HistoryEntries;
+            }
+        }
+        public System.Collections.ArrayList HistoryEntriesCOM
+        {
+            get
+            {
+                System.Collections.ArrayList C = new System.Collections.ArrayList();
+                C.AddRange(HistoryEntries);
+                return C;
+            }
+        }
+        public BindingList<belravelHistoryEntry> AddHistoryEntries(BindingList<belravelHistoryEntry> HistoryEntries)
+        {
+            foreach (belravelHistoryEntry aHistoryEntry in HistoryEntries)
+            {
+                AddHistoryEntry(aHistoryEntry);
+            }
+            return HistoryEntries;
+        }
+        public belravelHistoryEntry AddHistoryEntry(belravelHistoryEntry HistoryEntry)
+        {
+            HistoryEntry.Parent = this;
+            HistoryEntry.Identifier = HistoryEntries.Count + 1;
+            HistoryEntries.Add(HistoryEntry);
+            return HistoryEntry;
+        }
+        public belravelHistoryEntry AddHistoryEntry()
+        {
+            return AddHistoryEntry(new belravelHistoryEntry());
+        }
+        public belravelHistoryEntry RemoveHistoryEntry(belravelHistoryEntry HistoryEntry)
+        {
+            HistoryEntry.Parent = null;
+            HistoryEntries.Remove(HistoryEntry);
+            return HistoryEntry;
+        }
+        public BindingList<belravelHistoryEntry> SetHistoryEntries(BindingList<belravelHistoryEntry> HistoryEntries)
+        {
+            int identifier = 1;
+            foreach (belravelHistoryEntry aHistoryEntry in HistoryEntries)
+            {
+                aHistoryEntry.Identifier = identifier;
+                aHistoryEntry.Parent = this;
+                identifier++;
+            }
+            _HistoryEntries = HistoryEntries;
+            return this.HistoryEntries;
+        }
+        public BindingList<belravelHistoryEntry> ClearHistoryEntries()
+        {
+            _HistoryEntries = new BindingList<belravelHistoryEntry>();
+            return _HistoryEntries;
+        }
+    }
+}

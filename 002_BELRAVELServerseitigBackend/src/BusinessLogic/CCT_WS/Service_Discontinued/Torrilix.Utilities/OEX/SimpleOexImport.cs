@@ -1,0 +1,577 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Xml;
+using Torrilix.Utilities.BRITETEC;
+using Torrilix.Utilities.BRITETEC.BELRAVEL;
+using OBKServer;
+using EAICOM;
+using Torrilix.Utilities.Xml;
+
+namespace Torrilix.Utilities.OEX
+{
+    public class SimpleOexImport
+    {
+        private XmlDocument Document;
+        private OBKServer.Application Application;
+
+        public SimpleOexImport(object XmlSource, Application obkApplication)
+        {
+            this.Document = LoadXml(XmlSource);
+            this.Application = obkApplication;
+        }
+
+        private static XmlDocument LoadXml(object XmlSource)
+        {
+            var document = new XmlDocument();
+            document.XmlResolver = null;
+            switch (XmlSource.GetType().Name.ToLower())
+            {
+                case "filestream":
+                    document.Load((System.IO.FileStream)XmlSource);
+                    break;
+                case "memorystream":
+                    document.Load((System.IO.MemoryStream)XmlSource);
+                    break;
+                case "stream":
+                    document.Load((System.IO.Stream)XmlSource);
+                    break;
+                case "string":
+                    document.Load((string)XmlSource);
+                    break;
+                case "textreader":
+                    document.Load((System.IO.TextReader)XmlSource);
+                    break;
+                case "xmlreader":
+                    document.Load((System.Xml.XmlReader)XmlSource);
+                    break;
+                case "xmldocument":
+                    document = (System.Xml.XmlDocument)XmlSource;
+                    break;
+                default:
+                    throw new Exception("Wrong XmlSource type (allowed is Stream, String, TextReader, XmlReader)");
+            }
+            return document;
+        }
+
+
+
+        public void OpenDocument(bool ReadPrices, bool InAdvancedMode)
+        {
+            XmlDocument Document = this.Document;
+            Application omsApplication = this.Application;
+
+            // Handle document
+            XMLHandler xmlHandler = new XMLHandler(Document);
+            omsApplication.ProjectManager.NewProject();
+            EAICOM.Basket4 vDoc = (EAICOM.Basket4)omsApplication.ProjectManager.CurrentProject.Basket;
+            EAICOM.CatalogManager catalogManager = omsApplication.CatalogManager;
+
+            string strDocType = xmlHandler.SelectNode("/oexDocFrame/oexFile/vDocumentType").InnerText;
+            OexSpecifications docType = OexSpecifications.None;
+
+            switch (strDocType.ToUpper())
+            {
+                case "QUOTES":
+                    docType = OexSpecifications.QUOTES;
+                    break;
+
+                case "REQOTE":
+                    docType = OexSpecifications.REQOTE;
+                    break;
+
+                case "ORDERS":
+                    docType = OexSpecifications.ORDERS;
+                    break;
+            }
+
+            if (docType == OexSpecifications.None)
+            {
+                throw new Exception("Wrong OEX-Type. Only Quotes, Requotes and Orders are allowed with this version!");
+            }
+
+            belravelDocument belravelDoc = new belravelDocument();
+            belravelHead head = belravelDoc.Head;
+
+            XmlNode tempNode = xmlHandler.SelectNode("/oexDocFrame/oexFile/oexDocument/docHeader/vDocCurrency");
+            if (tempNode != null)
+            {
+                EAICOM.BasketConfig vDoc2 = (EAICOM.BasketConfig)vDoc;
+                vDoc2.Currency = tempNode.InnerText;
+            }
+
+            tempNode = xmlHandler.SelectNode("/oexDocFrame/oexFile/oexDocument/docHeader/vDocLanguage");
+            if (tempNode != null)
+            {
+                omsApplication.Locale.SetCatalogLanguages(tempNode.InnerText);
+                omsApplication.Locale.SetProductDataLanguages(tempNode.InnerText);
+            }
+
+            tempNode = xmlHandler.SelectNode("/oexDocFrame/oexFile/oexDocument/docHeader/hdrOrgData/vOrgDataType[text()='PJN']/following-sibling::vOrgDataValue");
+            if (tempNode != null)
+            {
+                omsApplication.ProjectManager.CurrentProject.ProjectSettings.ProjectNumber = tempNode.InnerText;
+            }
+
+            if (InAdvancedMode)
+            {
+                // Texts Head
+                tempNode = xmlHandler.SelectNode("/oexDocFrame/oexFile/oexDocument/docHeader/hdrText/vTextType[text()='HEAD']/parent::hdrText");
+                if (tempNode != null)
+                {
+                    string language = xmlHandler.GetChildNodeValue(tempNode, "vTextLanguage");
+                    string content = string.Join("\n", xmlHandler.GetChildNodeValues(tempNode, "vTextContent"));
+
+                    var tm = vDoc.CreateBasketTextManager();
+                    tm.SetText(vDoc, "10", language, content);
+                }
+
+                // Texts Conditions
+                tempNode = xmlHandler.SelectNode("/oexDocFrame/oexFile/oexDocument/docHeader/hdrText/vTextType[text()='PAYC']/parent::hdrText");
+                if (tempNode != null)
+                {
+                    string language = xmlHandler.GetChildNodeValue(tempNode, "vTextLanguage");
+                    string content = string.Join("\n", xmlHandler.GetChildNodeValues(tempNode, "vTextContent"));
+
+                    var tm = vDoc.CreateBasketTextManager();
+                    tm.SetText(vDoc, "80", language, content);
+                }
+
+                // Texts Distribution
+                tempNode = xmlHandler.SelectNode("/oexDocFrame/oexFile/oexDocument/docHeader/hdrText/vTextType[text()='DCON']/parent::hdrText");
+                if (tempNode != null)
+                {
+                    string language = xmlHandler.GetChildNodeValue(tempNode, "vTextLanguage");
+                    string content = string.Join("\n", xmlHandler.GetChildNodeValues(tempNode, "vTextContent"));
+
+                    var tm = vDoc.CreateBasketTextManager();
+                    tm.SetText(vDoc, "50", language, content);
+                }
+
+
+                #region Adresses
+                // Customer
+                tempNode = xmlHandler.SelectNode("/oexDocFrame/oexFile/oexDocument/docHeader/hdrAddress/vAddressType[text()='SU']/parent::hdrAddress");
+                if (tempNode != null)
+                {
+                	XmlNode tempNode_cust = tempNode;
+                	belravelAddress custInvoiceAddress = head.AddressData.AddAddress(belravelAddressTypes.SO);
+                    belravelAddress custShippingAddress = head.AddressData.AddAddress(belravelAddressTypes.SH);
+
+                    XmlNode tmp = xmlHandler.SelectNode("/oexDocFrame/oexFile/oexDocument/docHeader/vVendorNumber");
+                    if (tmp != null)
+                    {
+                        custInvoiceAddress.AddressNumber = tmp.InnerText;
+                        custShippingAddress.AddressNumber = tmp.InnerText;
+                    }
+
+                    string strTemp = xmlHandler.GetChildNodeValue(tempNode_cust, "vName1");
+                    custInvoiceAddress.Name1 = strTemp;
+                    custShippingAddress.Name1 = strTemp;
+                    strTemp = xmlHandler.GetChildNodeValue(tempNode_cust, "vName2");
+                    custInvoiceAddress.Name2 = strTemp;
+                    custShippingAddress.Name2 = strTemp;
+                    strTemp = xmlHandler.GetChildNodeValue(tempNode_cust, "vStreet");
+                    custInvoiceAddress.Street = strTemp;
+                    custShippingAddress.Street = strTemp;
+                    strTemp = xmlHandler.GetChildNodeValue(tempNode_cust, "vStreetNo");
+                    custInvoiceAddress.StreetNo = strTemp;
+                    custShippingAddress.StreetNo = strTemp;
+                    strTemp = xmlHandler.GetChildNodeValue(tempNode_cust, "vCountryCode");
+                    custInvoiceAddress.CountryCode = strTemp;
+                    custShippingAddress.CountryCode = strTemp;
+                    strTemp = xmlHandler.GetChildNodeValue(tempNode_cust, "vPostalCode");
+                    custInvoiceAddress.PostalCode = strTemp;
+                    custShippingAddress.PostalCode = strTemp;
+                    strTemp = xmlHandler.GetChildNodeValue(tempNode_cust, "vLocation");
+                    custInvoiceAddress.Location = strTemp;
+                    custShippingAddress.Location = strTemp;
+                    strTemp = xmlHandler.GetChildNodeValue(tempNode_cust, "vPostalCodePOBox");
+                    custInvoiceAddress.PostalCodePOBox = strTemp;
+                    custShippingAddress.PostalCodePOBox = strTemp;
+                    strTemp = xmlHandler.GetChildNodeValue(tempNode_cust, "vPOBox");
+                    custInvoiceAddress.POBox = strTemp;
+                    custShippingAddress.POBox = strTemp;
+
+                    List<XmlNode> tempNodes_cust = xmlHandler.GetChildNodes(tempNode_cust, "hdrCom");
+                    if (tempNodes_cust != null && tempNodes_cust.Count > 0)
+                    {
+                        var CustomerContactPerson = custShippingAddress.AddContact(belravelContactTypes.SU);
+                        foreach (System.Xml.XmlNode conactNode in xmlHandler.GetChildNodes(tempNode_cust, "hdrCom"))
+                        {
+                            try
+                            {
+                                CustomerContactPerson.AddCommunication((belravelComTypes)Enum.Parse(typeof(belravelComTypes), 
+                                xmlHandler.GetChildNodeValue(conactNode, "vComType")), 
+                                xmlHandler.GetChildNodeValue(conactNode, "vComValue"));
+                            }
+                            catch (Exception)
+                            {
+                            }
+                        }
+                    }
+
+                    // Sales Contact
+                    XmlNode contactNode = xmlHandler.SelectNode("/oexDocFrame/oexFile/oexDocument/docHeader/hdrAddress/hdrContact/vContactType[text()='SC']/parent::hdrContact");
+                    if (contactNode != null)
+                    {
+                        var salesPerson = custInvoiceAddress.AddContact(belravelContactTypes.SU);
+
+                        string strFirstName = xmlHandler.GetChildNodeValue(contactNode, "vFirstName");
+                        string strLastName = xmlHandler.GetChildNodeValue(contactNode, "vLastName");
+
+                        salesPerson.Firstname = strFirstName;
+                        salesPerson.Lastname = strLastName;
+
+                        omsApplication.ProjectManager.CurrentProject.ProjectSettings.PersonInCharge = (strFirstName.Equals("")) ? strLastName : strFirstName + " " + strLastName;
+
+                        salesPerson.Title = xmlHandler.GetChildNodeValue(contactNode, "vTitle");
+
+                        foreach (XmlNode conactNode in xmlHandler.GetChildNodes(contactNode, "hdrCom"))
+                        {
+                            salesPerson.AddCommunication((belravelComTypes)Enum.Parse(typeof(belravelComTypes), xmlHandler.GetChildNodeValue(conactNode, "vComType")), xmlHandler.GetChildNodeValue(conactNode, "vComValue"));
+                        }
+                    }
+
+                    // Employee
+                    belravelAddress employeeData = head.AddressData.AddAddress(belravelAddressTypes.EU);
+                    XmlNode employeeNode = xmlHandler.SelectNode("/oexDocFrame/oexFile/oexDocument/docHeader/hdrAddress/vAddressType[text()='EU']/parent::hdrAddress");
+                    if (employeeNode != null)
+                    {
+                        var contactPerson = employeeData.AddContact(belravelContactTypes.SU);
+
+                        contactPerson.Firstname = xmlHandler.GetChildNodeValue(employeeNode, "vName1");
+                        contactPerson.Lastname = xmlHandler.GetChildNodeValue(employeeNode, "vName2");
+                        contactPerson.Title = xmlHandler.GetChildNodeValue(employeeNode, "vTitle");
+
+                        employeeData.Street = xmlHandler.GetChildNodeValue(employeeNode, "vStreet");
+                        employeeData.StreetNo = xmlHandler.GetChildNodeValue(employeeNode, "vStreetNo");
+                        employeeData.CountryCode = xmlHandler.GetChildNodeValue(employeeNode, "vCountryCode");
+                        employeeData.PostalCode = xmlHandler.GetChildNodeValue(employeeNode, "vPostalCode");
+                        employeeData.Location = xmlHandler.GetChildNodeValue(employeeNode, "vLocation");
+
+                        foreach (XmlNode conactNode in xmlHandler.GetChildNodes(employeeNode, "hdrCom"))
+                        {
+                            contactPerson.AddCommunication((belravelComTypes)Enum.Parse(typeof(belravelComTypes), xmlHandler.GetChildNodeValue(conactNode, "vComType")), xmlHandler.GetChildNodeValue(conactNode, "vComValue"));
+                        }
+                    }
+                }
+                else
+                {
+                    List<XmlNode> tempNodes = xmlHandler.SelectNodes("/oexDocFrame/oexFile/oexDocument/docHeader/hdrAddress");
+                    foreach (XmlNode tempNode_tempNode in tempNodes)
+                    {
+                        try
+                        {
+                            belravelAddress tempAddress = head.AddressData.AddAddress((belravelAddressTypes)Enum.Parse(typeof(belravelAddressTypes), tempNode_tempNode.GetChildNodeValue("vAddressType")));
+                            var contactPerson = tempAddress.AddContact(belravelContactTypes.SU);
+
+                            contactPerson.Firstname = xmlHandler.GetChildNodeValue(tempNode_tempNode, "vName1");
+                            contactPerson.Lastname = xmlHandler.GetChildNodeValue(tempNode_tempNode, "vName2");
+                            contactPerson.Title = xmlHandler.GetChildNodeValue(tempNode_tempNode, "vTitle");
+                            tempAddress.Name1 = contactPerson.Firstname + " " + contactPerson.Lastname;
+
+                            tempAddress.Street = xmlHandler.GetChildNodeValue(tempNode_tempNode, "vStreet");
+                            tempAddress.StreetNo = xmlHandler.GetChildNodeValue(tempNode_tempNode, "vStreetNo");
+                            tempAddress.CountryCode = xmlHandler.GetChildNodeValue(tempNode_tempNode, "vCountryCode");
+                            tempAddress.PostalCode = xmlHandler.GetChildNodeValue(tempNode_tempNode, "vPostalCode");
+                            tempAddress.Location = xmlHandler.GetChildNodeValue(tempNode_tempNode, "vLocation");
+                            tempAddress.PostalCodePOBox = xmlHandler.GetChildNodeValue(tempNode_tempNode, "vPostalCodePOBox");
+                            tempAddress.POBox = xmlHandler.GetChildNodeValue(tempNode_tempNode, "vPOBox");
+
+                            foreach (XmlNode conactNode in xmlHandler.GetChildNodes(tempNode_tempNode, "hdrCom"))
+                            {
+                                contactPerson.AddCommunication((belravelComTypes)Enum.Parse(typeof(belravelComTypes), xmlHandler.GetChildNodeValue(conactNode, "vComType")), xmlHandler.GetChildNodeValue(conactNode, "vComValue"));
+                            }
+                        }
+                        catch
+                        {
+                        }
+                    }
+                }
+                #endregion
+            }
+
+            belravelStructure.Write(belravelDoc, omsApplication);
+
+
+            // Items
+            foreach (XmlNode itemNode in xmlHandler.SelectNodes("/oexDocFrame/oexFile/oexDocument/docItem"))
+            {
+                List<XmlNode> cNodes = xmlHandler.GetChildNodes(itemNode, "itmConfiguration");
+                List<string> CInfo = new List<string>();
+                foreach (XmlNode cNode in cNodes)
+                {
+                    string classId = xmlHandler.GetChildNodeValue(cNode, "vClassID");
+                    string optionId = xmlHandler.GetChildNodeValue(cNode, "vOptionID");
+                    string valueId = xmlHandler.GetChildNodeValue(cNode, "vValueID");
+
+                    CInfo.Add(classId + "." + optionId + "=" + valueId);
+                }
+                string strConfigurationInfo = string.Join(";", CInfo.ToArray());
+
+                string strVendorID = xmlHandler.GetChildNodeValue(itemNode, "vVendorID");
+                string strVendorSeries = xmlHandler.GetChildNodeValue(itemNode, "vVendorSeries");
+                string strVendorArticleNo = xmlHandler.GetChildNodeValue(itemNode, "vVendorArticleNo");
+                double dblQnty = 1;
+                try
+                {
+                    string tempString = "";
+                    switch (docType)
+                    {
+                        case OexSpecifications.ORDERS:
+                            tempString = "vOrderQuantity";
+                            break;
+                        case OexSpecifications.QUOTES:
+                            tempString = "vQuoteQuantity";
+                            break;
+                        case OexSpecifications.REQOTE:
+                            tempString = "vRequQuantity";
+                            break;
+                    }
+                    dblQnty = Double.Parse(xmlHandler.GetChildNodeValue(itemNode, tempString), CultureInfo.InvariantCulture);
+                }
+                catch { }
+
+                decimal? OGRO = null;
+                decimal? VGRO = null;
+                decimal? SGRO = null;
+                decimal? SNET = null;
+                foreach (XmlNode itemPricingNode in xmlHandler.GetChildNodes(itemNode, "itmPricing"))
+                {
+                    XmlNode conditionTypeNode = xmlHandler.GetChildNode(itemPricingNode, "vConditionType");
+
+                    switch (conditionTypeNode.InnerText)
+                    {
+                        case "OGRO":
+                            try
+                            {
+                                OGRO = decimal.Parse(xmlHandler.GetChildNodeValue(itemPricingNode, "vConditionValue"), CultureInfo.InvariantCulture);
+                            }
+                            catch (Exception)
+                            {
+                            }
+                            break;
+
+                        case "VGRO":
+                            try
+                            {
+                                VGRO = decimal.Parse(xmlHandler.GetChildNodeValue(itemPricingNode, "vConditionValue"), CultureInfo.InvariantCulture);
+                            }
+                            catch (Exception)
+                            {
+                            }
+                            break;
+
+                        case "SGRO":
+                            try
+                            {
+                                SGRO = decimal.Parse(xmlHandler.GetChildNodeValue(itemPricingNode, "vConditionValue"), CultureInfo.InvariantCulture);
+                            }
+                            catch (Exception)
+                            {
+                            }
+                            break;
+
+                        case "SNET":
+                            try
+                            {
+                                SNET = decimal.Parse(xmlHandler.GetChildNodeValue(itemPricingNode, "vConditionValue"), CultureInfo.InvariantCulture);
+                            }
+                            catch (Exception)
+                            {
+                            }
+                            break;
+                    }
+                }
+
+                // Create Base
+                ArticleItem4 aItem;
+                UserArticleItem2 UAitem = null;
+
+
+                string ireturn;
+
+                try
+                {
+                    EAICOM.Catalog catalog;
+                    PDBNode articleInfoNode = (PDBNode)catalogManager.LookupArticle(strVendorID, 
+                        strVendorSeries, strVendorArticleNo, strConfigurationInfo, out catalog);
+                    ArticleInfo ainfo = vDoc.CreateArticleInfo(catalog.Package, articleInfoNode);
+                    ireturn = vDoc.InsertArticle(vDoc.TopFolderId, string.Empty, ainfo, strConfigurationInfo);
+
+                    aItem = (ArticleItem4)vDoc.GetItem(ireturn);
+                    ArticleCalculation4 calculation = (ArticleCalculation4)aItem.GetCalculation(false);
+                    calculation.Quantity = dblQnty;
+
+                    if (ReadPrices)
+                    {
+                        if (OGRO.HasValue) calculation.SetSingleGrossPurchasePrice((object)OGRO);
+                        if (VGRO.HasValue) calculation.SetSinglePurchasePrice((object)VGRO);
+                        if (SGRO.HasValue) calculation.SetSingleSalesPrice((object)SGRO);
+                        if (SNET.HasValue) calculation.SetSingleNetPrice((object)SNET);
+                    }
+                }
+                catch (Exception)
+                {
+                    ireturn = vDoc.InsertUserArticle(vDoc.TopFolderId, string.Empty, "");
+                    aItem = (ArticleItem4)vDoc.GetItem(ireturn);
+                    UAitem = (UserArticleItem2)aItem;
+                    ArticleCalculation4 calculation = (ArticleCalculation4)aItem.GetCalculation(false);
+                    if (ReadPrices)
+                    {
+                        if (OGRO.HasValue) calculation.SetSingleGrossPurchasePrice((object)OGRO);
+                        if (VGRO.HasValue) calculation.SetSinglePurchasePrice((object)VGRO);
+                        if (SGRO.HasValue) calculation.SetSingleSalesPrice((object)SGRO);
+                        if (SNET.HasValue) calculation.SetSingleNetPrice((object)SNET);
+                    }
+                    UAitem.BaseArticleNumber = strVendorArticleNo;
+                    UAitem.ManufacturerId = strVendorID;
+                    UAitem.SeriesId = strVendorSeries;
+                }
+
+                int textTypeCounter = 0;
+
+                string[] textTypeCodes = Mapper.TextTypes.Where(t => t.Value.Equals("ITEM")).Select(t => t.Key).ToArray();
+
+                foreach (XmlNode textNode in xmlHandler.GetChildNodes(itemNode, "itmText"))
+                {
+                    string strTextType = xmlHandler.GetChildNodeValue(textNode, "vTextType");
+                    string strTextLanguage = xmlHandler.GetChildNodeValue(textNode, "vTextLanguage");
+                    try
+                    {
+                        string strTextContent = string.Join("\n", xmlHandler.GetChildNodeValues(textNode, "vTextContent"));
+                        bool userArticleExists = (UAitem != null);
+
+                        var tm = omsApplication.BasketModule.CurrentBasketView.Basket.CreateArticleTextManager();
+                        switch (strTextType)
+                        {
+                            case "ARTS":
+                                if (userArticleExists)
+                                {
+                                    UAitem.ShortDescription = strTextContent;
+                                }
+                                break;
+                            case "ARTL":
+                                if (userArticleExists)
+                                {
+                                    UAitem.LongDescription = strTextContent;
+                                }
+                                break;
+                            case "ITEM":
+                                tm.SetText(aItem, textTypeCodes[textTypeCounter++ % textTypeCodes.Length], strTextLanguage, strTextContent);
+                                break;
+                            default:
+                                tm.SetText(aItem, Mapper.TextTypes.Where(t => t.Value.Equals(strTextType)).FirstOrDefault().Key,
+                                    strTextLanguage, strTextContent);
+                                break;
+                        }
+                    }
+                    catch (Exception)
+                    {
+                    }
+                }
+                try
+                {
+                    if (itemNode.Attributes["aItemTypeClient"].InnerText.Equals("A"))
+                    {
+                        vDoc.AddToExcludedOfferList(new string[] { ireturn }, (BskOpMode)2, "");
+                    }
+                }
+                catch (Exception) { } // Ignore Attributes
+            }
+
+            // Fetch document Surcharges / Discounts and Taxes
+            var discountNodes = xmlHandler.SelectNodes("/oexDocFrame/oexFile/oexDocument/docHeader/hdrPricing/vConditionType[text()='DISH']" +
+                "/parent::hdrPricing");
+            if (discountNodes != null)
+            {
+                for (int i = 0; i < discountNodes.Count; i++)
+                {
+                    try
+                    {
+                        EAICOM.DiscountType docDiscountType = DiscountType.DOCCHARGE;
+                        string strConditionRate = discountNodes[i].GetChildNodeValue("vConditionRate");
+                        string strConditionText = discountNodes[i].GetChildNodeValue("vConditionText");
+                        string strConditionValue = discountNodes[i].GetChildNodeValue("vConditionValue");
+
+                        EAICOM.Calculation docCalculation = (EAICOM.Calculation)omsApplication.BasketModule.CurrentBasketView.Basket.GetCalculation(false);
+
+                        int allowedDiscIndex = docCalculation.GetNumDiscounts(docDiscountType);
+                        if (allowedDiscIndex <= i)
+                        {
+                            docCalculation.InsertDiscount(docDiscountType, i);
+                        }
+                        if (!string.IsNullOrEmpty(strConditionText))
+                        {
+                            docCalculation.SetDiscountLabel(docDiscountType, i, strConditionText);
+                        }
+
+                        if (!string.IsNullOrEmpty(strConditionRate))
+                        {
+                            decimal dbl = decimal.Parse(strConditionRate, CultureInfo.InvariantCulture.NumberFormat);
+                            docCalculation.SetRelativeDiscount(docDiscountType, i, dbl);
+                        }
+                        else if (!string.IsNullOrEmpty(strConditionValue))
+                        {
+                            decimal dbl = decimal.Parse(strConditionValue, CultureInfo.InvariantCulture.NumberFormat);
+                            docCalculation.SetSingleDiscount(docDiscountType, i, dbl);
+                        }
+                    }
+                    catch (Exception)
+                    {
+                    }
+                }
+            }
+        }
+
+
+
+        public bool IsValidSchema()
+        {
+            return IsValidSchema(null, this.Document);
+        }
+
+        /// <summary>
+        /// Validates the OEX-Data against the XSD-Schema File
+        /// </summary>
+        /// <param name="XSD_SchemaFile">Name of the Schema file</param>
+        /// <returns>true when OEX-Data is valid against the Schema</returns>
+        public static bool IsValidSchema(string XSD_SchemaFile, object XmlSource)
+        {
+            try
+            {
+                if (XSD_SchemaFile == null) return true;
+
+                // Definition of the Validator
+                var sdcXMLValidator = new System.Xml.XmlReaderSettings();
+
+                // Add the Schema definition in Documents Namespace and loads
+                // those definitions
+                sdcXMLValidator.Schemas.Add(null, System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + "\\" + XSD_SchemaFile);
+                sdcXMLValidator.ValidationType = System.Xml.ValidationType.Schema;
+
+                // Load functions can only deal with <Type>, so we need to 
+                // create a temporary XmlDocument
+                var document = new System.Xml.XmlDocument();
+                document = LoadXml(XmlSource);
+
+                // Define a reader for Validating the Document
+                var vReader = System.Xml.XmlReader.Create(new System.IO.StringReader(document.InnerXml), sdcXMLValidator);
+
+                // Processing Document with the Validator
+                // (Validation takes place during document content reading)
+                do { } while (vReader.Read());
+
+                // Close the Validator Reader
+                vReader.Close();
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+    }
+}

@@ -1,0 +1,166 @@
+using System;
+using System.Runtime.Serialization;
+using System.ComponentModel;
+
+namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
+{
+    [DataContract(IsReference = true)]
+    public class AssignmentTransaction
+    {
+        #region "Properties"
+        [DataMember]
+        public int TransactionId { get; set; }
+
+        [DataMember]
+        public string UsernameRequested { get; set; }
+
+        [DataMember]
+        public User UserRequested { get; set; }
+
+        [DataMember]
+        public int GroupIdRequested { get; set; }
+
+        [DataMember]
+        public Group GroupRequested { get; set; }
+
+        [DataMember]
+        public DateTime DateRequested { get; set; }
+
+        [DataMember]
+        public string MessageTarget { get; set; }
+
+        [DataMember]
+        public string MessageApprover { get; set; }
+
+        [DataMember]
+        public string UsernameApproving { get; set; }
+
+        [DataMember]
+        public User UserApproving { get; set; }
+
+        [DataMember]
+        public DateTime? DateApproved { get; set; }
+
+        [DataMember]
+        public string ApprovalComment { get; set; }
+
+        [DataMember]
+        public DateTime? DateDeadline { get; set; }
+
+        [DataMember]
+        public BindingList<AssignmentClassifications> Classifications { get; set; }
+
+        [DataMember]
+        public BindingList<Assignment> Assignments { get; set; }
+
+        [DataMember]
+        public AssignmentTransactionStatuses Status { get; set; }
+
+        #endregion
+        [DataMember]
+        public string Name { get; set; }
+
+        [DataMember]
+        public BindingList<Torrilix.Utilities.BRITETEC.File> Files { get; set; }
+
+        [DataMember]
+        public ObjectContext Context { get; set; }
+
+        #region "Constructors"
+        public AssignmentTransaction()
+        {
+            this.Context = new ObjectContext();
+            Classifications = new BindingList<AssignmentClassifications>();
+            Assignments = new BindingList<Assignment>();
+            Files = new BindingList<Torrilix.Utilities.BRITETEC.File>();
+        }
+        #endregion
+    }
+
+    [DataContract(IsReference = true)]
+    [KnownType(typeof(AssignmentProductAssignmentName))]
+    [KnownType(typeof(AssignmentCalculation))]
+    [KnownType(typeof(AssignmentDocument))]
+    public class Assignment
+    {
+        #region "Properties/Variables"
+
+        [DataMember]
+        public int AssignmentId { get; set; }
+
+        [DataMember]
+        public AssignmentRights Right { get; set; }
+
+        [DataMember]
+        public int TargetGroupId { get; set; }
+
+        [DataMember]
+        public string TargetObjectDescription { get; set; }
+
+        [DataMember]
+        public int TargetObjectID { get; set; }
+
+        [DataMember]
+        public AssignableObjectTypes TargetObjectType { get; set; }
+
+        [DataMember]
+        public Group TargetGroup { get; set; }
+
+        [DataMember]
+        public string TargetUsername { get; set; }
+
+        [DataMember]
+        public User TargetUser { get; set; }
+
+        [DataMember]
+        public int TransactionId { get; set; }
+
+        [DataMember]
+        public AssignmentTransaction Transaction { get; set; }
+
+        #endregion
+
+        [DataMember]
+        public ObjectContext Context { get; set; }
+
+        #region Constructors
+        public Assignment()
+        {
+            this.Context = new ObjectContext();
+        }
+        #endregion
+    }
+
+    [DataContract(IsReference = true)]
+    public class AssignmentDocument : Assignment
+    {
+        [DataMember]
+        public Document Document { get; set; }
+
+        [DataMember]
+        public int DocumentId { get; set; }
+
+    }
+
+    [DataContract(IsReference = true)]
+    public class AssignmentCalculation : Assignment
+    {
+        [DataMember]
+        public Calculation Calculation { get; set; }
+
+        [DataMember]
+        public int CalculationId { get; set; }
+
+    }
+
+    [DataContract(IsReference = true)]
+    public class AssignmentProductAssignmentName : Assignment
+    {
+        [DataMember]
+        public ProductAssignmentName ProductAssignmentName { get; set; }
+
+        [DataMember]
+        public int ProductAssignmentNameId { get; set; }
+
+    }
+}

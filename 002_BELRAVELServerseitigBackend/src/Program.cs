@@ -1,0 +1,29 @@
+using System;
+using Devart.Data.SQLite;
+
+using Torrilix.Utilities.BRITETEC.BELRAVEL;
+
+namespace Torrilix.Utilities {
+    class Program {
+        static void Main(string[] args) {
+
+            string connectionString = "Data Source=\"C:\\Documents and Settings\\user_a\\Application Data\\torrilix\\BELRAVEL\\database.db3\";";
+
+            SQLiteConnection connection = new SQLiteConnection(connectionString);
+            connection.Open();
+
+            SQLiteCommand deleteCommand = new SQLiteCommand("PRAGMA foreign_keys = ON", connection);
+            deleteCommand.ExecuteNonQuery();
+                
+            connection.Open();
+
+            SQLiteCommand selectOWCommand = new SQLiteCommand("SELECT AddressID FROM Addresses WHERE Type = :type ORDER BY ModifiedOn DESC LIMIT 1", connection);
+            selectOWCommand.Parameters.AddWithValue("type", "OW");
+            int? id = Convert.ToInt32(selectOWCommand.ExecuteScalar());
+
+        }
+
+
+
+    }
+}

@@ -1,0 +1,125 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow {
+    [DataContract(IsReference = true)]
+    public class DocumentMetaSetData {
+
+        [DataMember]
+        public List<object> dbDocument { get; set; }
+
+        [DataMember]
+        public WorkflowMetaSetData Workflow { get; set; }
+
+        [DataMember]
+        public belravelAddressMetaSetData Addresses { get; set; }
+
+        [DataMember]
+        public belravelTextMetaSetData HeaderTexts { get; set; }
+
+        [DataMember]
+        public belravelPhaseMetaSetData Phases { get; set; }
+
+        [DataMember]
+        public DocumentFlagMetaSetData Flags { get; set; }
+
+        [DataMember]
+        public FileDocumentMetaSetData Files { get; set; }
+
+        [DataMember]
+        public belravelHistoryEntryMetaSetData HistoryEntries { get; set; }
+
+        [DataMember]
+        public CalculationMetaSetData Calculations { get; set; }
+
+        [DataMember]
+        public bool CheckIn { get; set; }
+
+        public belravelPhaseMetaSetData AddPhases() {
+            return AddPhases(null);
+        }
+
+        public belravelPhaseMetaSetData AddPhases(belravelPhaseMetaSetData phaseMetaSetData) {
+            if (phaseMetaSetData == null)
+                this.Phases = new belravelPhaseMetaSetData();
+
+            this.Phases.Document = this;
+            return this.Phases;
+        }
+
+        public belravelAddressMetaSetData AddAddresses() {
+            return AddAddresses(null);
+        }
+
+        public belravelAddressMetaSetData AddAddresses(belravelAddressMetaSetData addressMetaSetData) {
+            if (addressMetaSetData == null)
+                this.Addresses = new belravelAddressMetaSetData();
+
+            this.Addresses.Document = this;
+            return this.Addresses;
+        }
+
+        public belravelHistoryEntryMetaSetData AddHistoryEntries() {
+            return AddHistoryEntries(null);
+        }
+
+        public belravelHistoryEntryMetaSetData AddHistoryEntries(belravelHistoryEntryMetaSetData historyEntriesMetaSetData) {
+            if (historyEntriesMetaSetData == null)
+                this.HistoryEntries = new belravelHistoryEntryMetaSetData();
+
+            this.HistoryEntries.Document = this;
+            return this.HistoryEntries;
+        }
+
+        public FileDocumentMetaSetData AddFiles() {
+            return AddFiles(null);
+        }
+
+        public FileDocumentMetaSetData AddFiles(FileDocumentMetaSetData fileDocumentMetaSetData) {
+            if (fileDocumentMetaSetData == null)
+                Files = new FileDocumentMetaSetData();
+
+            Files.Document = this;
+            return Files;
+        }
+
+        public DocumentMetaSetData() {
+            this.dbDocument = new List<object>();
+        }
+
+    }
+
+    [DataContract(IsReference = true)]
+    public class DocumentFlagMetaSetData {
+
+        [DataMember]
+        public List<object> dbDocumentFlag { get; set; }
+
+        [DataMember]
+        public DocumentFlagRuleMetaSetData Rules { get; set; }
+
+        [DataMember]
+        public DocumentMetaSetData Document { get; set; }
+
+        public DocumentFlagMetaSetData() {
+            this.dbDocumentFlag = new List<object>();
+        }
+
+    }
+
+    [DataContract(IsReference = true)]
+    public class DocumentFlagRuleMetaSetData {
+
+        [DataMember]
+        public List<object> dbDocumentFlagRule { get; set; }
+
+        [DataMember]
+        public DocumentFlagMetaSetData Flag { get; set; }
+
+        public DocumentFlagRuleMetaSetData() {
+            this.dbDocumentFlagRule = new List<object>();
+        }
+
+    }
+}
