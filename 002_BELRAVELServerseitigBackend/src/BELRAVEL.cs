@@ -8,9 +8,7 @@ using System.Xml.Serialization;
 
 namespace Torrilix.Utilities.BRITETEC.BELRAVEL
 {
-    public delegate void ObjectChangedEventHandler(object sender, ObjectChangedEventArgs e);
 
-    public delegate void PropertyChangedEventHandler(object sender, PropertyChangedEventArgs e);
 
     [ComVisible(true)]
     public enum belravelAddressTypes

@@ -232,88 +232,21 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
     }
 
     [DataContract(IsReference = true)]
-    public class Product
+    public partial class Product
     {
-        [DataMember]
-        public int ProductId { get; set; }
         [DataMember]
         public string PositionNumber { get; set; }
         [DataMember]
-        public string BelravelInternalId { get; set; }
-        [DataMember]
-        public int DocumentId { get; set; }
-        [DataMember]
-        public Document Document { get; set; }
-        [DataMember]
-        public int? ParentProductId { get; set; }
-        [DataMember]
-        public bool IsLocked { get; set; }
-        [DataMember]
-        public bool IsViewableOnly { get; set; }
-        [DataMember]
-        public Product ParentProduct { get; set; }
-        [DataMember]
-        public BindingList<Product> ChildProducts { get; set; }
-        [DataMember]
-        public BindingList<ProductCalculation> ProductCalculations { get; set; }
-        [DataMember]
         public BindingList<DocumentFlagRelation> DocumentFlagRelations { get; set; }
         [DataMember]
-        public BindingList<ProductText> ProductTexts { get; set; }
-        [DataMember]
-        public List<int> FileIds { get; set; }
-        [DataMember]
-        public BindingList<Torrilix.Utilities.BRITETEC.BELRAVEL.File> Files { get; set; }
-        [DataMember]
-        public int OrderNo { get; set; }
-        [DataMember]
-        public int? ImageFileId { get; set; }
-        [DataMember]
-        public Torrilix.Utilities.BRITETEC.BELRAVEL.File ImageFile { get; set; }
-        [DataMember]
-        public string Manufacturer { get; set; }
-        [DataMember]
-        public string Series { get; set; }
-        [DataMember]
-        public string ArticleNumber { get; set; }
-        [DataMember]
-        public string VariantCode { get; set; }
-        [DataMember]
-        public bool IsAlternatePosition { get; set; }
-        [DataMember]
-        public ProductTypes Type { get; set; }
-        [DataMember]
-        public decimal? Quantity { get; set; }
-        [DataMember]
-        public int? PhaseId { get; set; }
-        [DataMember]
-        public belravelPhase Phase { get; set; }
-        [DataMember]
-        public int? AssignmentNameId { get; set; }
-        [DataMember]
-        public ProductAssignmentName AssignmentName { get; set; }
-        [DataMember]
-        public DateTime DateCreated { get; set; }
-        [DataMember]
-        public string UsernameCreated { get; set; }
-        [DataMember]
-        public User UserCreated { get; set; }
-        [DataMember]
-        public DateTime? DateModified { get; set; }
-        [DataMember]
-        public string UsernameModified { get; set; }
-        [DataMember]
-        public User UserModified { get; set; }
-        [DataMember]
         public string CreationHash { get; set; }
-        [DataMember]
-        public ObjectContext Context { get; set; }
 
         public Product()
         {
             Context = new ObjectContext();
             ChildProducts = new BindingList<Product>();
             DocumentFlagRelations = new BindingList<DocumentFlagRelation>();
+            DocumentFlags = new BindingList<DocumentFlag>();
             ProductTexts = new BindingList<ProductText>();
             ProductCalculations = new BindingList<ProductCalculation>();
         }

@@ -10,13 +10,11 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
     /// Liste der HistoryEntries
     /// </summary>
     [ComVisible(true)]
-    public class belravelHistoryData
+    public partial class belravelHistoryData
     {
         #region CORE
 
-        private BindingList<belravelHistoryEntry> _HistoryEntries;
 
-        public belravelHead ParentHead { get; set; }
 
         public belravelHead Parent
         {
@@ -28,10 +26,6 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
         {
         }
 
-        public void Delete()
-        {
-            this.ParentHead.ClearHistoryData();
-        }
 
         public belravelHistoryData Clone()
         {
@@ -59,15 +53,6 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
             }
         }
 
-        public ArrayList HistoryEntriesCOM
-        {
-            get
-            {
-                ArrayList COMArray = new ArrayList();
-                COMArray.AddRange(this.HistoryEntries);
-                return COMArray;
-            }
-        }
 
         public BindingList<belravelHistoryEntry> AddHistoryEntries(BindingList<belravelHistoryEntry> HistoryEntries)
         {
@@ -78,44 +63,10 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
             return HistoryEntries;
         }
 
-        public belravelHistoryEntry AddHistoryEntry(belravelHistoryEntry HistoryEntry)
-        {
-            HistoryEntry.Parent = this;
-            HistoryEntry.Identifier = this.HistoryEntries.Count + 1;
-            this.HistoryEntries.Add(HistoryEntry);
-            return HistoryEntry;
-        }
 
-        public belravelHistoryEntry AddHistoryEntry()
-        {
-            return this.AddHistoryEntry(new belravelHistoryEntry());
-        }
 
-        public belravelHistoryEntry RemoveHistoryEntry(belravelHistoryEntry HistoryEntry)
-        {
-            HistoryEntry.Parent = null;
-            this.HistoryEntries.Remove(HistoryEntry);
-            return HistoryEntry;
-        }
 
-        public BindingList<belravelHistoryEntry> SetHistoryEntries(BindingList<belravelHistoryEntry> HistoryEntries)
-        {
-            int Number = 1;
-            foreach (belravelHistoryEntry CurrentHistoryEntry in HistoryEntries)
-            {
-                CurrentHistoryEntry.Identifier = Number;
-                CurrentHistoryEntry.Parent = this;
-                Number++;
-            }
-            this._HistoryEntries = HistoryEntries;
-            return this.HistoryEntries;
-        }
 
-        public BindingList<belravelHistoryEntry> ClearHistoryEntries()
-        {
-            this._HistoryEntries = new BindingList<belravelHistoryEntry>();
-            return this._HistoryEntries;
-        }
 
         #endregion
     }

@@ -6,8 +6,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
     /// <summary>
     /// Rückmeldung zu einer Aktion.
     /// </summary>
-    [DataContract(IsReference = true)]
-    public class ActionFeedback
+    public partial class ActionFeedback
     {
         /// <summary>
         /// Aktion war erfolgreich.
@@ -20,7 +19,5 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
         [DataMember]
         public string Message { get; set; }
 
-        [DataMember]
-        public string Description { get; set; }
     }
 }

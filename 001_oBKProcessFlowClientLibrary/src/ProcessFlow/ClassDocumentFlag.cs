@@ -8,8 +8,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
 	/// <summary>
 	/// Class which implement FlagData
 	/// </summary>
-	[DataContract]
-	public class DocumentFlag
+	public partial class DocumentFlag
 	{
 		/// <summary>
 		/// Key der Markierung.
@@ -71,11 +70,6 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
 		[DataMember]
 		public User UserCreated { get; set; }
 
-		/// <summary>
-		/// Status des Datensatz.
-		/// </summary>
-		[DataMember]
-		public ObjectContext Context { get; set; }
 
 		/// <summary>
 		/// Initialisierung.

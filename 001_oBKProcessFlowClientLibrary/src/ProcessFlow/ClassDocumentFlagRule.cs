@@ -5,8 +5,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
 	/// <summary>
 	/// Class which implement FlagRuleData
 	/// </summary>
-	[DataContract]
-	public class DocumentFlagRule
+	public partial class DocumentFlagRule
 	{
 		/// <summary>
 		/// RuleID

@@ -7,8 +7,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
     /// <summary>
     /// Detail Klasse für angehängte Dateien vom Arbeitsauftrag.
     /// </summary>
-    [DataContract(IsReference = true)]
-    public class FileDocument : File
+    public partial class FileDocument : File
     {
         /// <summary>
         /// ID des Arbeitsauftrag.

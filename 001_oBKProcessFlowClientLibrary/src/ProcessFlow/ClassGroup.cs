@@ -8,8 +8,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
     /// <summary>
     /// Haupt Klasse für Gruppen.
     /// </summary>
-    [DataContract(IsReference = true)]
-    public class Group
+    public partial class Group
     {
         /// <summary>
         /// ID des Gruppe.
@@ -46,17 +45,6 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
         [DataMember]
         public BindingList<User> User { get; set; }
 
-        /// <summary>
-        /// Status des Datensatz.
-        /// </summary>
-        [DataMember]
-        public ObjectContext Context { get; set; }
 
-        /// <summary>
-        /// Initialisierung.
-        /// </summary>
-        public Group() {
-            Context = new ObjectContext();
-        }
     }
 }

@@ -8,8 +8,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
     /// <summary>
     /// Bereich für Workflow Daten Container.
     /// </summary>
-    [DataContract(IsReference = true)]
-    public class Workflow
+    public partial class Workflow
     {
         /// <summary>
         /// ID des Workflows.
@@ -28,11 +27,6 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
         [DataMember]
         public BindingList<Document> Documents { get; set; }
 
-        /// <summary>
-        /// ID des letzten Arbeitsauftrages.
-        /// </summary>
-        [DataMember]
-        public int ActualDocumentId { get; set; }
         /// <summary>
         /// Handler des letzten Arbeitsauftrages.
         /// </summary>
@@ -73,17 +67,6 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
         [DataMember]
         public User UserCreated { get; set; }
 
-        /// <summary>
-        /// Status des Datensatz.
-        /// </summary>
-        [DataMember]
-        public ObjectContext Context { get; set; }
 
-        /// <summary>
-        /// Initialisierung.
-        /// </summary>
-        public Workflow() {
-            Context = new ObjectContext();
-        }
     }
 }

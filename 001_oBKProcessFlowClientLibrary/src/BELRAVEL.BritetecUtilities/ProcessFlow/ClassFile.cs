@@ -6,8 +6,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
     /// <summary>
     /// Detail Klasse für angehängte Dateien von der Datei.
     /// </summary>
-    [DataContract(IsReference = true)]
-    public class File
+    public partial class File
     {
         /// <summary>
         /// ID der Datei.
@@ -39,11 +38,6 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
         /// </summary>
         [DataMember]
         public string Comment { get; set; }
-        /// <summary>
-        /// Dateien die von einem Benutzer angehängt worden sind muss der komplette Dateiname übergeben werden.
-        /// </summary>
-        [DataMember]
-        public string UserFullFilename { get; set; }
 
         /// <summary>
         /// Kürzel des Kontakt.
@@ -62,11 +56,6 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
         [DataMember]
         public DateTime DateCreated { get; set; }
 
-        /// <summary>
-        /// Status des Datensatz.
-        /// </summary>
-        [DataMember]
-        public ObjectContext Context { get; set; }
 
         /// <summary>
         /// Initialisierung.

@@ -6,8 +6,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
     /// <summary>
     /// Haupt Klasse für Benachrichtigungen.
     /// </summary>
-    [DataContract(IsReference = true)]
-    public class Notification
+    public partial class Notification
     {
         /// <summary>
         /// ID des Datensatz.
@@ -72,17 +71,6 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
         [DataMember]
         public DateTime DateCreated { get; set; }
 
-        /// <summary>
-        /// Status des Datensatz.
-        /// </summary>
-        [DataMember]
-        public ObjectContext Context { get; set; }
 
-        /// <summary>
-        /// Initialisierung.
-        /// </summary>
-        public Notification() {
-            Context = new ObjectContext();
-        }
     }
 }

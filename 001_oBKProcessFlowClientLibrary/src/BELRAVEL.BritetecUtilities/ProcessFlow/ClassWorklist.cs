@@ -6,8 +6,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
     /// <summary>
     /// Haupt Klasse für Gremien.
     /// </summary>
-    [DataContract(IsReference = true)]
-    public class Worklist
+    public partial class Worklist
     {
         /// <summary>
         /// ID des Gremium.
@@ -86,11 +85,6 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
         [DataMember]
         public string _UpdateDeclineMessage { get; set; }
 
-        /// <summary>
-        /// Status des Datensatz.
-        /// </summary>
-        [DataMember]
-        public ObjectContext Context { get; set; }
 
         
 

@@ -5,8 +5,7 @@ using System.Runtime.Serialization;
 
 namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
 {
-    [DataContract(IsReference = true)]
-    public class Product
+    public partial class Product
     {
         [DataMember]
         public int ProductId { get; set; }
@@ -81,13 +80,5 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
         [DataMember]
         public ObjectContext Context { get; set; }
 
-        public Product()
-        {
-            Context = new ObjectContext();
-            ChildProducts = new BindingList<Product>();
-            DocumentFlags = new BindingList<DocumentFlag>();
-            ProductTexts = new BindingList<ProductText>();
-            ProductCalculations = new BindingList<ProductCalculation>();
-        }
     }
 }

@@ -8,9 +8,7 @@ using System.Runtime.InteropServices;
 
 namespace Torrilix.Utilities.BRITETEC.BELRAVEL
 {
-    [ComVisible(true)]
-    [DataContract(IsReference = true)]
-    public class belravelContact
+    public partial class belravelContact
     {
         public event ObjectChangedEventHandler ObjectChanged;
 
@@ -23,22 +21,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
             set { ParentAddress = value; }
         }
 
-        public belravelContact()
-        {
-            ContactHashID = Encryption.GetHash(DateTime.Now.ToString("yyyyMMddHHmmssffff"), Encryption.HashType.Md5);
-            Type = belravelContactTypes.None;
-            Title = "";
-            Firstname = "";
-            Lastname = "";
-            DatabaseID = 0;
-            Context.State = belravelObjectStates.Added;
-        }
 
-        public belravelContact(belravelContactTypes Type)
-            : this()
-        {
-            this.Type = Type;
-        }
 
         public void Delete()
         {
@@ -77,23 +60,6 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
             }
         }
 
-        public belravelContactTypes Type
-        {
-            get { return _Type; }
-            set
-            {
-                if (_Type != value)
-                {
-                    if (Context.State == belravelObjectStates.Unchanged)
-                    {
-                        Context.State = belravelObjectStates.Modified;
-                        TypeHistory.Add(new belravelElementHistory(_Type));
-                    }
-                    OnTypeChanged(new PropertyChangedEventArgs(_Type, value, this));
-                    _Type = value;
-                }
-            }
-        }
 
         protected void OnTypeChanged(PropertyChangedEventArgs e)
         {
@@ -123,23 +89,6 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                 return _ContactHashIDHistory;
             }
         }
-        public string ContactHashID
-        {
-            get { return _ContactHashID; }
-            set
-            {
-                if (_ContactHashID != value)
-                {
-                    if (Context.State == belravelObjectStates.Unchanged)
-                    {
-                        Context.State = belravelObjectStates.Modified;
-                        ContactHashIDHistory.Add(new belravelElementHistory(_ContactHashID));
-                    }
-                    OnContactHashIDChanged(new PropertyChangedEventArgs(_ContactHashID, value, this));
-                    _ContactHashID = value;
-                }
-            }
-        }
 
         protected void OnContactHashIDChanged(PropertyChangedEventArgs e)
         {
@@ -166,23 +115,6 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                     _TitleHistory = new BindingList<belravelElementHistory>();
                 }
                 return _TitleHistory;
-            }
-        }
-        public string Title
-        {
-            get { return _Title; }
-            set
-            {
-                if (_Title != value)
-                {
-                    if (Context.State == belravelObjectStates.Unchanged)
-                    {
-                        Context.State = belravelObjectStates.Modified;
-                        TitleHistory.Add(new belravelElementHistory(_Title));
-                    }
-                    OnTitleChanged(new PropertyChangedEventArgs(_Title, value, this));
-                    _Title = value;
-                }
             }
         }
 
@@ -214,23 +146,6 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                 return _FirstnameHistory;
             }
         }
-        public string Firstname
-        {
-            get { return _Firstname; }
-            set
-            {
-                if (_Firstname != value)
-                {
-                    if (Context.State == belravelObjectStates.Unchanged)
-                    {
-                        Context.State = belravelObjectStates.Modified;
-                        FirstnameHistory.Add(new belravelElementHistory(_Firstname));
-                    }
-                    OnFirstnameChanged(new PropertyChangedEventArgs(_Firstname, value, this));
-                    _Firstname = value;
-                }
-            }
-        }
 
         protected void OnFirstnameChanged(PropertyChangedEventArgs e)
         {
@@ -258,23 +173,6 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                     _LastnameHistory = new BindingList<belravelElementHistory>();
                 }
                 return _LastnameHistory;
-            }
-        }
-        public string Lastname
-        {
-            get { return _Lastname; }
-            set
-            {
-                if (_Lastname != value)
-                {
-                    if (Context.State == belravelObjectStates.Unchanged)
-                    {
-                        Context.State = belravelObjectStates.Modified;
-                        LastnameHistory.Add(new belravelElementHistory(_Lastname));
-                    }
-                    OnLastnameChanged(new PropertyChangedEventArgs(_Lastname, value, this));
-                    _Lastname = value;
-                }
             }
         }
 
@@ -349,35 +247,9 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
 
         [DataMember(Name = "Context")]
         private belravelObjectContext _Context;
-        public belravelObjectContext Context
-        {
-            get
-            {
-                if (_Context == null)
-                {
-                    _Context = new belravelObjectContext();
-                }
-                return _Context;
-            }
-            private set
-            {
-                _Context = value;
-            }
-        }
 
         [DataMember(Name = "Communications")]
         private BindingList<belravelCommunication> _Communications;
-        public BindingList<belravelCommunication> Communications
-        {
-            get
-            {
-                if (_Communications == null)
-                {
-                    ClearCommunications();
-                }
-                return _Communications;
-            }
-        }
 
         public System.Collections.ArrayList CommunicationsCOM
         {
@@ -440,49 +312,6 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
             return AddCommunication(newCom);
         }
 
-        public string GetDescription()
-        {
-            belravelContact cont = this;
-            string desc = "";
-            desc += "[Type]: [" + Enum.GetName(typeof(belravelContactTypes), cont.Type) + "]\r\n";
-            if (!string.IsNullOrEmpty(cont.Title))
-            {
-                desc += "[Title]: " + cont.Title + "\r\n";
-            }
-            if (!string.IsNullOrEmpty(cont.Firstname))
-            {
-                desc += "[Firstname]: " + cont.Firstname + "\r\n";
-            }
-            if (!string.IsNullOrEmpty(cont.Lastname))
-            {
-                desc += "[Lastname]: " + cont.Lastname + "\r\n";
-            }
-            foreach (belravelCommunication com in cont.Communications)
-            {
-                if (!string.IsNullOrEmpty(com.Value))
-                {
-                    switch (com.Type)
-                    {
-                        case belravelComTypes.EMA:
-                            desc += "[Email]: " + com.Value + "\r\n";
-                            break;
-                        case belravelComTypes.FAX:
-                            desc += "[Fax]: " + com.Value + "\r\n";
-                            break;
-                        case belravelComTypes.MOB:
-                            desc += "[Mobile]: " + com.Value + "\r\n";
-                            break;
-                        case belravelComTypes.TEL:
-                            desc += "[Phone]: " + com.Value + "\r\n";
-                            break;
-                        default:
-                            //nothing to do here
-                            break;
-                    }
-                }
-            }
-            return desc;
-        }
 
         public string GetName()
         {

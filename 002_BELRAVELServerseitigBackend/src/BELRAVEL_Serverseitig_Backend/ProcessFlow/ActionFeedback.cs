@@ -3,13 +3,9 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
     using System.Runtime.Serialization;
 
     [DataContract(IsReference = true)]
-    public class ActionFeedback
+    public partial class ActionFeedback
     {
-        [DataMember]
-        public bool Successful { get; set; }
 
-        [DataMember]
-        public string Message { get; set; }
 
         /// <summary>
         /// Für zusätzliche Info.

@@ -6,19 +6,11 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
     using System.Runtime.Serialization;
 
     [DataContract(IsReference=true)]
-    public class DocumentFlag
+    public partial class DocumentFlag
     {
-        [DataMember]
-        public int FlagId { get; set; }
 
-        [DataMember]
-        public string Name { get; set; }
 
-        [DataMember]
-        public string Note { get; set; }
 
-        [DataMember]
-        public int OrderNo { get; set; }
 
         [DataMember]
         public Document Document { get; set; }
@@ -26,23 +18,11 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
         [DataMember]
         public int DocumentId { get; set; }
 
-        [DataMember]
-        public BindingList<DocumentFlagRule> Rules { get; set; }
 
-        [DataMember]
-        public List<int> RuleIds { get; set; }
 
-        [DataMember]
-        public bool StopAssignmentIfRuleApply { get; set; }
 
-        [DataMember]
-        public DateTime DateCreated { get; set; }
 
-        [DataMember]
-        public string UsernameCreated { get; set; }
 
-        [DataMember]
-        public User UserCreated { get; set; }
 
         [DataMember]
         public ObjectContext Context
@@ -51,10 +31,6 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
             set;
         }
 
-        public DocumentFlag()
-        {
-            this.Context = new ObjectContext();
-        }
     
         public DocumentFlag GetClone()
         {

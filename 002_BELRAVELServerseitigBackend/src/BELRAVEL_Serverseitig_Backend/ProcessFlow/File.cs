@@ -9,31 +9,16 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
     [DataContract(IsReference=true)]
     [KnownType(typeof(FileDocument))]
     [KnownType(typeof(FileAssignmentTransaction))]
-    public class File
+    public partial class File
     {
-        [DataMember]
-        public int FileId { get; set; }
 
-        [DataMember]
-        public string Filename { get; set; }
 
         [DataMember]
         public string Hash { get; set; }
 
-        [DataMember]
-        public FileTypes Filetype { get; set; }
 
-        [DataMember]
-        public FileSources Sourcetype { get; set; }
 
-        /// <summary>
-        /// Der Inhalt der Datei.
-        /// </summary>
-        [DataMember]
-        public byte[] Content { get; set; }
 
-        [DataMember]
-        public string Comment { get; set; }
 
         /// <summary>
         /// Der vollständige Dateiname/Pfad auf der Ebene, auf der der Benutzer im ausgewählten
@@ -42,14 +27,8 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
         [DataMember]
         public string UserFullFilename { get; set; }
 
-        [DataMember]
-        public string UsernameCreated { get; set; }
 
-        [DataMember]
-        public User UserCreated { get; set; }
 
-        [DataMember]
-        public DateTime DateCreated { get; set; }
 
         [DataMember]
         public int Size { get; set; }
@@ -61,26 +40,14 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
             set;
         }
 
-        public File()
-        {
-            Context = new ObjectContext();
-        }
     }
 
     [DataContract(IsReference=true)]
-    public class FileDocument : File
+    public partial class FileDocument : File
     {
-        [DataMember]
-        public int DocumentId { get; set; }
 
-        [DataMember]
-        public Document Document { get; set; }
 
-        [DataMember]
-        public BindingList<Product> Products { get; set; }
 
-        [DataMember]
-        public List<int> ProductIds { get; set; }
 
         public FileDocument()
         { }

@@ -10,10 +10,8 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
     /// 'nur' eine FileID für den TransactionStart und TransactionEnd notwendig und dann auch ausreichend ist.
     /// </summary>
     [DataContract(IsReference=true)]
-    public class Worklist
+    public partial class Worklist
     {
-        [DataMember]
-        public int WorklistId { get; set; }
 
         [DataMember]
         public int TransactionId { get; set; }
@@ -21,35 +19,15 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
         [DataMember]
         public AssignmentTransaction Transaction { get; set; }
 
-        [DataMember]
-        public DateTime DateCreated { get; set; }
 
-        [DataMember]
-        public DateTime? DateModified { get; set; }
 
-        [DataMember]
-        public string UsernameModified { get; set; }
 
-        [DataMember]
-        public User UserModified { get; set; }
 
-        [DataMember]
-        public string TargetUsername { get; set; }
 
-        [DataMember]
-        public User TargetUser { get; set; }
 
-        [DataMember]
-        public int TargetGroupId { get; set; }
 
-        [DataMember]
-        public Group TargetGroup { get; set; }
 
-        [DataMember]
-        public WorklistStatuses Status { get; set; }
 
-        [DataMember]
-        public WorklistWorkRequests WorkRequest { get; set; }
 
         /// <summary>
         /// Der Kommentar, welcher der Workgruppenleiter an die QK gestellt hat bei Weitergabe an diese.
@@ -66,9 +44,5 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
             set;
         }
 
-        public Worklist()
-        {
-            this.Context = new ObjectContext();
-        }
     }
 }

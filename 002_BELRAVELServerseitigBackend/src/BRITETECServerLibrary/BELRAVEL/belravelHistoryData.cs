@@ -5,39 +5,18 @@ using System.ComponentModel;
 
 namespace Torrilix.Utilities.BRITETEC.BELRAVEL
 {
-    [ComVisible(true)]
-    public class belravelHistoryData
+    public partial class belravelHistoryData
     {
         private BindingList<belravelHistoryEntry> _HistoryEntries;
 
         public belravelHead ParentHead { get; set; }
-        public belravelHead Parent { get { return ParentHead; } set { ParentHead = value; } }
 
-        public belravelHistoryData() { }
 
         public void Delete()
         {
             ParentHead.ClearHistoryData();
         }
-        public belravelHistoryData Clone()
-        {
-            belravelHistoryData r = new belravelHistoryData();
-            foreach (belravelHistoryEntry aHistoryEntry in HistoryEntries)
-            {
-                r.AddHistoryEntry(aHistoryEntry.Clone());
-            }
-            return r;
-        }
 
-        public BindingList<belravelHistoryEntry> HistoryEntries
-        {
-            get
-            {
-                if (_HistoryEntries == null)
-                    ClearHistoryEntries();
-                return _HistoryEntries;
-            }
-        }
         public System.Collections.ArrayList HistoryEntriesCOM
         {
             get
@@ -46,14 +25,6 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                 C.AddRange(HistoryEntries);
                 return C;
             }
-        }
-        public BindingList<belravelHistoryEntry> AddHistoryEntries(BindingList<belravelHistoryEntry> HistoryEntries)
-        {
-            foreach (belravelHistoryEntry aHistoryEntry in HistoryEntries)
-            {
-                AddHistoryEntry(aHistoryEntry);
-            }
-            return HistoryEntries;
         }
         public belravelHistoryEntry AddHistoryEntry(belravelHistoryEntry HistoryEntry)
         {

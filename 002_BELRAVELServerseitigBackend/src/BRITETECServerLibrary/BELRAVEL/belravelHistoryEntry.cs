@@ -6,24 +6,11 @@ using System.ComponentModel;
 
 namespace Torrilix.Utilities.BRITETEC.BELRAVEL
 {
-    [ComVisible(true)]
-    [DataContract(IsReference = true)]
-    public class belravelHistoryEntry
+    public partial class belravelHistoryEntry
     {
         [DataMember(Name = "Context")]
         private belravelObjectContext _Context;
-        public belravelObjectContext Context
-        {
-            get
-            {
-                if (this._Context == null)
-                    this._Context = new belravelObjectContext();
-                return _Context;
-            }
-            private set { _Context = value; }
-        }
         public belravelHistoryData ParentHistoryData { get; set; }
-        public belravelHistoryData Parent { get { return ParentHistoryData; } set { ParentHistoryData = value; } }
 
         public belravelHistoryEntry() { }
 
@@ -92,15 +79,6 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
         [DataMember]
         public User ProcessFlowUserModified { get; set; }
 
-        public BindingList<belravelElementHistory> CommentHistory
-        {
-            get
-            {
-                if (_CommentHistory == null)
-                    _CommentHistory = new BindingList<belravelElementHistory>();
-                return _CommentHistory;
-            }
-        }
         [DataMember(Name = "Comment")]
         private string _Comment;
         public string Comment

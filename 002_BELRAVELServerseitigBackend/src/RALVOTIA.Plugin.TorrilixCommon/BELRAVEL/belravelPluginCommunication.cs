@@ -7,13 +7,11 @@ using Torrilix.Utilities.Xml;
 
 namespace Torrilix.Utilities.BRITETEC.BELRAVEL
 {
-  public class belravelPluginCommunication
+  public partial class belravelPluginCommunication
   {
     private string DatabasePath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) +
       @"\Vitra\BELRAVEL\communication.xml";
 
-    private string PluginName { get; set; }
-    private string InstanceId { get; set; }
 
     public belravelPluginCommunication(string InstanceId, string PluginName)
     {
@@ -27,50 +25,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
       this.InstanceId = Process.GetCurrentProcess().Id.ToString();
     }
 
-    /// <summary>
-    /// Returns the plugin startup node
-    /// </summary>
-    /// <returns></returns>
-    private XmlNode GetStartupNode()
-    {
-      XmlNode _xmlNodeRoot = this.GetRootNode();
 
-      // Get Startup Node
-      XmlNode _xmlNodeStartup = _xmlNodeRoot.SelectSubNodes("/communication/startup[@plugin=\"" + this.PluginName + "\"]", true).FirstOrDefault();
-
-      if (_xmlNodeStartup == null)
-      {
-        // Create new node and attributes
-        _xmlNodeStartup = _xmlNodeRoot.CreateChildNode("startup");
-        _xmlNodeStartup.SetAttribute("plugin", this.PluginName);
-        _xmlNodeStartup.SetAttribute("modified_on", DateTime.Now.ToString());
-      }
-
-      return _xmlNodeStartup;
-    }
-
-    private XmlNode GetRootNode()
-    {
-      XmlDocument _xmlDocument = null;
-      XmlNode _xmlNodeRoot = null;
-
-      if (!File.Exists(this.DatabasePath))
-      {
-        Directory.CreateDirectory(Path.GetDirectoryName(this.DatabasePath));
-        _xmlDocument = new XmlDocument();
-        _xmlNodeRoot = _xmlDocument.CreateChildNode("communication");
-        _xmlDocument.Save(this.DatabasePath);
-      }
-
-      if (_xmlDocument == null)
-      {
-        _xmlDocument = new XmlDocument();
-        _xmlDocument.Load(this.DatabasePath);
-        _xmlNodeRoot = _xmlDocument.GetChildNode("communication");
-      }
-
-      return _xmlNodeRoot;
-    }
 
     private XmlNode GetInstanceNode()
     {
@@ -96,19 +51,6 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
       _xmlDocument.Save(this.DatabasePath);
     }
 
-    /// <summary>
-    /// Removes data when we won't access this node any longer
-    /// </summary>
-    public void DeleteInstanceData()
-    {
-      try
-      {
-        XmlNode _xmlNodeInstance = this.GetInstanceNode();
-        _xmlNodeInstance.ParentNode.RemoveChild(_xmlNodeInstance);
-        this.SaveChanges(_xmlNodeInstance);
-      }
-      catch { }
-    }
 
     /*
      * SETTERS
@@ -125,12 +67,6 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
       this.SaveChanges(_xmlNodeInstance);
     }
 
-    public void SetStartupData(string Variable, string Value)
-    {
-      XmlNode _xmlNodeStartup = this.GetStartupNode();
-      _xmlNodeStartup.SetChildNode(Variable, Value);
-      this.SaveChanges(_xmlNodeStartup);
-    }
 
     /*
      * GETTERS
@@ -160,14 +96,5 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
       this.RemoveInstanceData(Enum.GetName(typeof(belravelCommunicationStandards), Variable));
     }
 
-    public void RemoveInstanceData(string Variable)
-    {
-      XmlNode _xmlNodeInstance = this.GetInstanceNode();
-
-      try { _xmlNodeInstance.RemoveChild(_xmlNodeInstance.GetChildNode(Variable)); }
-      catch (Exception) { }
-
-      this.SaveChanges(_xmlNodeInstance);
-    }
   }
 }

@@ -8,10 +8,9 @@ using Torrilix.Utilities.Xml;
 
 namespace Torrilix.Utilities.BRITETEC.BELRAVEL
 {
-  public class belravelPluginCommunication
+  public partial class belravelPluginCommunication
   {
     #region Members
-    private string DatabasePath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\Vitra\BELRAVEL\" + "communication.xml";
     #region PluginName
     private string _PluginName;
     private string PluginName
@@ -40,11 +39,6 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
     #endregion
 
     #region Constructor
-    public belravelPluginCommunication(string InstanceId, string PluginName)
-    {
-      this.PluginName = PluginName;
-      this.InstanceId = InstanceId;
-    }
     #endregion
 
     #region Methods
@@ -79,23 +73,6 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
       }
       return root;
     }
-    private XmlNode GetInstanceNode()
-    {
-      XmlNode root = GetRootNode();
-      XmlNode node = root.SelectSubNodes("/communication/instance[@id=\"" + InstanceId + "\"]", true).FirstOrDefault();
-      if (node == null)
-      {
-        node = root.CreateChildNode("instance");
-        node.SetAttribute("id", InstanceId);
-        node.SetAttribute("time", DateTime.Now.ToString());
-      }
-      return node;
-    }
-    private void SaveChanges(XmlNode node)
-    {
-      XmlDocument doc = node.OwnerDocument;
-      doc.Save(DatabasePath);
-    }
     #endregion
 
     #region Public Methods
@@ -111,39 +88,11 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
       {
       }
     }
-    public void SetInstanceData(belravelCommunicationStandards Variable, string Value)
-    {
-      SetInstanceData(Enum.GetName(typeof(belravelCommunicationStandards), Variable), Value);
-    }
-    public void SetInstanceData(string Variable, string Value)
-    {
-      XmlNode inode = GetInstanceNode();
-      inode.SetChildNode(Variable, Value);
-      SaveChanges(inode);
-    }
     public void SetStartupData(string Variable, string Value)
     {
       XmlNode startupnode = GetStartupNode();
       startupnode.SetChildNode(Variable, Value);
       SaveChanges(startupnode);
-    }
-    public string GetInstanceData(belravelCommunicationStandards Variable)
-    {
-      return GetInstanceData(Enum.GetName(typeof(belravelCommunicationStandards), Variable));
-    }
-    public string GetInstanceData(string Variable)
-    {
-      XmlNode inode = GetInstanceNode();
-      return inode.GetChildNodeValue(Variable);
-    }
-    public string GetStartupData(string Variable)
-    {
-      XmlNode startupnode = GetStartupNode();
-      return startupnode.GetChildNodeValue(Variable);
-    }
-    public void RemoveInstanceData(belravelCommunicationStandards Variable)
-    {
-      RemoveInstanceData(Enum.GetName(typeof(belravelCommunicationStandards), Variable));
     }
     public void RemoveInstanceData(string Variable)
     {

@@ -8,8 +8,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
     /// <summary>
     /// Liefert die Metadaten für das ProcessFlowModel CalculationMetaGetData
     /// </summary>
-    [DataContract(IsReference = true)]
-    public class CalculationMetaGetData
+    public partial class CalculationMetaGetData
     {
         ///<summary>
         ///get/set the Collection Calculation 

@@ -7,8 +7,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
     /// <summary>
     /// Liefert die Metadaten für das ProcessFlowModel ColumnMappingSourceMetaGetData
     /// </summary>
-    [DataContract(IsReference = true)]
-    public class ColumnMappingSourceMetaGetData
+    public partial class ColumnMappingSourceMetaGetData
     {
         ///<summary>
         ///get/set the Collection ColumnMappingSource 

@@ -8,8 +8,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
     /// <summary>
     /// Liefert die Metadaten für das ProcessFlowModel DocumentMetaGetData
     /// </summary>
-    [DataContract(IsReference = true)]
-    public class DocumentMetaGetData
+    public partial class DocumentMetaGetData
     {
 
         ///<summary>
@@ -24,23 +23,8 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
         [DataMember]
         public WorkflowMetaGetData Workflow { get; set; }
 
-        ///<summary>
-        ///get/set the Navigation-Property UserCreated 
-        ///</summary>
-        [DataMember]
-        public UserMetaGetData UserCreated { get; set; }
 
-        ///<summary>
-        ///get/set the Navigation-Property UserModified 
-        ///</summary>
-        [DataMember]
-        public UserMetaGetData UserModified { get; set; }
 
-        ///<summary>
-        ///get/set the Navigation-Property UserLocked 
-        ///</summary>
-        [DataMember]
-        public UserMetaGetData UserLocked { get; set; }
 
         ///<summary>
         ///get/set the Navigation-Property Assignments 
@@ -72,11 +56,6 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
         [DataMember]
         public belravelAddressMetaGetData Addresses { get; set; }
 
-        ///<summary>
-        ///get/set the checkout
-        ///</summary>
-        [DataMember]
-        public Boolean CheckOut { get; set; }
 
 
         public DocumentMetaGetData()

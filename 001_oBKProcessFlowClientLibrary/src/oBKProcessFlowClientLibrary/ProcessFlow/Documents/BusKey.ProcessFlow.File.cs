@@ -7,8 +7,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
     /// <summary>
     /// Liefert die Metadaten für das ProcessFlowModel FileMetaGetData
     /// </summary>
-    [DataContract(IsReference = true)]
-    public class FileMetaGetData
+    public partial class FileMetaGetData
     {
         ///<summary>
         ///get/set the Collection File 

@@ -6,8 +6,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
     /// <summary>
     /// Liefert die Metadaten für das ProcessFlowModel WorklistGetData
     /// </summary>
-    [DataContract(IsReference = true)]
-    public class WorklistMetaGetData
+    public partial class WorklistMetaGetData
     {
         ///<summary>
         ///get/set the Collection Worklist 
@@ -21,17 +20,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
         [DataMember]
         public UserMetaGetData UserModified { get; set; }
 
-        ///<summary>
-        ///get/set the Navigation-Property TargetUser 
-        ///</summary>
-        [DataMember]
-        public UserMetaGetData TargetUser { get; set; }
 
-        ///<summary>
-        ///get/set the Navigation-Property TargetGroup 
-        ///</summary>
-        [DataMember]
-        public GroupMetaGetData TargetGroup { get; set; }
 
         ///<summary>
         ///get/set the Navigation-Property Assignment 

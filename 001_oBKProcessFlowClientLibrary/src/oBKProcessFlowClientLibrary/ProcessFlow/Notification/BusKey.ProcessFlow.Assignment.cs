@@ -9,8 +9,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
     /// <summary>
     /// Liefert die Metadaten für das ProcessFlowModel AssignmentMetaGetData
     /// </summary>
-    [DataContract(IsReference = true)]
-    public class AssignmentMetaGetData
+    public partial class AssignmentMetaGetData
     {
         ///<summary>
         ///get/set the Collection Assignment 
@@ -91,36 +90,11 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
             this.UserDeclined = NewAssign.UserDeclined;
             this.UserAccepted = NewAssign.UserAccepted;
             this.Files = NewAssign.Files;
+            this.Transaction = NewAssign.Transaction;
+            this.LoadReferencedMainObject = NewAssign.LoadReferencedMainObject;
         }
     }
 
-    [DataContract(IsReference = true)]
-    public class AssignmentCalculationMetaGetData : AssignmentMetaGetData
-    {
-        ///<summary>
-        ///get/set the Navigation-Property Calculation 
-        ///</summary>
-        [DataMember]
-        public CalculationMetaGetData Calculation { get; set; }
-    }
 
-    [DataContract(IsReference = true)]
-    public class AssignmentDocumentMetaGetData : AssignmentMetaGetData
-    {
-        ///<summary>
-        ///get/set the Navigation-Property Document 
-        ///</summary>
-        [DataMember]
-        public DocumentMetaGetData Document { get; set; }
-    }
 
-    [DataContract(IsReference = true)]
-    public class AssignmentProductAssignmentNameMetaGetData : AssignmentMetaGetData
-    {
-        ///<summary>
-        ///get/set the Navigation-Property ProductAssignmentName 
-        ///</summary>
-        [DataMember]
-        public ProductAssignmentNameMetaGetData ProductAssignmentName { get; set; }
-    }
 }

@@ -7,8 +7,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
     /// <summary>
     /// Liefert die Metadaten für das ProcessFlowModel NotificationMetaGetData
     /// </summary>
-    [DataContract(IsReference = true)]
-    public class NotificationMetaGetData
+    public partial class NotificationMetaGetData
     {
         ///<summary>
         ///get/set the Collection Notification 

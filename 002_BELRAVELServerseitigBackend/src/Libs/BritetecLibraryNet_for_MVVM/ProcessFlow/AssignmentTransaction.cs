@@ -81,18 +81,12 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
     [KnownType(typeof(AssignmentProductAssignmentName))]
     [KnownType(typeof(AssignmentCalculation))]
     [KnownType(typeof(AssignmentDocument))]
-    public class Assignment
+    public partial class Assignment
     {
         #region "Properties/Variables"
 
-        [DataMember]
-        public int AssignmentId { get; set; }
 
-        [DataMember]
-        public AssignmentRights Right { get; set; }
 
-        [DataMember]
-        public int TargetGroupId { get; set; }
 
         [DataMember]
         public string TargetObjectDescription { get; set; }
@@ -103,14 +97,8 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
         [DataMember]
         public AssignableObjectTypes TargetObjectType { get; set; }
 
-        [DataMember]
-        public Group TargetGroup { get; set; }
 
-        [DataMember]
-        public string TargetUsername { get; set; }
 
-        [DataMember]
-        public User TargetUser { get; set; }
 
         [DataMember]
         public int TransactionId { get; set; }
@@ -120,47 +108,11 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
 
         #endregion
 
-        [DataMember]
-        public ObjectContext Context { get; set; }
 
         #region Constructors
-        public Assignment()
-        {
-            this.Context = new ObjectContext();
-        }
         #endregion
     }
 
-    [DataContract(IsReference = true)]
-    public class AssignmentDocument : Assignment
-    {
-        [DataMember]
-        public Document Document { get; set; }
 
-        [DataMember]
-        public int DocumentId { get; set; }
 
-    }
-
-    [DataContract(IsReference = true)]
-    public class AssignmentCalculation : Assignment
-    {
-        [DataMember]
-        public Calculation Calculation { get; set; }
-
-        [DataMember]
-        public int CalculationId { get; set; }
-
-    }
-
-    [DataContract(IsReference = true)]
-    public class AssignmentProductAssignmentName : Assignment
-    {
-        [DataMember]
-        public ProductAssignmentName ProductAssignmentName { get; set; }
-
-        [DataMember]
-        public int ProductAssignmentNameId { get; set; }
-
-    }
 }

@@ -42,30 +42,16 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
     }
 
     [DataContract(IsReference = true)]
-    public class ColumnChooserUserView
+    public partial class ColumnChooserUserView
     {
         #region Properties
 
-        [DataMember]
-        public int DocumentId { get; set; }
 
-        [DataMember]
-        public Document Document { get; set; }
 
-        [DataMember]
-        public string Username { get; set; }
 
-        [DataMember]
-        public User User { get; set; }
 
-        [DataMember]
-        public string Fieldname { get; set; }
 
-        [DataMember]
-        public int? CalculationId { get; set; }
 
-        [DataMember]
-        public Calculation Calculation { get; set; }
 
         [DataMember]
         public int OrderNo { get; set; }
@@ -73,20 +59,12 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
         [DataMember]
         public int Width { get; set; }
 
-        [DataMember]
-        public DateTime? DateCreated { get; set; }
 
-        [DataMember]
-        public ObjectContext Context { get; set; }
 
         #endregion
 
         #region Constructors
 
-        public ColumnChooserUserView()
-        {
-            this.Context = new ObjectContext();
-        }
 
         #endregion
     }
@@ -163,44 +141,4 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
         #endregion
     }
 
-    [DataContract(IsReference = true)]
-    public class ColumnMappingField
-    {
-        #region Properties
-
-        [DataMember]
-        public int MappingFieldId { get; set; }
-
-        [DataMember]
-        public int SourceMappingSourceId { get; set; }
-
-        [DataMember]
-        public ColumnMappingSource SourceMappingSource { get; set; }
-
-        [DataMember]
-        public int DestinationMappingSourceId { get; set; }
-
-        [DataMember]
-        public ColumnMappingSource DestinationMappingSource { get; set; }
-
-        [DataMember]
-        public string SourceFieldname { get; set; }
-
-        [DataMember]
-        public string DestinationFieldname { get; set; }
-
-        [DataMember]
-        public ObjectContext Context { get; set; }
-
-        #endregion
-
-        #region Constructors
-
-        public ColumnMappingField()
-        {
-            this.Context = new ObjectContext();
-        }
-
-        #endregion
-    }
 }

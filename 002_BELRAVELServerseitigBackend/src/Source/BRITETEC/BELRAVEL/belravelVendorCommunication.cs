@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 namespace Torrilix.Utilities.BRITETEC.BELRAVEL
 {
     [ComVisible(true)]
-    public class belravelVendorCommunication
+    public partial class belravelVendorCommunication
     {
         /// <summary>
         /// Hier können Sie einen Link zur übergeordneten belravelVendorCommunicationData Klasse festlegen

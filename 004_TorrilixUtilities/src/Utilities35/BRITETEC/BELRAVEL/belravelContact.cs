@@ -11,32 +11,20 @@ using Torrilix.Utilities;
 namespace Torrilix.Utilities.BRITETEC.BELRAVEL
 {
     [ComVisible(true), DataContract(IsReference = true)]
-    public class belravelContact
+    public partial class belravelContact
     {
 
         // EventHandler --------------------------------------------------------------------------------------------------
 
-        public event ObjectChangedEventHandler ObjectChanged;
 
         // Properties ----------------------------------------------------------------------------------------------------
         #region - Properties -
 
 
-        [DataMember(Name = "ParentAddress")]
-        public belravelAddress ParentAddress { get; set; }
-        public belravelAddress Parent
-        {
-            get { return ParentAddress; }
-            set { this.ParentAddress = value; }
-        }
 
         // Attributes ----------------------------------------------------------------------------------------------------
 
-        [DataMember(Name = "Type")]
-        private belravelContactTypes _Type;
 
-        private BindingList<belravelElementHistory> _TypeHistory;
-        public event PropertyChangedEventHandler TypeChanged;
         public belravelContact() 
         {
             ContactHashID = Encryption.GetHash(DateTime.Now.ToString("yyyyMMddHHmmssffff"), Encryption.HashType.MD5);
@@ -52,39 +40,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
         {
             this.Type = Type;
         }
-        public void Delete()
-        {
-            this.ParentAddress.RemoveContact(this);
-        }
-        public belravelContact Clone()
-        {
-            belravelContact contact = new belravelContact(Type);
-            contact.Context = this.Context.Clone();
-            contact.Title = this.Title;
-            contact.Firstname = this.Firstname;
-            contact.Lastname = this.Lastname;
-            contact.DatabaseID = this.DatabaseID;
-            contact.ContactHashID = this.ContactHashID;
-            contact.ProcessFlowID = this.ProcessFlowID;
-            foreach (belravelCommunication com in Communications)
-            {
-                contact.AddCommunication(com.Clone());
-            }
-            return contact;
-        }
 
-        public BindingList<belravelElementHistory> TypeHistory
-        {
-            get
-            {
-                if (_TypeHistory == null)
-                {
-                    _TypeHistory = new BindingList<belravelElementHistory>();
-                }
-                return _TypeHistory;
-            }
-
-        }
 
         public belravelContactTypes Type
         {
@@ -107,42 +63,12 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
             }
         }
 
-        protected void OnTypeChanged(PropertyChangedEventArgs e)
-        {
-            PropertyChangedEventHandler propertyChanged = this.TypeChanged;
-
-            if (propertyChanged != null)
-            {
-                propertyChanged(this, e);
-            }
-            ObjectChangedEventHandler objectChanged = this.ObjectChanged;
-            if (objectChanged != null)
-            {
-                objectChanged(this, new ObjectChangedEventArgs(e.belravelObject));
-            }
-        }
 
 
 
-        [DataMember(Name = "ContactHashID")]
-        private string _ContactHashID;
 
-        private BindingList<belravelElementHistory> _ContactHashIDHistory;
-        public event PropertyChangedEventHandler ContactHashIDChanged;
        
 
-        public BindingList<belravelElementHistory> ContactHashIDHistory
-        {
-            get
-            {
-                if (_ContactHashIDHistory == null)
-                {
-                    _ContactHashIDHistory = new BindingList<belravelElementHistory>();
-                }
-                return _ContactHashIDHistory;
-            }
-
-        }
 
         public string ContactHashID
         {
@@ -165,41 +91,11 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
             }
         }
 
-        protected void OnContactHashIDChanged(PropertyChangedEventArgs e)
-        {
-            PropertyChangedEventHandler propertyChanged = this.ContactHashIDChanged;
-
-            if (propertyChanged != null)
-            {
-                propertyChanged(this, e);
-            }
-            ObjectChangedEventHandler objectChanged = this.ObjectChanged;
-            if (objectChanged != null)
-            {
-                objectChanged(this, new ObjectChangedEventArgs(e.belravelObject));
-            }
-        }
 
 
 
-        [DataMember(Name = "Title")]
-        private string _Title;
 
-        private BindingList<belravelElementHistory> _TitleHistory;
-        public event PropertyChangedEventHandler TitleChanged;
 
-        public BindingList<belravelElementHistory> TitleHistory
-        {
-            get
-            {
-                if (_TitleHistory == null)
-                {
-                    _TitleHistory = new BindingList<belravelElementHistory>();
-                }
-                return _TitleHistory;
-            }
-
-        }
 
         public string Title
         {
@@ -222,41 +118,11 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
             }
         }
 
-        protected void OnTitleChanged(PropertyChangedEventArgs e)
-        {
-            PropertyChangedEventHandler propertyChanged = this.TitleChanged;
-
-            if (propertyChanged != null)
-            {
-                propertyChanged(this, e);
-            }
-            ObjectChangedEventHandler objectChanged = this.ObjectChanged;
-            if (objectChanged != null)
-            {
-                objectChanged(this, new ObjectChangedEventArgs(e.belravelObject));
-            }
-        }
 
 
 
-        [DataMember(Name = "Firstname")]
-        private string _Firstname;
 
-        private BindingList<belravelElementHistory> _FirstnameHistory;
-        public event PropertyChangedEventHandler FirstnameChanged;
 
-        public BindingList<belravelElementHistory> FirstnameHistory
-        {
-            get
-            {
-                if (_FirstnameHistory == null)
-                {
-                    _FirstnameHistory = new BindingList<belravelElementHistory>();
-                }
-                return _FirstnameHistory;
-            }
-
-        }
 
         public string Firstname
         {
@@ -279,41 +145,11 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
             }
         }
 
-        protected void OnFirstnameChanged(PropertyChangedEventArgs e)
-        {
-            PropertyChangedEventHandler propertyChanged = this.FirstnameChanged;
-
-            if (propertyChanged != null)
-            {
-                propertyChanged(this, e);
-            }
-            ObjectChangedEventHandler objectChanged = this.ObjectChanged;
-            if (objectChanged != null)
-            {
-                objectChanged(this, new ObjectChangedEventArgs(e.belravelObject));
-            }
-        }
 
 
 
-        [DataMember(Name = "Lastname")]
-        private string _Lastname;
 
-        private BindingList<belravelElementHistory> _LastnameHistory;
-        public event PropertyChangedEventHandler LastnameChanged;
 
-        public BindingList<belravelElementHistory> LastnameHistory
-        {
-            get
-            {
-                if (_LastnameHistory == null)
-                {
-                    _LastnameHistory = new BindingList<belravelElementHistory>();
-                }
-                return _LastnameHistory;
-            }
-
-        }
 
         public string Lastname
         {
@@ -336,40 +172,19 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
             }
         }
 
-        protected void OnLastnameChanged(PropertyChangedEventArgs e)
-        {
-            PropertyChangedEventHandler propertyChanged = this.LastnameChanged;
-
-            if (propertyChanged != null)
-            {
-                propertyChanged(this, e);
-            }
-            ObjectChangedEventHandler objectChanged = this.ObjectChanged;
-            if (objectChanged != null)
-            {
-                objectChanged(this, new ObjectChangedEventArgs(e.belravelObject));
-            }
-        }
 
 
 
-        [DataMember(Name = "ProcessFlowID")]
-        public int ProcessFlowID { get; set; }
 
-        [DataMember]
-        public int ProcessFlowAddressId { get; set; }
 
         [DataMember]
         public belravelPrintingContact ProcessFlowPrintingContact { get; set; }
 
         // Get/Set
 
-        public int DatabaseID { get; set; }
 
 
 
-        [DataMember(Name = "Context")]
-        private belravelObjectContext _Context;
 
         public belravelObjectContext Context
         {
@@ -385,8 +200,6 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
             private set { this._Context = value; }
         }
 
-        [DataMember(Name = "Communications")]
-        private BindingList<belravelCommunication> _Communications;
 
         #endregion
         // Properties ----------------------------------------------------------------------------------------------------
@@ -408,63 +221,10 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
 
 
 
-        public System.Collections.ArrayList CommunicationsCOM
-        {
-            get
-            {
-                System.Collections.ArrayList temp = new System.Collections.ArrayList();
-                temp.AddRange(Communications);
-                return temp;
-            }
-        }
 
         // Methods -------------------------------------------------------------------------------------------------------
         #region - Methods -
 
-        public belravelCommunication AddCommunication(belravelCommunication Communication)
-        {
-            Communication.Parent = this;
-            this.Communications.Add(Communication);
-            return Communication;
-        }
-        public BindingList<belravelCommunication> AddCommunications(IEnumerable<belravelCommunication> Communications)
-        {
-            foreach (belravelCommunication com in Communications)
-            {
-                com.Parent = this;
-            }
-            this.Communications.AddRange(Communications);
-            return this.Communications;
-        }
-        public belravelCommunication AddCommunication()
-        {
-            return this.AddCommunication(new belravelCommunication());
-        }
-        public belravelCommunication RemoveCommunication(belravelCommunication Communication)
-        {
-            Communication.Parent = null;
-            this.Communications.Remove(Communication);
-            return Communication;
-        }
-        public BindingList<belravelCommunication> SetCommunications(BindingList<belravelCommunication> Communications)
-        {
-            foreach (belravelCommunication com in Communications)
-            {
-                com.Parent = this;
-            }
-            this._Communications = Communications;
-            return this.Communications;
-        }
-        public BindingList<belravelCommunication> ClearCommunications()
-        {
-            this._Communications = new BindingList<belravelCommunication>();
-            return this._Communications;
-        }
-        public belravelCommunication AddCommunication(belravelComTypes Type, string Value)
-        {
-            belravelCommunication com = new belravelCommunication(Type, Value);
-            return AddCommunication(com);
-        }
 
         public string GetDescription()
         {
@@ -515,27 +275,6 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
             return retval;
         }
 
-        public string GetName()
-        {
-            string retval = "";
-            if (!string.IsNullOrEmpty(this.Lastname))
-            {
-                retval += this.Lastname;
-            }
-            if (!string.IsNullOrEmpty(this.Firstname))
-            {
-                if (!string.IsNullOrEmpty(this.Lastname))
-                {
-                    retval += ", ";
-                }
-                retval += this.Firstname;
-            }
-            if (!string.IsNullOrEmpty(this.Title))
-            {
-                retval += " ( " + this.Title + ")";
-            }
-            return retval;
-        }
 
         #endregion
         #endregion

@@ -135,29 +135,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
         public CalculationMetaSetData Calculation { get; set; }
     }
 
-    /// <summary>
-    /// Beschreibt für einen Assignment-Datensatz die Werte, die gesetzt werden sollen. 
-    /// Hier sind alle Referenzen möglich, die Daten darf es also schon geben
-    /// </summary>
-    [DataContract(IsReference = true)]
-    public class AssignmentDocumentMetaSetData : AssignmentMetaSetData
-    {
-        // Hier kann man alle Referenzen setzen
-        [DataMember(IsRequired = false)]
-        public DocumentMetaSetData Document { get; set; }
-    }
 
-    /// <summary>
-    /// Beschreibt für einen Assignment-Datensatz die Werte, die gesetzt werden sollen. 
-    /// Hier sind alle Referenzen möglich, die Daten darf es also schon geben
-    /// </summary>
-    [DataContract(IsReference = true)]
-    public class AssignmentProductAssignmentNameMetaSetData : AssignmentMetaSetData
-    {
-        // Hier kann man alle Referenzen setzen
-        [DataMember(IsRequired = false)]
-        public ProductAssignmentNameMetaSetData ProductAssignmentName { get; set; }
-    }
 
     /// <summary>
     /// Beschreibt für einen Calculation-Datensatz die Werte, die gesetzt werden sollen. 
@@ -213,8 +191,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
     /// Beschreibt für einen Document-Datensatz die Werte, die gesetzt werden sollen. 
     /// Hier sind alle Referenzen möglich, die Daten darf es also schon geben
     /// </summary>
-    [DataContract( IsReference = true )]
-    public class DocumentMetaSetData
+    public partial class DocumentMetaSetData
     {
         /// <summary>
         /// Bei In-Insert-Operationen enthält dbDocument eine Kopie der Werte im Document-Datensatz, 
@@ -245,8 +222,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
     /// <summary>
     /// Beschreibt für einen File-Datensatz die Werte, die gesetzt werden sollen
     /// </summary>
-    [DataContract( IsReference = true )]
-    public class FileMetaSetData
+    public partial class FileMetaSetData
     {
         /// <summary>
         /// Bei In-Insert-Operationen enthält dbFile eine Kopie der Werte im File-Datensatz, 
@@ -256,10 +232,6 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
         [DataMember( IsRequired = false )]
         public List<object> dbFile { get; set; }
 
-        public FileMetaSetData()
-        {
-            dbFile = new List<object>();
-        }
     }
 
     /// <summary>
@@ -274,23 +246,11 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
         public AssignmentMetaSetData Assignment { get; set; }
     }
 
-    /// <summary>
-    /// Beschreibt für einen File-Datensatz die Werte, die gesetzt werden sollen. 
-    /// Hier sind alle Referenzen möglich, die Daten darf es also schon geben
-    /// </summary>
-    [DataContract( IsReference = true )]
-    public class FileDocumentMetaSetData : FileMetaSetData
-    {
-        // Hier kann man alle Referenzen setzen
-        [DataMember(IsRequired = false)]
-        public DocumentMetaSetData Document { get; set; }
-    }
 
     /// <summary>
     /// Beschreibt für einen Notification-Datensatz die Werte, die gesetzt werden sollen
     /// </summary>
-    [DataContract( IsReference = true )]
-    public class NotificationMetaSetData
+    public partial class NotificationMetaSetData
     {
         /// <summary>
         /// Bei In-Insert-Operationen enthält dbNotification eine Kopie der Werte im Notification-Datensatz, 
@@ -310,8 +270,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
     /// Beschreibt für einen Product-Datensatz die Werte, die gesetzt werden sollen. 
     /// Hier sind alle Referenzen möglich, die Daten darf es also schon geben
     /// </summary>
-    [DataContract( IsReference = true )]
-    public class ProductMetaSetData
+    public partial class ProductMetaSetData
     {
         /// <summary>
         /// Bei In-Insert-Operationen enthält dbProduct eine Kopie der Werte im Product-Datensatz, 
@@ -335,8 +294,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
     /// Beschreibt für einen ProductCalculation-Datensatz die Werte, die gesetzt werden sollen. 
     /// Hier sind alle Referenzen möglich, die Daten darf es also schon geben
     /// </summary>
-    [DataContract( IsReference = true )]
-    public class ProductCalculationMetaSetData
+    public partial class ProductCalculationMetaSetData
     {
         /// <summary>
         /// Bei In-Insert-Operationen enthält dbProductCalculation eine Kopie der Werte im ProductCalculation-Datensatz, 
@@ -352,19 +310,13 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
         [DataMember(IsRequired = false)]
         public bool UseLocalId { get; set; }
 
-        public ProductCalculationMetaSetData()
-        {
-            dbProductCalculation = new List<object>();
-            Calculation = new CalculationMetaSetData();
-        }
     }
 
     /// <summary>
     /// Beschreibt für einen ProductDiscount-Datensatz die Werte, die gesetzt werden sollen. 
     /// Hier sind alle Referenzen möglich, die Daten darf es also schon geben
     /// </summary>
-    [DataContract( IsReference = true )]
-    public class ProductDiscountMetaSetData
+    public partial class ProductDiscountMetaSetData
     {
         /// <summary>
         /// Bei In-Insert-Operationen enthält dbProductDiscount eine Kopie der Werte im ProductDiscount-Datensatz, 
@@ -621,8 +573,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
         }
     }
 
-    [DataContract( IsReference = true )]
-    public class ColumnChooserUserView
+    public partial class ColumnChooserUserView
     {
         [DataMember]
         public int DocumentId { get; set; }
@@ -681,53 +632,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
         }
     }
 
-    [DataContract( IsReference = true )]
-    public class ColumnMapping
-    {
-        [DataMember]
-        public int MappingId { get; set; }
 
-        [DataMember]
-        public int GroupId { get; set; }
-
-        [DataMember]
-        public Group Group { get; set; }
-
-        [DataMember]
-        public string Name { get; set; }
-
-        [DataMember]
-        public ObjectContext Context { get; set; }
-
-        public ColumnMapping()
-        {
-            Context = new ObjectContext();
-        }
-    }
-
-    [DataContract( IsReference = true )]
-    public class ColumnMappingSource
-    {
-        [DataMember]
-        public int MappingSourceId { get; set; }
-
-        [DataMember]
-        public int MappingId { get; set; }
-
-        [DataMember]
-        public ColumnMapping Mapping { get; set; }
-
-        [DataMember]
-        public string Name { get; set; }
-
-        [DataMember]
-        public ObjectContext Context { get; set; }
-
-        public ColumnMappingSource()
-        {
-            Context = new ObjectContext();
-        }
-    }
 
     [DataContract( IsReference = true )]
     public class ColumnMappingField
@@ -771,8 +676,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
     /// <summary>
     /// Beschreibt für einen Document-Datensatz, welche Felder abgefragt werden sollen
     /// </summary>
-    [DataContract( IsReference = true )]
-    public class Document
+    public partial class Document
     {
         [DataMember]
         public int DocumentId { get; set; }
@@ -876,37 +780,12 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
         [DataMember]
         public ObjectContext Context { get; set; }
 
-        public Document()
-        {
-            Context = new ObjectContext();
-
-            AssignmentIds = new List<int>();
-            Assignments = new BindingList<DocumentAssignment>();
-
-            Calculations = new BindingList<Calculation>();
-            CalculationIds = new List<int>();
-
-            AddressIds = new List<int>();
-            Addresses = new BindingList<belravelAddress>();
-
-            PhaseIds = new List<int>();
-            Phases = new BindingList<belravelPhase>();
-
-            HistoryEntryIds = new List<int>();
-            HistoryEntries = new BindingList<belravelHistoryEntry>();
-
-            HeaderTexts = new BindingList<belravelText>();
-
-            LockHistoryIds = new List<int>();
-            LockHistory = new BindingList<DocumentLock>();
-        }
     }
 
     /// <summary>
     /// Beschreibt für einen Assignment-Datensatz, welche Felder abgefragt werden sollen
     /// </summary>
-    [DataContract(IsReference = true)]
-    public class Assignment
+    public partial class Assignment
     {
         [DataMember]
         public int AssignmentId { get; set; }

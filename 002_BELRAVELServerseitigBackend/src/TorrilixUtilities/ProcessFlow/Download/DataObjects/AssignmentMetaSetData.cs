@@ -2,16 +2,6 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow {
-    [DataContract(IsReference = true)]
-    public class AssignmentMetaSetData {
-
-        [DataMember]
-        public List<object> dbAssignment { get; set; }
-
-        public AssignmentMetaSetData() {
-            this.dbAssignment = new List<object>();
-        }       
-    }
 
     [DataContract(IsReference = true)]
     public class AssignmentTransactionMetaSetData {
@@ -27,12 +17,6 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow {
         }
     }
 
-    [DataContract(IsReference = true)]
-    public class AssignmentCalculationMetaSetData : AssignmentMetaSetData {
-
-        [DataMember]
-        public CalculationMetaSetData Calculation { get; set; }
-    }
 
     [DataContract(IsReference = true)]
     public class AssignmentDocumentMetaSetData : AssignmentMetaSetData {

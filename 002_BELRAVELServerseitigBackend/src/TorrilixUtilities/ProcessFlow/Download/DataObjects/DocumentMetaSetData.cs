@@ -4,22 +4,14 @@ using System.Runtime.Serialization;
 
 namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow {
     [DataContract(IsReference = true)]
-    public class DocumentMetaSetData {
+    public partial class DocumentMetaSetData {
 
-        [DataMember]
-        public List<object> dbDocument { get; set; }
 
-        [DataMember]
-        public WorkflowMetaSetData Workflow { get; set; }
 
         [DataMember]
         public belravelAddressMetaSetData Addresses { get; set; }
 
-        [DataMember]
-        public belravelTextMetaSetData HeaderTexts { get; set; }
 
-        [DataMember]
-        public belravelPhaseMetaSetData Phases { get; set; }
 
         [DataMember]
         public DocumentFlagMetaSetData Flags { get; set; }
@@ -27,14 +19,8 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow {
         [DataMember]
         public FileDocumentMetaSetData Files { get; set; }
 
-        [DataMember]
-        public belravelHistoryEntryMetaSetData HistoryEntries { get; set; }
 
-        [DataMember]
-        public CalculationMetaSetData Calculations { get; set; }
 
-        [DataMember]
-        public bool CheckIn { get; set; }
 
         public belravelPhaseMetaSetData AddPhases() {
             return AddPhases(null);
@@ -84,9 +70,6 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow {
             return Files;
         }
 
-        public DocumentMetaSetData() {
-            this.dbDocument = new List<object>();
-        }
 
     }
 

@@ -3,10 +3,8 @@ using System.Runtime.Serialization;
 
 namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow {
     [DataContract(IsReference = true)]
-    public class FileMetaSetData {
+    public partial class FileMetaSetData {
 
-        [DataMember]
-        public List<object> dbFile { get; set; }
 
         [DataMember]
         public bool WriteContent { get; set; }

@@ -3,21 +3,12 @@ using System.Runtime.Serialization;
 
 namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow {
     [DataContract(IsReference = true)]
-    public class ProductMetaSetData {
-        [DataMember]
-        public List<object> dbProduct { get; set; }
-        [DataMember]
-        public ProductCalculationMetaSetData ProductCalculations { get; set; }
-        [DataMember]
-        public ProductTextMetaSetData ProductTexts { get; set; }
+    public partial class ProductMetaSetData {
         [DataMember]
         public DocumentFlagRelationMetaSetData DocumentFlagRelations { get; set; }
         [DataMember]
         public bool IncludeChildProducts { get; set; }
 
-        public ProductMetaSetData() {
-            this.dbProduct = new List<object>();
-        }
     }
 
     [DataContract(IsReference = true)]
@@ -31,15 +22,9 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow {
     }
 
     [DataContract(IsReference = true)]
-    public class ProductCalculationMetaSetData {
-        [DataMember]
-        public List<object> dbProductCalculation { get; set; }
+    public partial class ProductCalculationMetaSetData {
         [DataMember]
         public bool ClearDiscounts { get; set; }
-        [DataMember]
-        public ProductDiscountMetaSetData Discounts { get; set; }
-        [DataMember]
-        public CalculationMetaSetData Calculation { get; private set; }
         [DataMember]
         public bool UseClientId { get; set; }
         [DataMember]
@@ -52,11 +37,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow {
     }
 
     [DataContract(IsReference = true)]
-    public class ProductDiscountMetaSetData {
-        [DataMember]
-        public List<object> dbProductDiscount { get; set; }
-        [DataMember]
-        public CalculationMetaSetData Calculation { get; private set; }
+    public partial class ProductDiscountMetaSetData {
         [DataMember]
         public bool UseClientId { get; set; }
         [DataMember]
@@ -64,29 +45,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow {
         [DataMember]
         public bool CorrectOrderNo { get; set; }
 
-        public ProductDiscountMetaSetData() {
-            this.dbProductDiscount = new List<object>();
-            this.Calculation = new CalculationMetaSetData();
-        }
     }
 
-    [DataContract(IsReference = true)]
-    public class ProductAssignmentNameMetaSetData {
-        [DataMember]
-        public List<object> dbProductAssignmentName { get; set; }
 
-        public ProductAssignmentNameMetaSetData() {
-            this.dbProductAssignmentName = new List<object>();
-        }
-    }
-
-    [DataContract(IsReference = true)]
-    public class ProductTextMetaSetData {
-        [DataMember]
-        public List<object> dbProductText { get; set; }
-
-        public ProductTextMetaSetData() {
-            this.dbProductText = new List<object>();
-        }
-    }
 }
