@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using Torrilix.Utilities.BRITETEC.BELRAVEL;
-using Torrilix.Utilities.BRITETEC.BELRAVEL.Vcch;
 using Torrilix.Utilities.Helper;
 
 namespace Torrilix.Utilities.OEX

@@ -7,15 +7,11 @@ using System.Runtime.InteropServices;
 using System.Xml;
 using Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow;
 using Torrilix.Utilities.Xml;
-using Torrilix.Utilities.DataAccess.sqlLiteClass;
 using NLog;
 using Torrilix.Utilities.Helper;
 using System.Collections.Generic;
-using Torrilix.Utilities.ExceptionHandler;
 using EAICOM;
 using OBKServer;
-using torrilix.utilities.WebContainer;
-using Torrilix.Utilities.DataAccess;
 
 namespace Torrilix.Utilities.BRITETEC.BELRAVEL
 {
@@ -769,7 +765,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
             Array belravelAddressTypNames = Enum.GetValues(typeof(belravelAddressTypes));
             foreach (belravelAddressTypes addressType in belravelAddressTypNames)
             {
-                if (addressType != belravelAddressTypes.NONE)
+                if (addressType != belravelAddressTypes.None)
                 {
                     belravelAddress address = Document.Head.AddressData.Addresses.Where<belravelAddress>(a=>a.Type == addressType).FirstOrDefault<belravelAddress>();
                     if (address == null)
@@ -812,7 +808,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                         Array belravelContactTypNames = Enum.GetValues(typeof(belravelContactTypes));
                         foreach (belravelContactTypes contactType in belravelContactTypNames)
                         {
-                            if (contactType != belravelContactTypes.NONE)
+                            if (contactType != belravelContactTypes.None)
                             {
                                 belravelContact contact = address.Contacts.Where<belravelContact>(a => a.Type == contactType).FirstOrDefault<belravelContact>();
                                 if (contact == null)
@@ -833,7 +829,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                                     Array belravelComTypNames = Enum.GetValues(typeof(belravelComTypes));
                                     foreach (belravelComTypes Communication in belravelComTypNames)
                                     {
-                                        if (Communication != belravelComTypes.NONE)
+                                        if (Communication != belravelComTypes.None)
                                         {
                                             belravelCommunication ContactDetails = contact.Communications.Where<belravelCommunication>(a => a.Type == Communication).FirstOrDefault<belravelCommunication>();
                                             if (ContactDetails == null)

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Web;
 using System.Runtime.Serialization;
 
-using Torrilix.Utilities.BRITETEC.DB;
-using Torrilix.Database.Utilities.GenericFunctions;
 
 namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
 {

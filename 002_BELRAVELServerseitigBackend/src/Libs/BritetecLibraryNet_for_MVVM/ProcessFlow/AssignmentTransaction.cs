@@ -61,7 +61,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
         public string Name { get; set; }
 
         [DataMember]
-        public BindingList<Torrilix.Utilities.BRITETEC.File> Files { get; set; }
+        public BindingList<File> Files { get; set; }
 
         [DataMember]
         public ObjectContext Context { get; set; }
@@ -72,7 +72,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
             this.Context = new ObjectContext();
             Classifications = new BindingList<AssignmentClassifications>();
             Assignments = new BindingList<Assignment>();
-            Files = new BindingList<Torrilix.Utilities.BRITETEC.File>();
+            Files = new BindingList<File>();
         }
         #endregion
     }

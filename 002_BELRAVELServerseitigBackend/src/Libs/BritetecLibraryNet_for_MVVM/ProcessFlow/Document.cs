@@ -64,7 +64,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
         public BindingList<DocumentFlag> Flags { get; set; }
 
         [DataMember]
-        public BindingList<Torrilix.Utilities.BRITETEC.File> Files { get; set; }
+        public BindingList<File> Files { get; set; }
 
         #endregion
 
@@ -86,7 +86,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
             HistoryEntryIds = new List<int>();
             HistoryEntries = new BindingList<belravelHistoryEntry>();
             HeaderTexts = new BindingList<belravelText>();
-            Files = new BindingList<Torrilix.Utilities.BRITETEC.File>();
+            Files = new BindingList<File>();
         }
         #endregion
     }

@@ -10,7 +10,7 @@ using System.IO;
 using Torrilix.Utilities.Xml;
 using EAICOM;
 using System.Globalization;
-using static Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow;
+using Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow;
 
 namespace Torrilix.Utilities.OEX
 {

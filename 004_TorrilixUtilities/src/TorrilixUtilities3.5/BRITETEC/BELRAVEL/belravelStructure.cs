@@ -613,7 +613,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
             {
                 belravelHeaderDiscountData HeaderDiscountData = Document.Head.HeaderDiscountData;
 
-                Calculation HeaderCalc = (Calculation)((Basket)BELRAVEL.BasketModule.CurrentBasketView.Basket).GetCalculation(true);
+                EAICOM.Calculation HeaderCalc = (EAICOM.Calculation)((Basket)BELRAVEL.BasketModule.CurrentBasketView.Basket).GetCalculation(true);
                 int numDiscount = HeaderCalc.GetNumDiscounts(DiscountType.Discount);
                 int numUpCharge = HeaderCalc.GetNumDiscounts(DiscountType.UpCharge);
                 DiscountType type;
@@ -644,7 +644,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
             return Document;
         }
 
-        private static belravelHeaderDiscount ReadHeaderDiscount(Calculation HeaderCalc, DiscountType type, int index)
+        private static belravelHeaderDiscount ReadHeaderDiscount(EAICOM.Calculation HeaderCalc, DiscountType type, int index)
         {
             object Calc = HeaderCalc.GetDiscount(type, index);
             decimal Percentage = (decimal)((object[])((object[])((object[])Calc)[2])[1])[0];
@@ -701,7 +701,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
              return null;
         }
 
-        private static void WriteHeaderDiscount(belravelHeaderDiscount belravelDiscount, Calculation HeaderCalc, DiscountType type, int index)
+        private static void WriteHeaderDiscount(belravelHeaderDiscount belravelDiscount, EAICOM.Calculation HeaderCalc, DiscountType type, int index)
         {
             object Calc = HeaderCalc.GetDiscount(type, index);
             decimal Percentage = (decimal)((object[])((object[])((object[])Calc)[2])[1])[0];
@@ -779,7 +779,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
 
             foreach (belravelAddressTypes addressType in Enum.GetValues(typeof(belravelAddressTypes)))
             {
-                if (addressType != belravelAddressTypes.Undefined)
+                if (addressType != belravelAddressTypes.None)
                 {
                     belravelAddress address = Document.Head.AddressData.Addresses
                         .Where(a => a.Type == addressType)
@@ -819,7 +819,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
 
                         foreach (belravelContactTypes contactType in Enum.GetValues(typeof(belravelContactTypes)))
                         {
-                            if (contactType != belravelContactTypes.Undefined)
+                            if (contactType != belravelContactTypes.None)
                             {
                                 belravelContact contact = address.Contacts
                                     .Where(a => a.Type == contactType)
@@ -850,7 +850,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
 
                                     foreach (belravelComTypes Communication in Enum.GetValues(typeof(belravelComTypes)))
                                     {
-                                        if (Communication != belravelComTypes.Undefined)
+                                        if (Communication != belravelComTypes.None)
                                         {
                                             belravelCommunication com = contact.Communications.Where(a => a.Type == Communication)
                                                 .FirstOrDefault();
