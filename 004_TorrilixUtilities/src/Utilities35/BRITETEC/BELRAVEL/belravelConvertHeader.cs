@@ -16,7 +16,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
         public static bool IsNewHeader(string HeaderXml)
         {
             XMLHandler xml = new XMLHandler(HeaderXml);
-            if (xml.GetRoot().Name.Equals("belravelDocument"))
+            if (xml.GetRoot().ChildNodes[1].Name.Equals("belravelDocument"))
                 return true;
             else
                 return false;
