@@ -39,7 +39,7 @@ namespace pelroLio
 
         public static String Folder
         {
-            get { return new FileInfo(System.Reflection.Assembly.GetExecutingAssembly().CodeBase.Replace("file:///", "")).DirectoryName + Path.DirectorySeparatorChar; }
+            get { return new FileInfo(new Uri(System.Reflection.Assembly.GetExecutingAssembly().CodeBase).LocalPath).DirectoryName + Path.DirectorySeparatorChar; }
         }
 
         public override void Initialize(Application ApplicationBELRAVEL)

@@ -112,6 +112,7 @@ namespace Torrilix.Utilities.OEX
             if (tempNode != null)
             {
                 omsApplication.ProjectManager.CurrentProject.ProjectSettings.ProjectNumber = tempNode.InnerText;
+                head.Project.ProjectNumber = tempNode.InnerText;
             }
 
             if (InAdvancedMode)
