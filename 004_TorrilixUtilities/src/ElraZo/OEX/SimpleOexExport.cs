@@ -324,7 +324,7 @@ namespace Torrilix.Utilities.OEX
                 //Communication types
                 foreach (BRITETEC.BELRAVEL.belravelCommunication communication in contact.Communications)
                 {
-                    AddCommunicationType(nodeContact, Enum.GetName(typeof(BRITETEC.BELRAVEL.belravelContactTypes), communication.Type), communication.Value);
+                    AddCommunicationType(nodeContact, Enum.GetName(typeof(BRITETEC.BELRAVEL.belravelComTypes), communication.Type), communication.Value);
 
                 }
             }

@@ -285,7 +285,7 @@ namespace Torrilix.Utilities.OEX
                 if (!contact.Lastname.Equals(""))
                     XmlDocumentExtended.CreateChildNode(nodeNewContact, "vLastName", contact.Lastname);
                 foreach (belravelCommunication communication in contact.Communications)
-                    this.AddCommunicationType(nodeNewContact, Enum.GetName(typeof(belravelContactTypes), (object)communication.Type), communication.Value);
+                    this.AddCommunicationType(nodeNewContact, Enum.GetName(typeof(belravelComTypes), (object)communication.Type), communication.Value);
             }
             return nodeAddress;
         }
