@@ -38,15 +38,16 @@ namespace Devart.Data.SQLite
             return inner.GetName(i);
         }
 
+        // A NULL value comes back as null (Mono's GetString throws); the callers test the result for null.
         public string GetString(int i)
         {
-            return inner.GetString(i);
+            return inner.IsDBNull(i) ? null : inner.GetString(i);
         }
 
         // Column names are matched case-insensitively, as Devart does.
         public string GetString(string name)
         {
-            return inner.GetString(inner.GetOrdinal(name));
+            return GetString(inner.GetOrdinal(name));
         }
 
         public int GetInt32(int i)

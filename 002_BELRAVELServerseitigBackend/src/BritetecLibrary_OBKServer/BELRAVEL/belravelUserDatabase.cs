@@ -1088,7 +1088,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                     // DB-Version 1.2 gibt es nicht aufgrund von falscher Versionierung
 
                     // backup-tabelle anlegen und kontakte umkopieren
-                    sql1 = "CREATE TABLE [C_backup] (\n" +
+                    sql1 = "PRAGMA foreign_keys = OFF;\nCREATE TABLE [C_backup] (\n" +
                         "[ContactID] INTEGER  NOT NULL PRIMARY KEY AUTOINCREMENT,\n" +
                         "[AddressID] INTEGER  NOT NULL REFERENCES Addresses(AddressID) ON UPDATE CASCADE ON DELETE CASCADE,\n" +
                         "[Type] NVARCHAR(2)  NOT NULL,\n" +
@@ -1100,7 +1100,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                         "[PrintTitle] NVARCHAR(50) DEFAULT '');\n" +
                         "INSERT INTO [c_backup] SELECT * FROM [contacts];\n" +
                         "DROP TABLE [contacts];" +
-                        "ALTER TABLE C_backup RENAME TO [contacts];";
+                        "ALTER TABLE C_backup RENAME TO [contacts];PRAGMA foreign_keys = ON;";
                     SQLiteCommand cmdsql1 = new SQLiteCommand(sql1, dbConnection);
                     cmdsql1.ExecuteNonQuery();
                 }

@@ -1629,7 +1629,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
             {
                 // Value und Type abfangen
                 int indexOfAvailabilityValueSeperator = strValue.IndexOf('|');
-                string strType = strValue.Substring(0, indexOfAvailabilityValueSeperator + 1);
+                string strType = strValue.Substring(0, indexOfAvailabilityValueSeperator + 1).TrimEnd('|');
                 string strTypeObj = "";
                 string strValueConverted = strValue.Remove(0, indexOfAvailabilityValueSeperator + 1);
 
@@ -1637,7 +1637,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                 {
                     int pos = strType.IndexOf('=');
                     strTypeObj = strType.Remove(0, pos + 1);
-                    strType = strType.Substring(pos + 1);
+                    strType = strType.Substring(0, pos);
                 }
 
                 switch (strType)

@@ -38,8 +38,9 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                 newBELRAVEL.Head.VendorCommunicationData.DeliveryDate = oldBELRAVEL.Project.DeliveryDate > DateTime.MinValue ? oldBELRAVEL.Project.DeliveryDate.Year + "-" + Calendar.GetWeekNumber(oldBELRAVEL.Project.DeliveryDate) : "";
                 newBELRAVEL.Head.VendorCommunicationData.OrderNumber = oldBELRAVEL.Project.OrderNumber;
                 newBELRAVEL.Head.VendorCommunicationData.DocumentType = oldBELRAVEL.Project.DocumentType;
-                foreach (Torrilix.Utilities.BRITETEC.BELRAVELCompatibility.Address adr in oldBELRAVEL.Addresses)
+                for (int i = 0; i < oldBELRAVEL.Addresses.Count; i++)
                 {
+                    Torrilix.Utilities.BRITETEC.BELRAVELCompatibility.Address adr = oldBELRAVEL.Addresses[i];
                     belravelAddressTypes adrType;
                     switch (adr.Type)
                     {
