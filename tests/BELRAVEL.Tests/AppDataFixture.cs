@@ -8,7 +8,7 @@ namespace BELRAVEL.Tests
     /// Points the user's application-data folder (XDG_CONFIG_HOME under Mono) at a fresh temporary folder,
     /// so that the user database, the plug-in communication file and the legacy address database of the tests stay apart from the user's.
     /// </summary>
-    public class AppDataFixture
+    public class AppDataFixture : IDisposable
     {
         public AppDataFixture()
         {
@@ -18,6 +18,11 @@ namespace BELRAVEL.Tests
         }
 
         public string Folder { get; }
+
+        public void Dispose()
+        {
+            Directory.Delete(Path.GetDirectoryName(Folder), true);
+        }
     }
 
     [CollectionDefinition("AppData")]
