@@ -420,6 +420,7 @@ namespace Torrilix.Utilities.OEX
                     aItem = (ArticleItem4)vDoc.GetItem(ireturn);
                     UAitem = (UserArticleItem2)aItem;
                     ArticleCalculation4 calculation = (ArticleCalculation4)aItem.GetCalculation(false);
+                    calculation.Quantity = dblQnty;
                     if (ReadPrices)
                     {
                         if (OGRO.HasValue) calculation.SetSingleGrossPurchasePrice((object)OGRO);
