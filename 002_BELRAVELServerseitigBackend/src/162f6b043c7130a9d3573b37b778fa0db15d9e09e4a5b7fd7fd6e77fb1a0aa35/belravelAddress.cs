@@ -1021,6 +1021,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
             this.PostalCodePOBox = Address.PostalCodePOBox;
             this.POBox = Address.POBox;
             this.CountryCode = Address.CountryCode;
+            this.Country = Address.Country;
             this.DatabaseID = Address.DatabaseID;
             this.CreatedOn = Address.CreatedOn;
             this.ModifiedOn = Address.ModifiedOn;

@@ -31,7 +31,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
     {
       XmlNode _xmlNodeRoot = this.GetRootNode();
       XmlNamespaceManager _xmlNamespaceManager = new XmlNamespaceManager(_xmlNodeRoot.OwnerDocument.NameTable);
-      XmlNode _xmlNodeInstance = _xmlNodeRoot.SelectSingleNode("/communication/instance[@id=" + this.InstanceId + "]", _xmlNamespaceManager);
+      XmlNode _xmlNodeInstance = _xmlNodeRoot.SelectSingleNode("/communication/instance[@id=\"" + this.InstanceId + "\"]", _xmlNamespaceManager);
 
       if (_xmlNodeInstance == null)
       {

@@ -68,7 +68,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
       if (doc == null)
       {
         doc = new XmlDocument();
-        doc.Load(DatabasePath);
+        doc.LoadXml(File.ReadAllText(DatabasePath));
         root = doc.GetChildNode("communication");
       }
       return root;
