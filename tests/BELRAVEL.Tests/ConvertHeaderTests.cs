@@ -1,7 +1,11 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Xml;
 using Torrilix.Utilities.BRITETEC.BELRAVEL;
 using Torrilix.Utilities.BRITETEC.BELRAVELCompatibility;
+using Torrilix.Utilities.OEX;
 using Xunit;
 using OldAddress = Torrilix.Utilities.BRITETEC.BELRAVELCompatibility.Address;
 using OldCommunication = Torrilix.Utilities.BRITETEC.BELRAVELCompatibility.Communication;
@@ -40,7 +44,7 @@ namespace BELRAVEL.Tests
             var header = new BELRAVEL_Header();
             header.Project.OrderNumber = "B-7";
             header.Project.DocumentType = "ORD";
-            header.Project.DeliveryDate = new DateTime(2024, 2, 14);
+            header.Project.DeliveryDate = new DateTime(2025, 2, 12);                                 // week 7
             header.Addresses.Add(Address("SO", "Huber", "TEL", "+43 1 234", "EMA", "eva@example.com"));
             header.Addresses.Add(Address("SH", "Gruber"));
             OBKServer.Application app = ProjectWithOldHeader(header);
@@ -50,10 +54,11 @@ namespace BELRAVEL.Tests
             Assert.True(belravelConvertHeader.IsOldHeader(stored));
             Assert.False(belravelConvertHeader.IsNewHeader(stored));
 
-            belravelHead head = belravelConvertHeader.UpdateHeader(app).Head;
+            belravelDocument converted = belravelConvertHeader.UpdateHeader(app);
+            belravelHead head = converted.Head;
 
             Assert.Equal(("P-1", "Neubau"), (head.Project.ProjectNumber, head.Project.ProjectName));
-            Assert.Equal(new[] { "2024-7", "B-7", "ORD" },
+            Assert.Equal(new[] { "2025-07", "B-7", "ORD" },
                 new[] { head.VendorCommunicationData.DeliveryDate, head.VendorCommunicationData.OrderNumber, head.VendorCommunicationData.DocumentType });
             Assert.Equal(new[]
             {
@@ -61,6 +66,13 @@ namespace BELRAVEL.Tests
                 "SO|K-SO|Name SO|Gasse|3|1010|Wien|at|SU:Frau Eva Huber:TEL=+43 1 234;EMA=eva@example.com",
                 "SH|K-SH|Name SH|Gasse|3|1010|Wien|at|SU:Frau Eva Gruber:"
             }, head.AddressData.Addresses.Select(Describe));
+
+            string file = Path.GetTempFileName();
+            Assert.True(new SimpleOexExport(app).SaveDocument(converted, file, new List<string> { "de" }));
+            var oex = new XmlDocument();
+            oex.Load(file);
+            File.Delete(file);
+            Assert.Equal("202507", oex.SelectSingleNode("//hdrDateTime[vDateTimeType='CDR']/vDateValue").InnerText);
         }
 
         [Fact]

@@ -60,7 +60,10 @@ namespace BELRAVEL.Tests
             belravelContact contact = address.AddContact(belravelContactTypes.SC);
             contact.Firstname = "Jörg";
             contact.Lastname = "Weiß";
+            contact.PrintTitle = "Ihr Berater";
             contact.AddCommunication(belravelComTypes.EMA, "joerg@example.com");
+            belravelAddress shipping = doc.Head.AddressData.AddAddress(belravelAddressTypes.SH);
+            shipping.AddContact(belravelContactTypes.SU).PrintTitle = "Lager";
 
             string stored = belravelStructure.Write(doc, app);
 
@@ -77,7 +80,10 @@ namespace BELRAVEL.Tests
                 new[] { head.VendorCommunicationData.OrderNumber, head.VendorCommunicationData.DeliveryDate, head.VendorCommunicationData.DocumentType });
             belravelVendorCommunication vc = Assert.Single(head.VendorCommunicationData.VendorCommunications);
             Assert.Equal(("ALNORA", belravelAddressTypes.SH), (vc.Vendor, vc.AddressType));
-            belravelAddress a = Assert.Single(head.AddressData.Addresses);
+            Assert.Equal(new[] { address.AddressHashID, shipping.AddressHashID }, head.AddressData.Addresses.Select(x => x.AddressHashID));
+            Assert.Equal(new[] { contact.ContactHashID, shipping.Contacts[0].ContactHashID }, head.AddressData.Addresses.Select(x => x.Contacts[0].ContactHashID));
+            Assert.Equal(new[] { "Ihr Berater", "Lager" }, head.AddressData.Addresses.Select(x => x.Contacts[0].PrintTitle));
+            belravelAddress a = head.AddressData.Addresses[0];
             Assert.Equal(new object[] { belravelAddressTypes.SO, "K-1", "Möbel Müller", "Hauptstraße", "Wien", "AT", "A-55" },
                 new object[] { a.Type, a.AddressNumber, a.Name1, a.Street, a.Location, a.CountryCode, a.SpecialAddressNumbers["ALNORA"] });
             belravelContact c = Assert.Single(a.Contacts);
@@ -85,6 +91,14 @@ namespace BELRAVEL.Tests
                 new object[] { c.Type, c.Firstname, c.Lastname });
             belravelCommunication com = Assert.Single(c.Communications);
             Assert.Equal((belravelComTypes.EMA, "joerg@example.com"), (com.Type, com.Value));
+
+            belravelDocument changed = belravelStructure.Read(app);
+            changed.Head.Project.ValidUntil = new DateTime(2025, 9, 30);
+            foreach (belravelHistoryEntry change in belravelStructure.WriteHistory(changed))
+                changed.Head.HistoryData.AddHistoryEntry(change);
+            belravelStructure.Write(changed, app);
+            belravelHistoryEntry e = belravelStructure.Read(app).Head.HistoryData.HistoryEntries.Single(h => h.TargetElementString == "ValidUntil");
+            Assert.Equal(new object[] { new DateTime(2025, 6, 30), new DateTime(2025, 9, 30) }, new[] { e.OldValue, e.NewValue });
         }
 
         [Fact]

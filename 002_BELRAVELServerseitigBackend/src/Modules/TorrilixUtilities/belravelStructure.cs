@@ -353,7 +353,8 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                                     Type = ContactType,
                                     Title = ContactNode.GetChildNodeValue("Title"),
                                     Firstname = ContactNode.GetChildNodeValue("Firstname"),
-                                    Lastname = ContactNode.GetChildNodeValue("Lastname")
+                                    Lastname = ContactNode.GetChildNodeValue("Lastname"),
+                                    PrintTitle = ContactNode.GetChildNodeValue("PrintTitle")
                                 };
 
                                 // Kontaktdaten abrufen
@@ -929,6 +930,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                     XmlNode xmlAddress = Addresses.CreateChildNode("Address");
                     xmlAddress.CreateChildNode("AddressType", Enum.GetName(typeof(belravelAddressTypes), Address.Type));
                     xmlAddress.CreateChildNode("AddressNumber", Address.AddressNumber);
+                    xmlAddress.SetAttribute("HashID", Address.AddressHashID);
 
                     foreach(var SpecialAddressNumber in Address.SpecialAddressNumbers)
                     {
@@ -971,6 +973,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                         {
                             XmlNode xmlContact = xmlAddress.CreateChildNode("Contact");
                             xmlContact.CreateChildNode("ContactType", Enum.GetName(typeof(belravelContactTypes), Contact.Type));
+                            xmlContact.SetAttribute("HashID", Contact.ContactHashID);
                             xmlContact.CreateChildNode("Title", Contact.Title);
                             xmlContact.CreateChildNode("Firstname", Contact.Firstname);
                             xmlContact.CreateChildNode("Lastname", Contact.Lastname);
@@ -1576,6 +1579,8 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                 switch (objValue.GetType().Name.ToLower())
                 {
                     case "datetime":
+                        strValue = ((DateTime)objValue).ToUniversalTime().ToString(CultureInfo.InvariantCulture);
+                        strType = "dt";
                         break;
                     case "integer":
                     case "int32":

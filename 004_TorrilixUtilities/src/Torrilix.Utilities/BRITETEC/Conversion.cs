@@ -8,7 +8,7 @@ namespace Torrilix.Utilities.BRITETEC
     public static class Conversion
     {
         /// <summary>
-        /// Liefert den Montag der Kalenderwoche (ISO 8601) zu "Jahr-Woche", z. B. "2024-7"; Umkehrung von Calendar.GetWeekNumber.
+        /// Liefert den Montag der Kalenderwoche (ISO 8601) zu "Jahr-Woche", z. B. "2024-07"; Umkehrung von Calendar.GetWeekNumber.
         /// Das Jahr ist das Kalenderjahr des Datums, nicht das Jahr der Woche: "Jahr-53" in einem Jahr ohne Woche 53 ist die Woche 53 des Vorjahres
         /// (1.-3. Januar); "Jahr-1" ist immer die erste Woche des Jahres und "Jahr-52" die im Dezember.
         /// </summary>
@@ -18,7 +18,7 @@ namespace Torrilix.Utilities.BRITETEC
             int year = Convert.ToInt32(parts[0]);
             int week = Convert.ToInt32(parts[1]);
 
-            if (week == 53 && Calendar.GetWeekNumber(new DateTime(year, 12, 28)) != 53)
+            if (week == 53 && Calendar.GetWeekNumber(new DateTime(year, 12, 28)) != "53")
             {
                 year--;
             }
