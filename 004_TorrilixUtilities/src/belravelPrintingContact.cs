@@ -36,6 +36,9 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
             {
                 Context = this.Context.Clone(),
                 ContactTypeDescription = this.ContactTypeDescription,
+                ContactType = this.ContactType,
+                ProcessFlowContactId = this.ProcessFlowContactId,
+                ProcessFlowContact = this.ProcessFlowContact,
             };
         }
         #endregion

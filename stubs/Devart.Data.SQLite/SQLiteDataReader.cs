@@ -38,6 +38,11 @@ namespace Devart.Data.SQLite
             return inner.GetName(i);
         }
 
+        public bool IsDBNull(int i)
+        {
+            return inner.IsDBNull(i);
+        }
+
         // A NULL value comes back as null (Mono's GetString throws); the callers test the result for null.
         public string GetString(int i)
         {

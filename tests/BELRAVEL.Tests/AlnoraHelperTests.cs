@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Xml;
 using Torrilix.Utilities.OEX;
 using Xunit;
 
@@ -53,6 +55,8 @@ namespace BELRAVEL.Tests
 
             Assert.Equal("ART-1-R120", result);
             Assert.Equal(2, count);
+            // the price list is closed again: it can be opened for writing alone
+            new FileStream(PriceList, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
         }
 
         // Every option of a line must be set (as OPTION.VALUE or CLASS.OPTION.VALUE); lines of other articles and lines
@@ -82,6 +86,34 @@ namespace BELRAVEL.Tests
             WritePriceList("ART-1;x;x;COLOR.RED;x;ART-1-RED");
             Assert.Equal("DEFAULT", AlnoraHelper.GetConfigurationArticleNo("ART-1", "DEFAULT", configuration, out int withoutFit));
             Assert.Equal(0, withoutFit);
+        }
+
+        // The export writes the configurations that the price list line names into the PRIN text, the others once each
+        // into the ADDI text; prices, values and rates of zero are written as 0.
+        [Fact]
+        public void ExportSplitsTheConfigurationTextsAtThePriceListLine()
+        {
+            WritePriceList("ART-1;x;x;COLOR.RED;x;ART-1-R");
+            var article = new SimpleArticle { BaseArticleNumber = "ART-1", Currency = "EUR" };
+            foreach (string[] option in new[] { new[] { "COLOR", "RED", "rot" }, new[] { "WIDTH", "120", "120 cm" } })
+            {
+                SimpleArticleConfiguration configuration = Config("C", option[0], option[1]);
+                configuration.LanguageTexts.Add(new SimpleArticleConfigurationText { LanguageIso = "de", OptionText = option[0], ValueText = option[2] });
+                article.Configurations.Add(configuration);
+            }
+            article.Texts.Add(new SimpleArticleText { LanguageIso = "de", Type = "ARTS", Text = "Sofa" });
+            article.Discounts.Add(new SimpleArticleDiscount { Text = "Aktion" });
+            var oex = new XmlDocument();
+
+            XmlNode item = new SimpleOexExport(null).AddDocItem(oex.AppendChild(oex.CreateElement("oexDocument")), article);
+
+            string[] Values(string xpath) => item.SelectNodes(xpath).Cast<XmlNode>().Select(n => n.InnerText).ToArray();
+            Assert.Equal(new[] { "ART-1-R" }, Values("vConfigurationArticleNo"));
+            Assert.Equal(new[] { "Sofa", "rot" }, Values("itmText[vTextType='PRIN']/vTextContent"));
+            Assert.Equal(new[] { "120 120 cm", "" }, Values("itmText[vTextType='ADDI']/vTextContent"));
+            Assert.Equal(new[] { "SGRO", "DISI", "SNET", "TGRO", "TNET" }, Values("itmPricing/vConditionType"));
+            Assert.Equal(new[] { "0", "0", "0", "0", "0" }, Values("itmPricing/vConditionValue"));
+            Assert.Equal(new[] { "0" }, Values("itmPricing/vConditionRate"));
         }
     }
 }

@@ -26,9 +26,18 @@ namespace BELRAVEL.Tests
             contact.Lastname = "Muster";
             contact.AddCommunication(belravelComTypes.TEL, "0711 1");
             doc.Head.PhasesData.AddPhase().Name = "Phase 1";
-            doc.Head.HistoryData.AddHistoryEntry().Comment = "created";
+            belravelHistoryEntry entry = doc.Head.HistoryData.AddHistoryEntry();
+            entry.Comment = "created";
+            entry.TargetElementIdentifier = address.AddressHashID;
+            entry.ProcessFlowId = 5;
+            entry.ProcessFlowDocumentId = 6;
             doc.Head.VendorCommunicationData.AddVendorCommunication("V1", belravelAddressTypes.SH);
-            doc.Printing.PrintingHead.PrintingAddressData.AddPrintingAddress(belravelAddressTypes.SO);
+            belravelPrintingContact printingContact = doc.Printing.PrintingHead.PrintingAddressData.AddPrintingAddress(belravelAddressTypes.SO).AddPrintingContact(belravelContactTypes.SC);
+            printingContact.ProcessFlowContactId = 3;
+            printingContact.ProcessFlowContact = contact;
+            doc.Head.HeaderTextData.AddText().AddTextTranslation().Value = "Angebot";
+            doc.Head.HeaderDiscountData.AddHeaderDiscount().Name = "Projektrabatt";
+            doc.Head.Finance.Currency = "CHF";
 
             belravelDocument copy = doc.Clone();
 
@@ -48,9 +57,18 @@ namespace BELRAVEL.Tests
             Assert.Same(copiedContact, copiedCommunication.Parent);
             Assert.Equal("0711 1", copiedCommunication.Value);
             Assert.Equal("Phase 1", copy.Head.PhasesData.Phases.Single().Name);
-            Assert.Equal("created", copy.Head.HistoryData.HistoryEntries.Single().Comment);
+            belravelHistoryEntry copiedEntry = copy.Head.HistoryData.HistoryEntries.Single();
+            Assert.Equal(new object[] { "created", address.AddressHashID, 5, 6 },
+                new object[] { copiedEntry.Comment, copiedEntry.TargetElementIdentifier, copiedEntry.ProcessFlowId, copiedEntry.ProcessFlowDocumentId });
             Assert.Equal("V1", copy.Head.VendorCommunicationData.VendorCommunications.Single().Vendor);
-            Assert.Equal(belravelAddressTypes.SO, copy.Printing.PrintingHead.PrintingAddressData.PrintingAddresses.Single().AddressType);
+            belravelPrintingAddress copiedPrinting = copy.Printing.PrintingHead.PrintingAddressData.PrintingAddresses.Single();
+            belravelPrintingContact copiedPrintingContact = copiedPrinting.PrintingContacts.Single();
+            Assert.Equal(new object[] { belravelAddressTypes.SO, belravelContactTypes.SC, 3, contact },
+                new object[] { copiedPrinting.AddressType, copiedPrintingContact.ContactType, copiedPrintingContact.ProcessFlowContactId, copiedPrintingContact.ProcessFlowContact });
+            Assert.Equal("Angebot", copy.Head.HeaderTextData.Texts.Single().TextTranslations.Single().Value);
+            Assert.Same(copy.Head, copy.Head.HeaderTextData.Parent);
+            Assert.Equal("Projektrabatt", copy.Head.HeaderDiscountData.HeaderDiscounts.Single().Name);
+            Assert.Equal("CHF", copy.Head.Finance.Currency);
         }
 
         // Every tracked property of every model class: a change on an unchanged object raises its own event and
@@ -215,6 +233,10 @@ namespace BELRAVEL.Tests
             Assert.Matches(new Regex("^[0-9a-f]{40}$"), address.AddressHashID);
             Assert.Matches(new Regex("^[0-9a-f]{32}$"), new belravelContact().ContactHashID);
             Assert.Matches(new Regex("^[0-9a-f]{32}$"), new belravelPhase().PhaseHashID);
+            // created one after the other, within the clock's resolution, they still differ
+            Assert.Equal(100, Enumerable.Range(0, 100).Select(i => new belravelAddress().AddressHashID).Distinct().Count());
+            Assert.Equal(100, Enumerable.Range(0, 100).Select(i => new belravelContact().ContactHashID).Distinct().Count());
+            Assert.Equal(100, Enumerable.Range(0, 100).Select(i => new belravelPhase().PhaseHashID).Distinct().Count());
 
             var source = new belravelAddress(belravelAddressTypes.IN) { AddressNumber = "4711", Name1 = "Acme", Street = "Weg", CountryCode = "DE", Country = "Germany", Source = "DB" };
             source.AddContact(belravelContactTypes.SU);

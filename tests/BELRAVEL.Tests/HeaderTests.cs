@@ -168,7 +168,7 @@ namespace BELRAVEL.Tests
         }
 
         [Fact]
-        public void ReadTakesOnlyRelativeHeaderDiscountsAndUpchargesFromTheBasketCalculation()
+        public void ReadTakesHeaderDiscountsAndUpchargesFromTheBasketCalculation()
         {
             var app = NewApp();
             EAICOM.Calculation calculation = HeaderCalculation(app);
@@ -180,7 +180,7 @@ namespace BELRAVEL.Tests
                 if (percentage.HasValue) calculation.SetRelativeDiscount(type, index, percentage.Value);
                 if (amount.HasValue) calculation.SetSingleDiscount(type, index, amount.Value);
             }
-            Add(DiscountType.EAI_DISCOUNT_VALUE, "Pauschal", null, 50m);                                // absolute only: not read
+            Add(DiscountType.EAI_DISCOUNT_VALUE, "Pauschal", null, 50m);                                // absolute only
             Add(DiscountType.EAI_DISCOUNT_VALUE, "Projektrabatt", 5m, null);
             Add(DiscountType.EAI_DISCOUNT_CHARGE, "Fracht", 2m, 30m);
 
@@ -189,6 +189,7 @@ namespace BELRAVEL.Tests
 
             Assert.Equal(new[]
             {
+                "Pauschal|Discount|Absolute|NoneBecauseOfAbsoluteMethod|0|50|1|Header",
                 "Projektrabatt|Discount|Percentage|PositionGrossPriceTotal|5|0|2|Header",
                 "Fracht|Upcharge|Unknown|PositionGrossPriceTotal|2|30|1|Header"
             }, discounts);

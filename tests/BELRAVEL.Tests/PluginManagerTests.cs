@@ -70,6 +70,11 @@ namespace BELRAVEL.Tests
             Assert.Equal(new DateTime(2020, 5, 17), info.InstallDate);
             Assert.Contains(PluginManager.GetPluginInformation(), p => p.Name.Equals("belravelTestPlugin", StringComparison.OrdinalIgnoreCase)); // Mono lists key names in lower case
             Assert.Null(PluginManager.GetPluginInformation("notInstalled"));
+
+            // a manufacturer with no key at all has no plug-ins
+            PluginManager.Manufacturer = "belravelNoSuchManufacturer";
+            try { Assert.Empty(PluginManager.GetPluginInformation()); }
+            finally { PluginManager.Manufacturer = null; }
         }
 
         [Fact]

@@ -76,6 +76,39 @@ namespace BELRAVEL.Tests
             Assert.Equal(new[] { ImportKey }, import.Calls.Select(c => c.Key));
         }
 
+        // A client enumerates the connection points of an action and the connections of each as COM has it: S_OK (0) when
+        // all that were asked for are fetched, else S_FALSE (1), and the count written where the client asks for it.
+        [Fact]
+        public void J1_ConnectionPointsAndTheirConnectionsAreEnumerated()
+        {
+            Start("BELRAVEL", out Plugin plugin);
+            IAction action = plugin.GetAction(ImportKey);
+            var sink = new Sink();
+            Advise(action, sink);
+            IntPtr fetched = System.Runtime.InteropServices.Marshal.AllocHGlobal(sizeof(int));
+            try
+            {
+                ((IConnectionPointContainer)action).EnumConnectionPoints(out IEnumConnectionPoints points);
+                var point = new IConnectionPoint[2];
+                Assert.Equal(1, points.Next(2, point, fetched));
+                Assert.Equal(1, System.Runtime.InteropServices.Marshal.ReadInt32(fetched));
+                point[0].GetConnectionInterface(out Guid events);
+                Assert.Equal(typeof(IActionEvents).GUID, events);
+
+                point[0].EnumConnections(out IEnumConnections connections);
+                var data = new CONNECTDATA[1];
+                Assert.Equal(0, connections.Next(1, data, fetched));
+                Assert.Equal(1, System.Runtime.InteropServices.Marshal.ReadInt32(fetched));
+                Assert.Same(sink, data[0].pUnk);
+                Assert.Equal(1, connections.Next(1, data, fetched));
+                Assert.Equal(0, System.Runtime.InteropServices.Marshal.ReadInt32(fetched));
+            }
+            finally
+            {
+                System.Runtime.InteropServices.Marshal.FreeHGlobal(fetched);
+            }
+        }
+
         // ---------- J2 OEX import ----------
 
         [Fact]

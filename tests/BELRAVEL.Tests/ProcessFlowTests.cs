@@ -91,6 +91,41 @@ namespace BELRAVEL.Tests
             Assert.Equal("c.pdf", Assert.IsType<FileDocument>(RoundTrip<ProcessFlowFile>(new FileDocument { Filename = "c.pdf" })).Filename);
         }
 
+        // A worklist's assignment is one value, whether set through the subtype or through Worklist, and so it is serialized.
+        [Fact]
+        public void WorklistAssignmentIsOneValueThroughSubtypeAndBase()
+        {
+            var assignment = new AssignmentCalculation { CalculationId = 4 };
+            var calculationWorklist = new WorklistCalculation { Assignment = assignment };
+            var documentWorklist = new WorklistDocument();
+            var documentAssignment = new AssignmentDocument { DocumentId = 1 };
+            ((Worklist)documentWorklist).Assignment = documentAssignment;
+
+            WorklistCalculation read = RoundTrip(calculationWorklist);
+
+            Assert.Same(assignment, ((Worklist)calculationWorklist).Assignment);
+            Assert.Same(documentAssignment, documentWorklist.Assignment);
+            Assert.Same(read.Assignment, ((Worklist)read).Assignment);
+            Assert.Equal(4, read.Assignment.CalculationId);
+        }
+
+        // The Add methods of the meta data take the object given (a new one only without), and hang it on the document.
+        [Fact]
+        public void DocumentMetaSetDataAddsTheGivenParts()
+        {
+            var meta = new DocumentMetaSetData();
+            var phases = new belravelPhaseMetaSetData();
+            var addresses = new belravelAddressMetaSetData();
+            var history = new belravelHistoryEntryMetaSetData();
+            var files = new FileDocumentMetaSetData();
+
+            Assert.Equal(new object[] { phases, addresses, history, files },
+                new object[] { meta.AddPhases(phases), meta.AddAddresses(addresses), meta.AddHistoryEntries(history), meta.AddFiles(files) });
+            Assert.Equal(new object[] { phases, addresses, history, files }, new object[] { meta.Phases, meta.Addresses, meta.HistoryEntries, meta.Files });
+            Assert.All(new[] { phases.Document, addresses.Document, history.Document, files.Document }, d => Assert.Same(meta, d));
+            Assert.NotSame(phases, meta.AddPhases());
+        }
+
         // DocumentFlag and DocumentFlagRule keep IsReference: a flag shared by two products and referenced by its own rule,
         // and a rule listed by two flags, stay one object each.
         [Fact]

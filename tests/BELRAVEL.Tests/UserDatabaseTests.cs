@@ -144,18 +144,28 @@ namespace BELRAVEL.Tests
             db.Disconnect();
         }
 
+        internal static string LegacyPath
+        {
+            get { return Directory.GetParent(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData)).FullName + @"\VitraPlugin\address.db"; }
+        }
+
+        // An import that the user database refuses (here by a trigger) leaves the legacy database in place for the next start.
         [Fact]
         public void ImportsTheLegacyAddressDatabaseOnceAndRenamesIt()
         {
-            string legacy = Directory.GetParent(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData)).FullName + @"\VitraPlugin\address.db";
+            string legacy = LegacyPath;
+            FreshDatabase().Disconnect();
+            Sql(DatabasePath, "CREATE TRIGGER Refuse BEFORE INSERT ON Addresses BEGIN SELECT RAISE(ABORT, 'refused'); END;");
             Sql(legacy, "CREATE TABLE address (customernumber TEXT, company TEXT, city TEXT, contactlastname TEXT, phone TEXT, mobile TEXT, email TEXT);" +
                         "INSERT INTO address VALUES ('L-7', 'Alt AG', 'Bern', 'Huber', '+41 31 000', NULL, 'huber@example.org');");
 
             List<belravelAddress> addresses;
-            bool renamed;
+            bool renamed, keptWhenRefused;
             try
             {
-                FreshDatabase().Disconnect();
+                new belravelUserDatabase().Disconnect();
+                keptWhenRefused = File.Exists(legacy) && !File.Exists(legacy + ".old1");
+                Sql(DatabasePath, "DROP TRIGGER Refuse;");
                 belravelUserDatabase db = new belravelUserDatabase();
                 addresses = db.GetAllAddresses();
                 db.Disconnect();
@@ -173,6 +183,7 @@ namespace BELRAVEL.Tests
             Assert.Equal(belravelContactTypes.SU, contact.Type);
             Assert.Equal("Huber", contact.Lastname);
             Assert.Equal(new[] { "TEL +41 31 000", "EMA huber@example.org" }, contact.Communications.Select(c => c.Type + " " + c.Value));
+            Assert.True(keptWhenRefused);
             Assert.True(renamed);
         }
     }

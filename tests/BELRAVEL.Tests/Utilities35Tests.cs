@@ -43,6 +43,16 @@ namespace BELRAVEL.Tests
                 new object[] { a.Type, a.Name1, c.Type, c.Lastname, com.Type, com.Value });
             belravelPrintingContact printing = read.Printing.PrintingHead.PrintingAddressData.PrintingAddresses.Single().PrintingContacts.Single();
             Assert.Equal((belravelContactTypes.SU, "Lieferung an"), (printing.ContactType, printing.ContactTypeDescription));
+
+            // a header discount of a fixed amount is read; a changed valid-until date makes one history entry
+            var calculation = (EAICOM.Calculation)app.BasketModule.CurrentBasketView.Basket.GetCalculation(false);
+            calculation.InsertDiscount(EAICOM.DiscountType.Discount, 0);
+            calculation.SetSingleDiscount(EAICOM.DiscountType.Discount, 0, 50m);
+            belravelDocument withDiscount = Structure35.Read(app);
+            belravelHeaderDiscount discount = withDiscount.Head.HeaderDiscountData.HeaderDiscounts.Single();
+            Assert.Equal((Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow.DiscountMethods.Absolute, 50.0), (discount.Method, discount.ValueAbsolute));
+            withDiscount.Head.Project.ValidUntil = new DateTime(2025, 9, 30);
+            Assert.Single(Structure35.WriteHistory(withDiscount), h => h.TargetElementString == "ValidUntil");
         }
 
         [Fact]
@@ -73,6 +83,12 @@ namespace BELRAVEL.Tests
                     Value("docItem/vVendorArticleNo"), Value("docItem/vVendorID"), Value("docItem/vVendorSeries"),
                     Value("docItem/vOrderQuantity"), Value("docItem/itmPricing[vConditionType='SGRO']/vConditionValue")
                 });
+
+                // prices, values and rates of zero are written as 0
+                var free = new Torrilix.Utilities.OEX.SimpleArticle { BaseArticleNumber = "FREE", Currency = "EUR" };
+                free.Discounts.Add(new Torrilix.Utilities.OEX.SimpleArticleDiscount());
+                XmlNode item = new OexExport35(app).AddDocItem(oex.SelectSingleNode("/oexDocFrame/oexFile/oexDocument"), free);
+                Assert.Equal(new[] { "0" }, item.SelectNodes("itmPricing/vConditionValue | itmPricing/vConditionRate").Cast<XmlNode>().Select(n => n.InnerText).Distinct());
             }
             finally
             {
@@ -113,6 +129,27 @@ namespace BELRAVEL.Tests
             finally
             {
                 db.Disconnect();
+            }
+        }
+
+        // Legacy addresses that the user database refuses (here by a trigger) stay in the legacy database.
+        [Fact]
+        public void RefusedLegacyImportKeepsTheLegacyDatabase()
+        {
+            string legacy = UserDatabaseTests.LegacyPath;
+            new UserDatabase35().Disconnect();
+            UserDatabaseTests.Sql(UserDatabaseTests.DatabasePath, "CREATE TRIGGER Refuse BEFORE INSERT ON Addresses BEGIN SELECT RAISE(ABORT, 'refused'); END;");
+            UserDatabaseTests.Sql(legacy, "CREATE TABLE address (customernumber TEXT, company TEXT); INSERT INTO address VALUES ('L-8', 'Alt AG');");
+            try
+            {
+                new UserDatabase35().Disconnect();
+                Assert.True(File.Exists(legacy) && !File.Exists(legacy + ".old1"));
+            }
+            finally
+            {
+                UserDatabaseTests.Sql(UserDatabaseTests.DatabasePath, "DROP TRIGGER Refuse;");
+                File.Delete(legacy);
+                File.Delete(legacy + ".old1");
             }
         }
     }

@@ -935,7 +935,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
         {            
             CreatedOn = DateTime.Now;
             ModifiedOn = DateTime.Now;
-            AddressHashID = Encryption.GetHash(DateTime.Now.ToString("yyyyMMddHHmmssffff"), Encryption.HashType.SHA1);
+            AddressHashID = Encryption.GetHash(DateTime.Now.ToString("yyyyMMddHHmmssffff") + Guid.NewGuid(), Encryption.HashType.SHA1);
             Type = belravelAddressTypes.None;
             AddressNumber = "";
             Title = "";

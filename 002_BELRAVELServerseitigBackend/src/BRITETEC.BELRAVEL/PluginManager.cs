@@ -20,6 +20,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL {
             List<PluginInformation> PInfos = new List<PluginInformation>();
 
             RegistryKey rk = Registry.LocalMachine.OpenSubKey("Software\\" + PluginManager.Manufacturer + "\\BELRAVEL");
+            if (rk == null) return PInfos;
             foreach (string keyname in rk.GetSubKeyNames()) {
                 PInfos.Add(PluginManager.GetPluginInformation(keyname));
             }

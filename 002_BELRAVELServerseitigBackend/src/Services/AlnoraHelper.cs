@@ -15,16 +15,17 @@ namespace Torrilix.Utilities.OEX
                                                        List<SimpleArticleConfiguration> lstConfiguration,
                                                        out int prinPropertyCount) {
             if (File.Exists("C:\\EasternGraphics\\torrilix\\basics\\1\\price_list_article.csv")) {
-                var streamReader = new StreamReader("C:\\EasternGraphics\\torrilix\\basics\\1\\price_list_article.csv");
-                var lstLines = ReadCsvFile(streamReader, ";");
-                var lstReadLines = lstLines.Where(line => line[0].Equals(vVendorArticleNo))
-                    .Select(line => new { ConfigArticleString = line[3], ConfigArticleNo = line[5] });
-                foreach (var line in lstReadLines) {
-                    if (line == null) continue;
-                    var arrConfig = line.ConfigArticleString != null ? line.ConfigArticleString.Split('|') : new string[0];
-                    if (!arrConfig.Any(confId => !ConfigurationListContainsId(lstConfiguration, confId))) {
-                        prinPropertyCount = arrConfig.Count();
-                        return line.ConfigArticleNo;
+                using (var streamReader = new StreamReader("C:\\EasternGraphics\\torrilix\\basics\\1\\price_list_article.csv")) {
+                    var lstLines = ReadCsvFile(streamReader, ";");
+                    var lstReadLines = lstLines.Where(line => line[0].Equals(vVendorArticleNo))
+                        .Select(line => new { ConfigArticleString = line[3], ConfigArticleNo = line[5] });
+                    foreach (var line in lstReadLines) {
+                        if (line == null) continue;
+                        var arrConfig = line.ConfigArticleString != null ? line.ConfigArticleString.Split('|') : new string[0];
+                        if (!arrConfig.Any(confId => !ConfigurationListContainsId(lstConfiguration, confId))) {
+                            prinPropertyCount = arrConfig.Count();
+                            return line.ConfigArticleNo;
+                        }
                     }
                 }
             }

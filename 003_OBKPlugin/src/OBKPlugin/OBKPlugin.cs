@@ -173,7 +173,9 @@ namespace OBKPlugin
 
         public void EnumConnectionPoints(out System.Runtime.InteropServices.ComTypes.IEnumConnectionPoints ppEnum)
         {
-            ppEnum = (System.Runtime.InteropServices.ComTypes.IEnumConnectionPoints)mConnectionPoints.Values;
+            System.Runtime.InteropServices.ComTypes.IConnectionPoint[] connectionPoints = new System.Runtime.InteropServices.ComTypes.IConnectionPoint[mConnectionPoints.Count];
+            mConnectionPoints.Values.CopyTo(connectionPoints, 0);
+            ppEnum = new EnumConnectionPointsClass(connectionPoints, 0);
         }
 
         public void FindConnectionPoint(ref System.Guid riid, out System.Runtime.InteropServices.ComTypes.IConnectionPoint ppCP)
@@ -191,6 +193,62 @@ namespace OBKPlugin
         }
 
         #endregion
+
+        /**
+         * EnumConnectionPointsClass
+         * 
+         * This class implements the EnumConnectionPoints interface
+         * 
+         * 
+         */
+
+        internal class EnumConnectionPointsClass : System.Runtime.InteropServices.ComTypes.IEnumConnectionPoints
+        {
+            private int mPosition;
+            private System.Runtime.InteropServices.ComTypes.IConnectionPoint[] mConnectionPointList;
+
+            public EnumConnectionPointsClass(System.Runtime.InteropServices.ComTypes.IConnectionPoint[] pConnectionPointList, int pPosition)
+            {
+                mConnectionPointList = pConnectionPointList;
+                mPosition = pPosition;
+            }
+
+            #region IEnumConnectionPoints Members
+
+            public void Clone(out System.Runtime.InteropServices.ComTypes.IEnumConnectionPoints ppenum)
+            {
+                ppenum = new EnumConnectionPointsClass((System.Runtime.InteropServices.ComTypes.IConnectionPoint[])this.mConnectionPointList.Clone(), mPosition);
+            }
+
+            public int Next(int celt, System.Runtime.InteropServices.ComTypes.IConnectionPoint[] rgelt, IntPtr pceltFetched)
+            {
+                // as many as requested, or as many as are left
+                int Fetched = Math.Min(celt, mConnectionPointList.Length - mPosition);
+                Array.Copy(mConnectionPointList, mPosition, rgelt, 0, Fetched);
+                mPosition = mPosition + Fetched;
+
+                if (pceltFetched != IntPtr.Zero)
+                    Marshal.WriteInt32(pceltFetched, Fetched);
+                // S_OK if all requested were fetched, else S_FALSE
+                return (Fetched == celt) ? 0 : 1;
+            }
+
+            public void Reset()
+            {
+                mPosition = 0;
+            }
+
+            public int Skip(int celt)
+            {
+                // move at most to the end of the list; S_FALSE if that was short of celt
+                int NewPosition = Math.Min(mPosition + celt, mConnectionPointList.Length);
+                int Skipped = NewPosition - mPosition;
+                mPosition = NewPosition;
+                return (Skipped == celt) ? 0 : 1;
+            }
+
+            #endregion
+        }
     }
 
 
@@ -332,28 +390,34 @@ namespace OBKPlugin
             public int Next(int celt, System.Runtime.InteropServices.ComTypes.CONNECTDATA[] rgelt, IntPtr pceltFetched)
             {
                 int NewPosition = mPosition + celt;
+                int Fetched;
                 lock (mConnDataList)
                 {
                     if (NewPosition < mConnDataList.Length)
                     {
                         //we have enough items, set count to the number requested
-                        pceltFetched = (IntPtr)celt;
+                        Fetched = celt;
                     }
                     else
                     {
                         // we don't have enough items, set count to the number available
-                        pceltFetched = (IntPtr)(mConnDataList.Length - mPosition);
+                        Fetched = mConnDataList.Length - mPosition;
                     }
 
-                    for (int i = 0; i < (int)pceltFetched; i++)
+                    for (int i = 0; i < Fetched; i++)
                     {
                         rgelt[i] = mConnDataList[mPosition + i];
                     }
 
                     // Update the position in the enumerator
-                    this.mPosition = mPosition + (int)pceltFetched;
+                    this.mPosition = mPosition + Fetched;
 
-                    return ((int)pceltFetched == celt) ? 1 : 0;
+                    // hand the count to the caller, if it gave a place for it
+                    if (pceltFetched != IntPtr.Zero)
+                        Marshal.WriteInt32(pceltFetched, Fetched);
+
+                    // S_OK if all requested were fetched, else S_FALSE (as Skip)
+                    return (Fetched == celt) ? 0 : 1;
 
                 }
 
@@ -507,7 +571,7 @@ namespace OBKPlugin
             ec.Reset();
 
             System.Runtime.InteropServices.ComTypes.CONNECTDATA[] cd = new System.Runtime.InteropServices.ComTypes.CONNECTDATA[1];
-            while (ec.Next(1, cd, default(System.IntPtr)) > 0)
+            while (ec.Next(1, cd, default(System.IntPtr)) == 0)
             {
 
                 IActionEvents consumer = (IActionEvents)cd[0].pUnk;

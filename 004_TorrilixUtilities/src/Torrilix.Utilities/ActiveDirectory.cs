@@ -25,10 +25,12 @@ namespace Torrilix.Utilities
         public static Dictionary<string, string> GetUserProperties(string username, List<string> propertyNames)
         {
             string path = Environment.GetEnvironmentVariable("BELRAVEL_LDAP_PATH");
+            // Sonderzeichen des Filters (RFC 4515) im Namen maskieren
+            string filterName = username.Replace("\\", "\\5c").Replace("*", "\\2a").Replace("(", "\\28").Replace(")", "\\29").Replace("\0", "\\00");
 
             // sAMAccountName für Active Directory, uid für andere LDAP-Server (inetOrgPerson)
             using (DirectoryEntry root = string.IsNullOrEmpty(path) ? new DirectoryEntry() : new DirectoryEntry(path))
-            using (DirectorySearcher searcher = new DirectorySearcher(root, "(|(sAMAccountName=" + username + ")(uid=" + username + "))", propertyNames.ToArray()))
+            using (DirectorySearcher searcher = new DirectorySearcher(root, "(|(sAMAccountName=" + filterName + ")(uid=" + filterName + "))", propertyNames.ToArray()))
             {
                 SearchResult result = searcher.FindOne();
                 if (result == null)

@@ -51,8 +51,8 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
             //Merge old header-database into this one and delete it
             if (belravelOldHeaderDatabase.Exists())
             {
-                CreateAddresses(belravelOldHeaderDatabase.ReadAddresses());
-                belravelOldHeaderDatabase.Delete();
+                if (CreateAddresses(belravelOldHeaderDatabase.ReadAddresses()))
+                    belravelOldHeaderDatabase.Delete();
             }
 
         }
@@ -62,7 +62,8 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
         /// </summary>
         ~belravelUserDatabase()
         {
-            dbConnection.Close();
+            if (dbConnection != null)
+                dbConnection.Close();
         }
 
         /// <summary>

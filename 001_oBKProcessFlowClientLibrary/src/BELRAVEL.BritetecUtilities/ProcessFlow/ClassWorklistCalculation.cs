@@ -23,6 +23,6 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
         /// Handler des Gremium.
         /// </summary>
         [DataMember]
-        public AssignmentCalculation Assignment { get; set; }
+        public new AssignmentCalculation Assignment { get { return base.Assignment as AssignmentCalculation; } set { base.Assignment = value; } }
     }
 }

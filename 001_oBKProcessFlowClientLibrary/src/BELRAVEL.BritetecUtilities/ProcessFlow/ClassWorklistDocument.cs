@@ -23,6 +23,6 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
         /// Handler des Gremium.
         /// </summary>
         [DataMember]
-        public AssignmentDocument Assignment { get; set; }
+        public new AssignmentDocument Assignment { get { return base.Assignment as AssignmentDocument; } set { base.Assignment = value; } }
     }
 }

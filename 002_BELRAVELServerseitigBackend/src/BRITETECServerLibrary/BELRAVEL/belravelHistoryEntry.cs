@@ -30,6 +30,14 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
             r.NewValue = this.NewValue;
             r.TargetElementString = this.TargetElementString;
             r.TargetElementType = this.TargetElementType;
+            r.TargetElementIdentifier = this.TargetElementIdentifier;
+            r.ProcessFlowId = this.ProcessFlowId;
+            r.ProcessFlowDocument = this.ProcessFlowDocument;
+            r.ProcessFlowDocumentId = this.ProcessFlowDocumentId;
+            r.ProcessFlowCalculation = this.ProcessFlowCalculation;
+            r.ProcessFlowCalculationId = this.ProcessFlowCalculationId;
+            r.ProcessFlowUserCreated = this.ProcessFlowUserCreated;
+            r.ProcessFlowUserModified = this.ProcessFlowUserModified;
             r.Created = this.Created;
             r.Modified = this.Modified;
             r.Creator = this.Creator;

@@ -223,6 +223,9 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
             aNewHead.SetVendorCommunicationData(this.VendorCommunicationData.Clone());
             aNewHead.SetPhasesData(this.PhasesData.Clone());
             aNewHead.SetHistoryData(this.HistoryData.Clone());
+            aNewHead.SetTextData(this.HeaderTextData.Clone());
+            aNewHead.SetHeaderDiscountData(this.HeaderDiscountData.Clone());
+            aNewHead.SetFinance(this.Finance.Clone());
 
             return aNewHead;
         }

@@ -72,8 +72,8 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
             // lese legacy-adressen
             if (belravelOldHeaderDatabase.Exists())
             {
-                CreateAddresses(belravelOldHeaderDatabase.ReadAddresses());
-                belravelOldHeaderDatabase.Delete();                
+                if (CreateAddresses(belravelOldHeaderDatabase.ReadAddresses()))
+                    belravelOldHeaderDatabase.Delete();                
             }
         }
 
@@ -82,7 +82,8 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
         /// </summary>
         ~belravelUserDatabase()
         {
-            dbConnection.Close();
+            if (dbConnection != null)
+                dbConnection.Close();
         }
 
         /// <summary>

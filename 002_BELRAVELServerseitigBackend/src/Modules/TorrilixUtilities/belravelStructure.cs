@@ -616,7 +616,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
             {
                 pIsAbsoluteSet = true;
             }
-            if (DiscountPercentage != 0)
+            if (DiscountPercentage != 0 || AbsoluteValue != 0)
             {
                 belravelHeaderDiscount belravelDiscount = new belravelHeaderDiscount();
                 int DiscountBase = HeaderCalc.GetDiscountBase(type, index);

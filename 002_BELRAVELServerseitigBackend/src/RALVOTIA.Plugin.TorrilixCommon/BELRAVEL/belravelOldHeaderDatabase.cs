@@ -75,6 +75,8 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
 
             for (int I = 0; I < oReader.FieldCount; I++)
             {
+              if (oReader.IsDBNull(I))
+                continue;
               switch (oReader.GetName(I))
               {
                 case "customernumber":

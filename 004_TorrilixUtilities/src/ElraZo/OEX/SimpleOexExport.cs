@@ -577,7 +577,7 @@ namespace Torrilix.Utilities.OEX
             XmlDocumentExtended.SetAttribute(nodePrice, "aCondNo", (++cond_no).ToString());
             sort_no = cond_no;
             XmlDocumentExtended.SetAttribute(XmlDocumentExtended.CreateChildNode(nodePrice, "vConditionType", "SGRO"), "aCondArea", "P");
-            XmlDocumentExtended.CreateChildNode(nodePrice, "vConditionValue", Article.PositionGrossPriceSingle.ToString("#.##", System.Globalization.CultureInfo.InvariantCulture));
+            XmlDocumentExtended.CreateChildNode(nodePrice, "vConditionValue", Article.PositionGrossPriceSingle.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture));
             XmlDocumentExtended.CreateChildNode(nodePrice, "vConditionCurrency", Article.Currency);
             XmlDocumentExtended.CreateChildNode(nodePrice, "vPriceUnit", "1");
             XmlDocumentExtended.CreateChildNode(nodePrice, "vMeasureUnit", "C62");
@@ -598,9 +598,9 @@ namespace Torrilix.Utilities.OEX
                 else
                     XmlDocumentExtended.SetAttribute(nodeDiscount, "aCondRef", sort_no.ToString());
                 
-                XmlDocumentExtended.CreateChildNode(nodePrice, "vConditionValue", (discount.Value < 0 ? discount.Value * -1 : discount.Value).ToString("#.##", System.Globalization.CultureInfo.InvariantCulture));
+                XmlDocumentExtended.CreateChildNode(nodePrice, "vConditionValue", (discount.Value < 0 ? discount.Value * -1 : discount.Value).ToString("0.##", System.Globalization.CultureInfo.InvariantCulture));
                 XmlDocumentExtended.CreateChildNode(nodePrice, "vConditionCurrency", Article.Currency);
-                XmlDocumentExtended.CreateChildNode(nodePrice, "vConditionRate", (discount.Percentage < 0 ? discount.Percentage * -1 : discount.Percentage).ToString("#.###", System.Globalization.CultureInfo.InvariantCulture));
+                XmlDocumentExtended.CreateChildNode(nodePrice, "vConditionRate", (discount.Percentage < 0 ? discount.Percentage * -1 : discount.Percentage).ToString("0.###", System.Globalization.CultureInfo.InvariantCulture));
                 XmlDocumentExtended.CreateChildNode(nodePrice, "vConditionText", discount.Text);
                 XmlDocumentExtended.CreateChildNode(nodePrice, "vPriceUnit", "1");
                 XmlDocumentExtended.CreateChildNode(nodePrice, "vMeasureUnit", "C62");
@@ -612,7 +612,7 @@ namespace Torrilix.Utilities.OEX
             nodePrice = XmlDocumentExtended.CreateChildNode(nodeItem, "itmPricing");
             XmlDocumentExtended.SetAttribute(nodePrice, "aCondNo", (++cond_no).ToString());
             XmlDocumentExtended.SetAttribute(XmlDocumentExtended.CreateChildNode(nodePrice, "vConditionType", "SNET"), "aCondArea", "S");
-            XmlDocumentExtended.CreateChildNode(nodePrice, "vConditionValue", Article.PositionNetPriceSingle.ToString("#.##", System.Globalization.CultureInfo.InvariantCulture));
+            XmlDocumentExtended.CreateChildNode(nodePrice, "vConditionValue", Article.PositionNetPriceSingle.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture));
             XmlDocumentExtended.CreateChildNode(nodePrice, "vConditionCurrency", Article.Currency);
             XmlDocumentExtended.CreateChildNode(nodePrice, "vPriceUnit", "1");
             XmlDocumentExtended.CreateChildNode(nodePrice, "vMeasureUnit", "C62");
@@ -621,14 +621,14 @@ namespace Torrilix.Utilities.OEX
             nodePrice = XmlDocumentExtended.CreateChildNode(nodeItem, "itmPricing");
             XmlDocumentExtended.SetAttribute(nodePrice, "aCondNo", (++cond_no).ToString());
             XmlDocumentExtended.SetAttribute(XmlDocumentExtended.CreateChildNode(nodePrice, "vConditionType", "TGRO"), "aCondArea", "S");
-            XmlDocumentExtended.CreateChildNode(nodePrice, "vConditionValue", (Article.PositionGrossPriceSingle * (decimal)Article.Quantity).ToString("#.##", System.Globalization.CultureInfo.InvariantCulture));
+            XmlDocumentExtended.CreateChildNode(nodePrice, "vConditionValue", (Article.PositionGrossPriceSingle * (decimal)Article.Quantity).ToString("0.##", System.Globalization.CultureInfo.InvariantCulture));
             XmlDocumentExtended.CreateChildNode(nodePrice, "vConditionCurrency", Article.Currency);
 
             // Line net price total                        
             nodePrice = XmlDocumentExtended.CreateChildNode(nodeItem, "itmPricing");
             XmlDocumentExtended.SetAttribute(nodePrice, "aCondNo", (++cond_no).ToString());
             XmlDocumentExtended.SetAttribute(XmlDocumentExtended.CreateChildNode(nodePrice, "vConditionType", "TNET"), "aCondArea", "S");
-            XmlDocumentExtended.CreateChildNode(nodePrice, "vConditionValue", (Article.PositionNetPriceSingle * (decimal)Article.Quantity).ToString("#.##", System.Globalization.CultureInfo.InvariantCulture));
+            XmlDocumentExtended.CreateChildNode(nodePrice, "vConditionValue", (Article.PositionNetPriceSingle * (decimal)Article.Quantity).ToString("0.##", System.Globalization.CultureInfo.InvariantCulture));
             XmlDocumentExtended.CreateChildNode(nodePrice, "vConditionCurrency", Article.Currency);
 
             return nodeItem;

@@ -450,7 +450,7 @@ namespace Torrilix.Utilities.OEX
                         Type = "ADDI",
                         Text = ""
                     };
-                    for (int index = lastConfigIndex; index < Article.Configurations.Count; ++index)
+                    for (int index = lastConfigIndex + 1; index < Article.Configurations.Count; ++index)
                     {
                         try
                         {
@@ -478,7 +478,7 @@ namespace Torrilix.Utilities.OEX
             XmlDocumentExtended.SetAttribute(nodeCondition1, "aCondNo", (condNo = condNo + 1).ToString());
             no = condNo;
             XmlDocumentExtended.SetAttribute(XmlDocumentExtended.CreateChildNode(nodeCondition1, "vConditionType", "SGRO"), "aCondArea", "P");
-            XmlDocumentExtended.CreateChildNode(nodeCondition1, "vConditionValue", Article.PositionGrossPriceSingle.ToString("#.##", (IFormatProvider)CultureInfo.InvariantCulture));
+            XmlDocumentExtended.CreateChildNode(nodeCondition1, "vConditionValue", Article.PositionGrossPriceSingle.ToString("0.##", (IFormatProvider)CultureInfo.InvariantCulture));
             XmlDocumentExtended.CreateChildNode(nodeCondition1, "vConditionCurrency", Article.Currency);
             XmlDocumentExtended.CreateChildNode(nodeCondition1, "vPriceUnit", "1");
             XmlDocumentExtended.CreateChildNode(nodeCondition1, "vMeasureUnit", "C62");
@@ -492,9 +492,9 @@ namespace Torrilix.Utilities.OEX
                     XmlDocumentExtended.SetAttribute(nodeCondition2, "aCondRef", (condNo - 1).ToString());
                 else
                     XmlDocumentExtended.SetAttribute(nodeCondition2, "aCondRef", no.ToString());
-                XmlDocumentExtended.CreateChildNode(nodeDiscount, "vConditionValue", (discount.Value < 0M ? discount.Value * new decimal(-1) : discount.Value).ToString("#.##", (IFormatProvider)CultureInfo.InvariantCulture));
+                XmlDocumentExtended.CreateChildNode(nodeDiscount, "vConditionValue", (discount.Value < 0M ? discount.Value * new decimal(-1) : discount.Value).ToString("0.##", (IFormatProvider)CultureInfo.InvariantCulture));
                 XmlDocumentExtended.CreateChildNode(nodeDiscount, "vConditionCurrency", Article.Currency);
-                XmlDocumentExtended.CreateChildNode(nodeDiscount, "vConditionRate", (discount.Percentage < 0M ? discount.Percentage * new decimal(-1) : discount.Percentage).ToString("#.###", (IFormatProvider)CultureInfo.InvariantCulture));
+                XmlDocumentExtended.CreateChildNode(nodeDiscount, "vConditionRate", (discount.Percentage < 0M ? discount.Percentage * new decimal(-1) : discount.Percentage).ToString("0.###", (IFormatProvider)CultureInfo.InvariantCulture));
                 XmlDocumentExtended.CreateChildNode(nodeDiscount, "vConditionText", discount.Text);
                 XmlDocumentExtended.CreateChildNode(nodeDiscount, "vPriceUnit", "1");
                 XmlDocumentExtended.CreateChildNode(nodeDiscount, "vMeasureUnit", "C62");
@@ -504,19 +504,19 @@ namespace Torrilix.Utilities.OEX
             XmlNode nodeCondition3 = XmlDocumentExtended.CreateChildNode(xmlNode, "itmPricing");
             XmlDocumentExtended.SetAttribute(nodeCondition3, "aCondNo", (condNo = condNo + 1).ToString());
             XmlDocumentExtended.SetAttribute(XmlDocumentExtended.CreateChildNode(nodeCondition3, "vConditionType", "SNET"), "aCondArea", "S");
-            XmlDocumentExtended.CreateChildNode(nodeCondition3, "vConditionValue", Article.PositionNetPriceSingle.ToString("#.##", (IFormatProvider)CultureInfo.InvariantCulture));
+            XmlDocumentExtended.CreateChildNode(nodeCondition3, "vConditionValue", Article.PositionNetPriceSingle.ToString("0.##", (IFormatProvider)CultureInfo.InvariantCulture));
             XmlDocumentExtended.CreateChildNode(nodeCondition3, "vConditionCurrency", Article.Currency);
             XmlDocumentExtended.CreateChildNode(nodeCondition3, "vPriceUnit", "1");
             XmlDocumentExtended.CreateChildNode(nodeCondition3, "vMeasureUnit", "C62");
             XmlNode nodeCondition4 = XmlDocumentExtended.CreateChildNode(xmlNode, "itmPricing");
             XmlDocumentExtended.SetAttribute(nodeCondition4, "aCondNo", (condNo = condNo + 1).ToString());
             XmlDocumentExtended.SetAttribute(XmlDocumentExtended.CreateChildNode(nodeCondition4, "vConditionType", "TGRO"), "aCondArea", "S");
-            XmlDocumentExtended.CreateChildNode(nodeCondition4, "vConditionValue", (Article.PositionGrossPriceSingle * (decimal)Article.Quantity).ToString("#.##", (IFormatProvider)CultureInfo.InvariantCulture));
+            XmlDocumentExtended.CreateChildNode(nodeCondition4, "vConditionValue", (Article.PositionGrossPriceSingle * (decimal)Article.Quantity).ToString("0.##", (IFormatProvider)CultureInfo.InvariantCulture));
             XmlDocumentExtended.CreateChildNode(nodeCondition4, "vConditionCurrency", Article.Currency);
             XmlNode nodeCondition5 = XmlDocumentExtended.CreateChildNode(xmlNode, "itmPricing");
             XmlDocumentExtended.SetAttribute(nodeCondition5, "aCondNo", (condNo = condNo + 1).ToString());
             XmlDocumentExtended.SetAttribute(XmlDocumentExtended.CreateChildNode(nodeCondition5, "vConditionType", "TNET"), "aCondArea", "S");
-            XmlDocumentExtended.CreateChildNode(nodeCondition5, "vConditionValue", (Article.PositionNetPriceSingle * (decimal)Article.Quantity).ToString("#.##", (IFormatProvider)CultureInfo.InvariantCulture));
+            XmlDocumentExtended.CreateChildNode(nodeCondition5, "vConditionValue", (Article.PositionNetPriceSingle * (decimal)Article.Quantity).ToString("0.##", (IFormatProvider)CultureInfo.InvariantCulture));
             XmlDocumentExtended.CreateChildNode(nodeCondition5, "vConditionCurrency", Article.Currency);
             return xmlNode;
         }

@@ -655,7 +655,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
             if ((int)((object[])((object[])Calc)[3])[0] == 3)
                 absOK = true;
 
-            if (Percentage != 0)
+            if (Percentage != 0 || Amount != 0)
             {
                 belravelHeaderDiscount Discount = new belravelHeaderDiscount();
                 int _base = HeaderCalc.GetDiscountBase(type, index);
@@ -1234,8 +1234,6 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                 lEntries.Add(AddHistoryEntry(belravelHistorySource.Header, belravelHistoryArea.Project, "Number", belravelHistoryAction.Changed, Document.Head.Project.ProjectNumberHistory.OrderBy(s => s.Date).FirstOrDefault().Value, Document.Head.Project.ProjectNumber, null));
             if (Document.Head.Project.ProjectNameHistory.Count > 0)
                 lEntries.Add(AddHistoryEntry(belravelHistorySource.Header, belravelHistoryArea.Project, "Name", belravelHistoryAction.Changed, Document.Head.Project.ProjectNameHistory.OrderBy(s => s.Date).FirstOrDefault().Value, Document.Head.Project.ProjectName, null));
-            if (Document.Head.Project.ValidUntilHistory.Count > 0)
-                lEntries.Add(AddHistoryEntry(belravelHistorySource.Header, belravelHistoryArea.Project, "ValidUntil", belravelHistoryAction.Changed, Document.Head.Project.ValidUntilHistory.OrderBy(s => s.Date).FirstOrDefault().Value, Document.Head.Project.ValidUntil, null));
             if (Document.Head.Project.ValidUntilHistory.Count > 0)
                 lEntries.Add(AddHistoryEntry(belravelHistorySource.Header, belravelHistoryArea.Project, "ValidUntil", belravelHistoryAction.Changed, Document.Head.Project.ValidUntilHistory.OrderBy(s => s.Date).FirstOrDefault().Value, Document.Head.Project.ValidUntil, null));
             if (Document.Head.Project.NotesHistory.Count > 0)

@@ -27,7 +27,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
 
         public belravelContact() 
         {
-            ContactHashID = Encryption.GetHash(DateTime.Now.ToString("yyyyMMddHHmmssffff"), Encryption.HashType.MD5);
+            ContactHashID = Encryption.GetHash(DateTime.Now.ToString("yyyyMMddHHmmssffff") + Guid.NewGuid(), Encryption.HashType.MD5);
             this.Type =  belravelContactTypes.None;
             this.Title = "";
             this.Firstname = ""; 

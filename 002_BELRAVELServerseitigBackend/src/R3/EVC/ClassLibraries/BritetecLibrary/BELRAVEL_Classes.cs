@@ -171,7 +171,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
         public belravelPhase()
         {
             Name = string.Empty;
-            PhaseHashID = Encryption.GetHash(DateTime.Now.ToString("yyyyMMddHHmmssffff"), Encryption.HashType.MD5);
+            PhaseHashID = Encryption.GetHash(DateTime.Now.ToString("yyyyMMddHHmmssffff") + Guid.NewGuid(), Encryption.HashType.MD5);
             Description = string.Empty;
             From = null;
             To = null;

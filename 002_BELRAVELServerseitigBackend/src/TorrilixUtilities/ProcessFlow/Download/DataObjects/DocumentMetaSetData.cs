@@ -28,7 +28,8 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow {
 
         public belravelPhaseMetaSetData AddPhases(belravelPhaseMetaSetData phaseMetaSetData) {
             if (phaseMetaSetData == null)
-                this.Phases = new belravelPhaseMetaSetData();
+                phaseMetaSetData = new belravelPhaseMetaSetData();
+            this.Phases = phaseMetaSetData;
 
             this.Phases.Document = this;
             return this.Phases;
@@ -40,7 +41,8 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow {
 
         public belravelAddressMetaSetData AddAddresses(belravelAddressMetaSetData addressMetaSetData) {
             if (addressMetaSetData == null)
-                this.Addresses = new belravelAddressMetaSetData();
+                addressMetaSetData = new belravelAddressMetaSetData();
+            this.Addresses = addressMetaSetData;
 
             this.Addresses.Document = this;
             return this.Addresses;
@@ -52,7 +54,8 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow {
 
         public belravelHistoryEntryMetaSetData AddHistoryEntries(belravelHistoryEntryMetaSetData historyEntriesMetaSetData) {
             if (historyEntriesMetaSetData == null)
-                this.HistoryEntries = new belravelHistoryEntryMetaSetData();
+                historyEntriesMetaSetData = new belravelHistoryEntryMetaSetData();
+            this.HistoryEntries = historyEntriesMetaSetData;
 
             this.HistoryEntries.Document = this;
             return this.HistoryEntries;
@@ -64,7 +67,8 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow {
 
         public FileDocumentMetaSetData AddFiles(FileDocumentMetaSetData fileDocumentMetaSetData) {
             if (fileDocumentMetaSetData == null)
-                Files = new FileDocumentMetaSetData();
+                fileDocumentMetaSetData = new FileDocumentMetaSetData();
+            Files = fileDocumentMetaSetData;
 
             Files.Document = this;
             return Files;
