@@ -94,7 +94,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
 
         public Calculation GetClone()
         {
-            var clone = new Calculation()
+            return new Calculation()
             {
                 AssignmentIds = this.AssignmentIds,
                 AssignmentHistory = this.AssignmentHistory,
@@ -130,8 +130,6 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
                 UsernameLocked = this.UsernameLocked,
                 IsProtected = this.IsProtected,
             };
-
-            return clone;
         }
 
         public void AssignClone(Calculation clone)
