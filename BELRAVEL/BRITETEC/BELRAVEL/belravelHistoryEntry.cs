@@ -20,30 +20,30 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
         }
         public belravelHistoryEntry Clone()
         {
-            belravelHistoryEntry r = new belravelHistoryEntry();
-            r.Context = this.Context.Clone();
-            r.Identifier = this.Identifier;
-            r.Source = this.Source;
-            r.Area = this.Area;
-            r.Action = this.Action;
-            r.OldValue = this.OldValue;
-            r.NewValue = this.NewValue;
-            r.TargetElementString = this.TargetElementString;
-            r.TargetElementType = this.TargetElementType;
-            r.TargetElementIdentifier = this.TargetElementIdentifier;
-            r.ProcessFlowId = this.ProcessFlowId;
-            r.ProcessFlowDocument = this.ProcessFlowDocument;
-            r.ProcessFlowDocumentId = this.ProcessFlowDocumentId;
-            r.ProcessFlowCalculation = this.ProcessFlowCalculation;
-            r.ProcessFlowCalculationId = this.ProcessFlowCalculationId;
-            r.ProcessFlowUserCreated = this.ProcessFlowUserCreated;
-            r.ProcessFlowUserModified = this.ProcessFlowUserModified;
-            r.Created = this.Created;
-            r.Modified = this.Modified;
-            r.Creator = this.Creator;
-            r.Modifier = this.Modifier;
-            r.Comment = this.Comment;
-            return r;
+            belravelHistoryEntry newEntry = new belravelHistoryEntry();
+            newEntry.Context = this.Context.Clone();
+            newEntry.Identifier = this.Identifier;
+            newEntry.Source = this.Source;
+            newEntry.Area = this.Area;
+            newEntry.Action = this.Action;
+            newEntry.OldValue = this.OldValue;
+            newEntry.NewValue = this.NewValue;
+            newEntry.TargetElementString = this.TargetElementString;
+            newEntry.TargetElementType = this.TargetElementType;
+            newEntry.TargetElementIdentifier = this.TargetElementIdentifier;
+            newEntry.ProcessFlowId = this.ProcessFlowId;
+            newEntry.ProcessFlowDocument = this.ProcessFlowDocument;
+            newEntry.ProcessFlowDocumentId = this.ProcessFlowDocumentId;
+            newEntry.ProcessFlowCalculation = this.ProcessFlowCalculation;
+            newEntry.ProcessFlowCalculationId = this.ProcessFlowCalculationId;
+            newEntry.ProcessFlowUserCreated = this.ProcessFlowUserCreated;
+            newEntry.ProcessFlowUserModified = this.ProcessFlowUserModified;
+            newEntry.Created = this.Created;
+            newEntry.Modified = this.Modified;
+            newEntry.Creator = this.Creator;
+            newEntry.Modifier = this.Modifier;
+            newEntry.Comment = this.Comment;
+            return newEntry;
         }
 
         [DataMember]
@@ -113,9 +113,9 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
         {
             if (CommentChanged != null)
                 CommentChanged(this, e);
-            var myevt = ObjectChanged;
-            if (myevt != null)
-                myevt(this, new ObjectChangedEventArgs(e.belravelObject));
+            var objectChanged = ObjectChanged;
+            if (objectChanged != null)
+                objectChanged(this, new ObjectChangedEventArgs(e.belravelObject));
         }
         public void SetActionKey(string ActionKey)
         {
