@@ -21,9 +21,9 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
         {
             get
             {
-                System.Collections.ArrayList C = new System.Collections.ArrayList();
-                C.AddRange(HistoryEntries);
-                return C;
+                System.Collections.ArrayList list = new System.Collections.ArrayList();
+                list.AddRange(HistoryEntries);
+                return list;
             }
         }
         public belravelHistoryEntry AddHistoryEntry(belravelHistoryEntry HistoryEntry)
