@@ -68,10 +68,10 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
 
         protected void OnAddressHashIDChanged(PropertyChangedEventArgs e)
         {
-            PropertyChangedEventHandler dlg = AddressHashIDChanged;
-            if (dlg != null) dlg(this, e);
-            ObjectChangedEventHandler dlg2 = ObjectChanged;
-            if (dlg2 != null) dlg2(this, new ObjectChangedEventArgs(e.belravelObject));
+            PropertyChangedEventHandler propertyChanged = AddressHashIDChanged;
+            if (propertyChanged != null) propertyChanged(this, e);
+            ObjectChangedEventHandler objectChanged = ObjectChanged;
+            if (objectChanged != null) objectChanged(this, new ObjectChangedEventArgs(e.belravelObject));
         }
 
         public event PropertyChangedEventHandler AddressHashIDChanged = null;
@@ -114,10 +114,10 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
 
         protected void OnTypeChanged(PropertyChangedEventArgs e)
         {
-            PropertyChangedEventHandler dlg = TypeChanged;
-            if (dlg != null) dlg(this, e);
-            ObjectChangedEventHandler dlg2 = ObjectChanged;
-            if (dlg2 != null) dlg2(this, new ObjectChangedEventArgs(e.belravelObject));
+            PropertyChangedEventHandler propertyChanged = TypeChanged;
+            if (propertyChanged != null) propertyChanged(this, e);
+            ObjectChangedEventHandler objectChanged = ObjectChanged;
+            if (objectChanged != null) objectChanged(this, new ObjectChangedEventArgs(e.belravelObject));
         }
 
         public event PropertyChangedEventHandler TypeChanged = null;
@@ -160,10 +160,10 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
 
         protected void OnAddressNumberChanged(PropertyChangedEventArgs e)
         {
-            PropertyChangedEventHandler dlg = AddressNumberChanged;
-            if (dlg != null) dlg(this, e);
-            ObjectChangedEventHandler dlg2 = ObjectChanged;
-            if (dlg2 != null) dlg2(this, new ObjectChangedEventArgs(e.belravelObject));
+            PropertyChangedEventHandler propertyChanged = AddressNumberChanged;
+            if (propertyChanged != null) propertyChanged(this, e);
+            ObjectChangedEventHandler objectChanged = ObjectChanged;
+            if (objectChanged != null) objectChanged(this, new ObjectChangedEventArgs(e.belravelObject));
         }
 
         public event PropertyChangedEventHandler AddressNumberChanged = null;
@@ -224,10 +224,10 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
 
         protected void OnTitleChanged(PropertyChangedEventArgs e)
         {
-            PropertyChangedEventHandler dlg = TitleChanged;
-            if (dlg != null) dlg(this, e);
-            ObjectChangedEventHandler dlg2 = ObjectChanged;
-            if (dlg2 != null) dlg2(this, new ObjectChangedEventArgs(e.belravelObject));
+            PropertyChangedEventHandler propertyChanged = TitleChanged;
+            if (propertyChanged != null) propertyChanged(this, e);
+            ObjectChangedEventHandler objectChanged = ObjectChanged;
+            if (objectChanged != null) objectChanged(this, new ObjectChangedEventArgs(e.belravelObject));
         }
 
         public event PropertyChangedEventHandler TitleChanged = null;
@@ -270,10 +270,10 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
 
         protected void OnName1Changed(PropertyChangedEventArgs e)
         {
-            PropertyChangedEventHandler dlg = Name1Changed;
-            if (dlg != null) dlg(this, e);
-            ObjectChangedEventHandler dlg2 = ObjectChanged;
-            if (dlg2 != null) dlg2(this, new ObjectChangedEventArgs(e.belravelObject));
+            PropertyChangedEventHandler propertyChanged = Name1Changed;
+            if (propertyChanged != null) propertyChanged(this, e);
+            ObjectChangedEventHandler objectChanged = ObjectChanged;
+            if (objectChanged != null) objectChanged(this, new ObjectChangedEventArgs(e.belravelObject));
         }
 
         public event PropertyChangedEventHandler Name1Changed = null;
@@ -316,10 +316,10 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
 
         protected void OnName2Changed(PropertyChangedEventArgs e)
         {
-            PropertyChangedEventHandler dlg = Name2Changed;
-            if (dlg != null) dlg(this, e);
-            ObjectChangedEventHandler dlg2 = ObjectChanged;
-            if (dlg2 != null) dlg2(this, new ObjectChangedEventArgs(e.belravelObject));
+            PropertyChangedEventHandler propertyChanged = Name2Changed;
+            if (propertyChanged != null) propertyChanged(this, e);
+            ObjectChangedEventHandler objectChanged = ObjectChanged;
+            if (objectChanged != null) objectChanged(this, new ObjectChangedEventArgs(e.belravelObject));
         }
 
         public event PropertyChangedEventHandler Name2Changed = null;
@@ -362,10 +362,10 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
 
         protected void OnStreetChanged(PropertyChangedEventArgs e)
         {
-            PropertyChangedEventHandler dlg = StreetChanged;
-            if (dlg != null) dlg(this, e);
-            ObjectChangedEventHandler dlg2 = ObjectChanged;
-            if (dlg2 != null) dlg2(this, new ObjectChangedEventArgs(e.belravelObject));
+            PropertyChangedEventHandler propertyChanged = StreetChanged;
+            if (propertyChanged != null) propertyChanged(this, e);
+            ObjectChangedEventHandler objectChanged = ObjectChanged;
+            if (objectChanged != null) objectChanged(this, new ObjectChangedEventArgs(e.belravelObject));
         }
 
         public event PropertyChangedEventHandler StreetChanged = null;
@@ -408,10 +408,10 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
 
         protected void OnStreetNoChanged(PropertyChangedEventArgs e)
         {
-            PropertyChangedEventHandler dlg = StreetNoChanged;
-            if (dlg != null) dlg(this, e);
-            ObjectChangedEventHandler dlg2 = ObjectChanged;
-            if (dlg2 != null) dlg2(this, new ObjectChangedEventArgs(e.belravelObject));
+            PropertyChangedEventHandler propertyChanged = StreetNoChanged;
+            if (propertyChanged != null) propertyChanged(this, e);
+            ObjectChangedEventHandler objectChanged = ObjectChanged;
+            if (objectChanged != null) objectChanged(this, new ObjectChangedEventArgs(e.belravelObject));
         }
 
         public event PropertyChangedEventHandler StreetNoChanged = null;
@@ -454,10 +454,10 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
 
         protected void OnPostalCodeChanged(PropertyChangedEventArgs e)
         {
-            PropertyChangedEventHandler dlg = PostalCodeChanged;
-            if (dlg != null) dlg(this, e);
-            ObjectChangedEventHandler dlg2 = ObjectChanged;
-            if (dlg2 != null) dlg2(this, new ObjectChangedEventArgs(e.belravelObject));
+            PropertyChangedEventHandler propertyChanged = PostalCodeChanged;
+            if (propertyChanged != null) propertyChanged(this, e);
+            ObjectChangedEventHandler objectChanged = ObjectChanged;
+            if (objectChanged != null) objectChanged(this, new ObjectChangedEventArgs(e.belravelObject));
         }
 
         public event PropertyChangedEventHandler PostalCodeChanged = null;
@@ -500,10 +500,10 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
 
         protected void OnLocationChanged(PropertyChangedEventArgs e)
         {
-            PropertyChangedEventHandler dlg = LocationChanged;
-            if (dlg != null) dlg(this, e);
-            ObjectChangedEventHandler dlg2 = ObjectChanged;
-            if (dlg2 != null) dlg2(this, new ObjectChangedEventArgs(e.belravelObject));
+            PropertyChangedEventHandler propertyChanged = LocationChanged;
+            if (propertyChanged != null) propertyChanged(this, e);
+            ObjectChangedEventHandler objectChanged = ObjectChanged;
+            if (objectChanged != null) objectChanged(this, new ObjectChangedEventArgs(e.belravelObject));
         }
 
         public event PropertyChangedEventHandler LocationChanged = null;
@@ -546,10 +546,10 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
 
         protected void OnCountyCodeChanged(PropertyChangedEventArgs e)
         {
-            PropertyChangedEventHandler dlg = CountyCodeChanged;
-            if (dlg != null) dlg(this, e);
-            ObjectChangedEventHandler dlg2 = ObjectChanged;
-            if (dlg2 != null) dlg2(this, new ObjectChangedEventArgs(e.belravelObject));
+            PropertyChangedEventHandler propertyChanged = CountyCodeChanged;
+            if (propertyChanged != null) propertyChanged(this, e);
+            ObjectChangedEventHandler objectChanged = ObjectChanged;
+            if (objectChanged != null) objectChanged(this, new ObjectChangedEventArgs(e.belravelObject));
         }
 
         public event PropertyChangedEventHandler CountyCodeChanged = null;
@@ -592,10 +592,10 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
 
         protected void OnPostalCodePOBoxChanged(PropertyChangedEventArgs e)
         {
-            PropertyChangedEventHandler dlg = PostalCodePOBoxChanged;
-            if (dlg != null) dlg(this, e);
-            ObjectChangedEventHandler dlg2 = ObjectChanged;
-            if (dlg2 != null) dlg2(this, new ObjectChangedEventArgs(e.belravelObject));
+            PropertyChangedEventHandler propertyChanged = PostalCodePOBoxChanged;
+            if (propertyChanged != null) propertyChanged(this, e);
+            ObjectChangedEventHandler objectChanged = ObjectChanged;
+            if (objectChanged != null) objectChanged(this, new ObjectChangedEventArgs(e.belravelObject));
         }
 
         public event PropertyChangedEventHandler PostalCodePOBoxChanged = null;
@@ -638,10 +638,10 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
 
         protected void OnPOBoxChanged(PropertyChangedEventArgs e)
         {
-            PropertyChangedEventHandler dlg = POBoxChanged;
-            if (dlg != null) dlg(this, e);
-            ObjectChangedEventHandler dlg2 = ObjectChanged;
-            if (dlg2 != null) dlg2(this, new ObjectChangedEventArgs(e.belravelObject));
+            PropertyChangedEventHandler propertyChanged = POBoxChanged;
+            if (propertyChanged != null) propertyChanged(this, e);
+            ObjectChangedEventHandler objectChanged = ObjectChanged;
+            if (objectChanged != null) objectChanged(this, new ObjectChangedEventArgs(e.belravelObject));
         }
 
         public event PropertyChangedEventHandler POBoxChanged = null;
@@ -684,10 +684,10 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
 
         protected void OnCountryCodeChanged(PropertyChangedEventArgs e)
         {
-            PropertyChangedEventHandler dlg = CountryCodeChanged;
-            if (dlg != null) dlg(this, e);
-            ObjectChangedEventHandler dlg2 = ObjectChanged;
-            if (dlg2 != null) dlg2(this, new ObjectChangedEventArgs(e.belravelObject));
+            PropertyChangedEventHandler propertyChanged = CountryCodeChanged;
+            if (propertyChanged != null) propertyChanged(this, e);
+            ObjectChangedEventHandler objectChanged = ObjectChanged;
+            if (objectChanged != null) objectChanged(this, new ObjectChangedEventArgs(e.belravelObject));
         }
 
         public event PropertyChangedEventHandler CountryCodeChanged = null;
@@ -728,10 +728,10 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
 
         protected void OnCountryChanged(PropertyChangedEventArgs e)
         {
-            PropertyChangedEventHandler dlg = CountryChanged;
-            if (dlg != null) dlg(this, e);
-            ObjectChangedEventHandler dlg2 = ObjectChanged;
-            if (dlg2 != null) dlg2(this, new ObjectChangedEventArgs(e.belravelObject));
+            PropertyChangedEventHandler propertyChanged = CountryChanged;
+            if (propertyChanged != null) propertyChanged(this, e);
+            ObjectChangedEventHandler objectChanged = ObjectChanged;
+            if (objectChanged != null) objectChanged(this, new ObjectChangedEventArgs(e.belravelObject));
         }
 
         public event PropertyChangedEventHandler CountryChanged = null;
@@ -774,10 +774,10 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
 
         protected void OnSourceChanged(PropertyChangedEventArgs e)
         {
-            PropertyChangedEventHandler dlg = SourceChanged;
-            if (dlg != null) dlg(this, e);
-            ObjectChangedEventHandler dlg2 = ObjectChanged;
-            if (dlg2 != null) dlg2(this, new ObjectChangedEventArgs(e.belravelObject));
+            PropertyChangedEventHandler propertyChanged = SourceChanged;
+            if (propertyChanged != null) propertyChanged(this, e);
+            ObjectChangedEventHandler objectChanged = ObjectChanged;
+            if (objectChanged != null) objectChanged(this, new ObjectChangedEventArgs(e.belravelObject));
         }
 
         public event PropertyChangedEventHandler SourceChanged = null;
@@ -859,9 +859,9 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
 		{
 			get
 			{
-				ArrayList l = new ArrayList();
-				l.AddRange(Contacts);
-				return l;
+				ArrayList list = new ArrayList();
+				list.AddRange(Contacts);
+				return list;
 			}
 		}
 
@@ -1062,7 +1062,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
             if (!String.IsNullOrEmpty(AddressNumber)) sAddress += AddressNumber;
             if (!String.IsNullOrEmpty(Name1))
             {
-                if (!String.IsNullOrEmpty(AddressNumber)) sAddress += ": "; ;
+                if (!String.IsNullOrEmpty(AddressNumber)) sAddress += ": ";
                 sAddress += Name1;
             }
             if (!String.IsNullOrEmpty(Name2))
