@@ -927,8 +927,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
 
         public belravelContact AddContact(belravelContactTypes Type)
         {
-            belravelContact Contact = new belravelContact(Type);
-            return AddContact(Contact);
+            return AddContact(new belravelContact(Type));
         }
 
         public belravelAddress()

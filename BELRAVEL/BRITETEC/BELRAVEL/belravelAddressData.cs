@@ -103,9 +103,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
         /// <returns>Das hinzugefügte Objekt</returns>
         public belravelAddress AddAddress()
         {
-            belravelAddress Address = new belravelAddress();
-            
-            return this.AddAddress(Address);
+            return this.AddAddress(new belravelAddress());
         }
         /// <summary>
         /// Adresse hinzufügen

@@ -308,8 +308,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
 
         public belravelCommunication AddCommunication(belravelComTypes Type, string Value)
         {
-            belravelCommunication newCom = new belravelCommunication(Type, Value);
-            return AddCommunication(newCom);
+            return AddCommunication(new belravelCommunication(Type, Value));
         }
 
 

@@ -134,8 +134,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
 
         public belravelBody Clone()
         {
-            belravelBody aNewBody = new belravelBody();
-            return aNewBody;
+            return new belravelBody();
         }
     }
 
@@ -583,7 +582,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
 
         public belravelHeaderDiscount Clone()
         {
-            belravelHeaderDiscount aNewHeaderDiscount = new belravelHeaderDiscount()
+            return new belravelHeaderDiscount()
                 {
                     Type = this.Type,
                     Action = this.Action,
@@ -595,8 +594,6 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                     Name = this.Name,
                     Context = this.Context.Clone()
                 };
-
-            return aNewHeaderDiscount;
         }
 
         public CalculationDiscount GetCalculationDiscount(Calculation Calculation)

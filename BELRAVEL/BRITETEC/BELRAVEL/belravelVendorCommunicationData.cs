@@ -363,9 +363,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
         /// <returns></returns>
         public belravelVendorCommunication AddVendorCommunication()
         {
-            belravelVendorCommunication VendorCommunication = new belravelVendorCommunication();
-            
-            return this.AddVendorCommunication(VendorCommunication);
+            return this.AddVendorCommunication(new belravelVendorCommunication());
         }
         public belravelVendorCommunication RemoveVendorCommunication(belravelVendorCommunication VendorCommunication)
         {
@@ -395,9 +393,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
         /// <returns></returns>
         public belravelVendorCommunication AddVendorCommunication(string Vendor, belravelAddressTypes AddressType)
         {
-            belravelVendorCommunication VendorCommunication = new belravelVendorCommunication(Vendor,AddressType);
-
-            return this.AddVendorCommunication(VendorCommunication);
+            return this.AddVendorCommunication(new belravelVendorCommunication(Vendor,AddressType));
         }
     }
 }
