@@ -93,7 +93,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
             {
                 Phase.Parent = this;
             }
-            Extension.AddRange<belravelPhase>(this.Phases, Phases);
+            this.Phases.AddRange(Phases);
             return Phases;
         }
 
