@@ -14,13 +14,8 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
     public partial class belravelContact
     {
 
-        // EventHandler --------------------------------------------------------------------------------------------------
-
-
         // Properties ----------------------------------------------------------------------------------------------------
         #region - Properties -
-
-
 
         // Attributes ----------------------------------------------------------------------------------------------------
 
@@ -63,13 +58,6 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
             }
         }
 
-
-
-
-
-       
-
-
         public string ContactHashID
         {
             get
@@ -90,12 +78,6 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                 }
             }
         }
-
-
-
-
-
-
 
         public string Title
         {
@@ -118,12 +100,6 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
             }
         }
 
-
-
-
-
-
-
         public string Firstname
         {
             get
@@ -144,12 +120,6 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                 }
             }
         }
-
-
-
-
-
-
 
         public string Lastname
         {
@@ -172,19 +142,10 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
             }
         }
 
-
-
-
-
-
         [DataMember]
         public belravelPrintingContact ProcessFlowPrintingContact { get; set; }
 
         // Get/Set
-
-
-
-
 
         public belravelObjectContext Context
         {
@@ -216,11 +177,6 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                 return this._Communications;
             }
         }
-
-
-
-
-
 
         // Methods -------------------------------------------------------------------------------------------------------
         #region - Methods -
@@ -382,8 +338,6 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
             }
         }
 
-
-
         [DataMember(Name = "Value")]
         private string _Value;
 
@@ -462,7 +416,5 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
         }
         #endregion
     }
-
-
 
 }

@@ -14,8 +14,6 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
     {
         #region CORE
 
-
-
         public belravelHead Parent
         {
             get { return this.ParentHead; }
@@ -62,11 +60,6 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
             }
             return HistoryEntries;
         }
-
-
-
-
-
 
         #endregion
     }

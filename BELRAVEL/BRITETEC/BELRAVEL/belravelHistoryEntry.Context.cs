@@ -20,11 +20,6 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
             set { this.ParentHistoryData = value; }
         }
 
-
-
-
-
-
         #endregion
 
         #region Comment
@@ -40,11 +35,6 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                 return this._CommentHistory;
             }
         }
-
-
-        #endregion
-
-        #region Action
 
 
         #endregion
