@@ -97,8 +97,8 @@ namespace Torrilix.Utilities.OEX
             XmlNode tempNode = xmlHandler.SelectNode("/oexDocFrame/oexFile/oexDocument/docHeader/vDocCurrency");
             if (tempNode != null)
             {
-                EAICOM.BasketConfig vDoc2 = (EAICOM.BasketConfig)vDoc;
-                vDoc2.Currency = tempNode.InnerText;
+                EAICOM.BasketConfig basketConfig = (EAICOM.BasketConfig)vDoc;
+                basketConfig.Currency = tempNode.InnerText;
             }
 
             tempNode = xmlHandler.SelectNode("/oexDocFrame/oexFile/oexDocument/docHeader/vDocLanguage");
@@ -160,11 +160,11 @@ namespace Torrilix.Utilities.OEX
                 	belravelAddress custInvoiceAddress = head.AddressData.AddAddress(belravelAddressTypes.SO);
                     belravelAddress custShippingAddress = head.AddressData.AddAddress(belravelAddressTypes.SH);
 
-                    XmlNode tmp = xmlHandler.SelectNode("/oexDocFrame/oexFile/oexDocument/docHeader/vVendorNumber");
-                    if (tmp != null)
+                    XmlNode vendorNumberNode = xmlHandler.SelectNode("/oexDocFrame/oexFile/oexDocument/docHeader/vVendorNumber");
+                    if (vendorNumberNode != null)
                     {
-                        custInvoiceAddress.AddressNumber = tmp.InnerText;
-                        custShippingAddress.AddressNumber = tmp.InnerText;
+                        custInvoiceAddress.AddressNumber = vendorNumberNode.InnerText;
+                        custShippingAddress.AddressNumber = vendorNumberNode.InnerText;
                     }
 
                     string strTemp = xmlHandler.GetChildNodeValue(tempNode_cust, "vName1");
@@ -195,17 +195,17 @@ namespace Torrilix.Utilities.OEX
                     custInvoiceAddress.POBox = strTemp;
                     custShippingAddress.POBox = strTemp;
 
-                    List<XmlNode> tempNodes_cust = xmlHandler.GetChildNodes(tempNode_cust, "hdrCom");
-                    if (tempNodes_cust != null && tempNodes_cust.Count > 0)
+                    List<XmlNode> customerComNodes = xmlHandler.GetChildNodes(tempNode_cust, "hdrCom");
+                    if (customerComNodes != null && customerComNodes.Count > 0)
                     {
                         var CustomerContactPerson = custShippingAddress.AddContact(belravelContactTypes.SU);
-                        foreach (System.Xml.XmlNode conactNode in xmlHandler.GetChildNodes(tempNode_cust, "hdrCom"))
+                        foreach (System.Xml.XmlNode comNode in xmlHandler.GetChildNodes(tempNode_cust, "hdrCom"))
                         {
                             try
                             {
                                 CustomerContactPerson.AddCommunication((belravelComTypes)Enum.Parse(typeof(belravelComTypes), 
-                                xmlHandler.GetChildNodeValue(conactNode, "vComType")), 
-                                xmlHandler.GetChildNodeValue(conactNode, "vComValue"));
+                                xmlHandler.GetChildNodeValue(comNode, "vComType")), 
+                                xmlHandler.GetChildNodeValue(comNode, "vComValue"));
                             }
                             catch (Exception)
                             {
@@ -229,9 +229,9 @@ namespace Torrilix.Utilities.OEX
 
                         salesPerson.Title = xmlHandler.GetChildNodeValue(contactNode, "vTitle");
 
-                        foreach (XmlNode conactNode in xmlHandler.GetChildNodes(contactNode, "hdrCom"))
+                        foreach (XmlNode comNode in xmlHandler.GetChildNodes(contactNode, "hdrCom"))
                         {
-                            salesPerson.AddCommunication((belravelComTypes)Enum.Parse(typeof(belravelComTypes), xmlHandler.GetChildNodeValue(conactNode, "vComType")), xmlHandler.GetChildNodeValue(conactNode, "vComValue"));
+                            salesPerson.AddCommunication((belravelComTypes)Enum.Parse(typeof(belravelComTypes), xmlHandler.GetChildNodeValue(comNode, "vComType")), xmlHandler.GetChildNodeValue(comNode, "vComValue"));
                         }
                     }
 
@@ -252,38 +252,38 @@ namespace Torrilix.Utilities.OEX
                         employeeData.PostalCode = xmlHandler.GetChildNodeValue(employeeNode, "vPostalCode");
                         employeeData.Location = xmlHandler.GetChildNodeValue(employeeNode, "vLocation");
 
-                        foreach (XmlNode conactNode in xmlHandler.GetChildNodes(employeeNode, "hdrCom"))
+                        foreach (XmlNode comNode in xmlHandler.GetChildNodes(employeeNode, "hdrCom"))
                         {
-                            contactPerson.AddCommunication((belravelComTypes)Enum.Parse(typeof(belravelComTypes), xmlHandler.GetChildNodeValue(conactNode, "vComType")), xmlHandler.GetChildNodeValue(conactNode, "vComValue"));
+                            contactPerson.AddCommunication((belravelComTypes)Enum.Parse(typeof(belravelComTypes), xmlHandler.GetChildNodeValue(comNode, "vComType")), xmlHandler.GetChildNodeValue(comNode, "vComValue"));
                         }
                     }
                 }
                 else
                 {
                     List<XmlNode> tempNodes = xmlHandler.SelectNodes("/oexDocFrame/oexFile/oexDocument/docHeader/hdrAddress");
-                    foreach (XmlNode tempNode_tempNode in tempNodes)
+                    foreach (XmlNode addressNode in tempNodes)
                     {
                         try
                         {
-                            belravelAddress tempAddress = head.AddressData.AddAddress((belravelAddressTypes)Enum.Parse(typeof(belravelAddressTypes), tempNode_tempNode.GetChildNodeValue("vAddressType")));
+                            belravelAddress tempAddress = head.AddressData.AddAddress((belravelAddressTypes)Enum.Parse(typeof(belravelAddressTypes), addressNode.GetChildNodeValue("vAddressType")));
                             var contactPerson = tempAddress.AddContact(belravelContactTypes.SU);
 
-                            contactPerson.Firstname = xmlHandler.GetChildNodeValue(tempNode_tempNode, "vName1");
-                            contactPerson.Lastname = xmlHandler.GetChildNodeValue(tempNode_tempNode, "vName2");
-                            contactPerson.Title = xmlHandler.GetChildNodeValue(tempNode_tempNode, "vTitle");
+                            contactPerson.Firstname = xmlHandler.GetChildNodeValue(addressNode, "vName1");
+                            contactPerson.Lastname = xmlHandler.GetChildNodeValue(addressNode, "vName2");
+                            contactPerson.Title = xmlHandler.GetChildNodeValue(addressNode, "vTitle");
                             tempAddress.Name1 = contactPerson.Firstname + " " + contactPerson.Lastname;
 
-                            tempAddress.Street = xmlHandler.GetChildNodeValue(tempNode_tempNode, "vStreet");
-                            tempAddress.StreetNo = xmlHandler.GetChildNodeValue(tempNode_tempNode, "vStreetNo");
-                            tempAddress.CountryCode = xmlHandler.GetChildNodeValue(tempNode_tempNode, "vCountryCode");
-                            tempAddress.PostalCode = xmlHandler.GetChildNodeValue(tempNode_tempNode, "vPostalCode");
-                            tempAddress.Location = xmlHandler.GetChildNodeValue(tempNode_tempNode, "vLocation");
-                            tempAddress.PostalCodePOBox = xmlHandler.GetChildNodeValue(tempNode_tempNode, "vPostalCodePOBox");
-                            tempAddress.POBox = xmlHandler.GetChildNodeValue(tempNode_tempNode, "vPOBox");
+                            tempAddress.Street = xmlHandler.GetChildNodeValue(addressNode, "vStreet");
+                            tempAddress.StreetNo = xmlHandler.GetChildNodeValue(addressNode, "vStreetNo");
+                            tempAddress.CountryCode = xmlHandler.GetChildNodeValue(addressNode, "vCountryCode");
+                            tempAddress.PostalCode = xmlHandler.GetChildNodeValue(addressNode, "vPostalCode");
+                            tempAddress.Location = xmlHandler.GetChildNodeValue(addressNode, "vLocation");
+                            tempAddress.PostalCodePOBox = xmlHandler.GetChildNodeValue(addressNode, "vPostalCodePOBox");
+                            tempAddress.POBox = xmlHandler.GetChildNodeValue(addressNode, "vPOBox");
 
-                            foreach (XmlNode conactNode in xmlHandler.GetChildNodes(tempNode_tempNode, "hdrCom"))
+                            foreach (XmlNode comNode in xmlHandler.GetChildNodes(addressNode, "hdrCom"))
                             {
-                                contactPerson.AddCommunication((belravelComTypes)Enum.Parse(typeof(belravelComTypes), xmlHandler.GetChildNodeValue(conactNode, "vComType")), xmlHandler.GetChildNodeValue(conactNode, "vComValue"));
+                                contactPerson.AddCommunication((belravelComTypes)Enum.Parse(typeof(belravelComTypes), xmlHandler.GetChildNodeValue(comNode, "vComType")), xmlHandler.GetChildNodeValue(comNode, "vComValue"));
                             }
                         }
                         catch
@@ -318,20 +318,20 @@ namespace Torrilix.Utilities.OEX
                 double dblQnty = 1;
                 try
                 {
-                    string tempString = "";
+                    string quantityElement = "";
                     switch (docType)
                     {
                         case OexSpecifications.ORDERS:
-                            tempString = "vOrderQuantity";
+                            quantityElement = "vOrderQuantity";
                             break;
                         case OexSpecifications.QUOTES:
-                            tempString = "vQuoteQuantity";
+                            quantityElement = "vQuoteQuantity";
                             break;
                         case OexSpecifications.REQOTE:
-                            tempString = "vRequQuantity";
+                            quantityElement = "vRequQuantity";
                             break;
                     }
-                    dblQnty = Double.Parse(xmlHandler.GetChildNodeValue(itemNode, tempString), CultureInfo.InvariantCulture);
+                    dblQnty = Double.Parse(xmlHandler.GetChildNodeValue(itemNode, quantityElement), CultureInfo.InvariantCulture);
                 }
                 catch { }
 
@@ -392,17 +392,17 @@ namespace Torrilix.Utilities.OEX
                 UserArticleItem2 UAitem = null;
 
 
-                string ireturn;
+                string itemId;
 
                 try
                 {
                     EAICOM.Catalog catalog;
                     PDBNode articleInfoNode = (PDBNode)catalogManager.LookupArticle(strVendorID, 
                         strVendorSeries, strVendorArticleNo, strConfigurationInfo, out catalog);
-                    ArticleInfo ainfo = vDoc.CreateArticleInfo(catalog.Package, articleInfoNode);
-                    ireturn = vDoc.InsertArticle(vDoc.TopFolderId, string.Empty, ainfo, strConfigurationInfo);
+                    ArticleInfo articleInfo = vDoc.CreateArticleInfo(catalog.Package, articleInfoNode);
+                    itemId = vDoc.InsertArticle(vDoc.TopFolderId, string.Empty, articleInfo, strConfigurationInfo);
 
-                    aItem = (ArticleItem4)vDoc.GetItem(ireturn);
+                    aItem = (ArticleItem4)vDoc.GetItem(itemId);
                     ArticleCalculation4 calculation = (ArticleCalculation4)aItem.GetCalculation(false);
                     calculation.Quantity = dblQnty;
 
@@ -416,8 +416,8 @@ namespace Torrilix.Utilities.OEX
                 }
                 catch (Exception)
                 {
-                    ireturn = vDoc.InsertUserArticle(vDoc.TopFolderId, string.Empty, "");
-                    aItem = (ArticleItem4)vDoc.GetItem(ireturn);
+                    itemId = vDoc.InsertUserArticle(vDoc.TopFolderId, string.Empty, "");
+                    aItem = (ArticleItem4)vDoc.GetItem(itemId);
                     UAitem = (UserArticleItem2)aItem;
                     ArticleCalculation4 calculation = (ArticleCalculation4)aItem.GetCalculation(false);
                     calculation.Quantity = dblQnty;
@@ -478,7 +478,7 @@ namespace Torrilix.Utilities.OEX
                 {
                     if (itemNode.Attributes["aItemTypeClient"].InnerText.Equals("A"))
                     {
-                        vDoc.AddToExcludedOfferList(new string[] { ireturn }, (BskOpMode)2, "");
+                        vDoc.AddToExcludedOfferList(new string[] { itemId }, (BskOpMode)2, "");
                     }
                 }
                 catch (Exception) { } // Ignore Attributes
@@ -500,8 +500,8 @@ namespace Torrilix.Utilities.OEX
 
                         EAICOM.Calculation docCalculation = (EAICOM.Calculation)omsApplication.BasketModule.CurrentBasketView.Basket.GetCalculation(false);
 
-                        int allowedDiscIndex = docCalculation.GetNumDiscounts(docDiscountType);
-                        if (allowedDiscIndex <= i)
+                        int discountCount = docCalculation.GetNumDiscounts(docDiscountType);
+                        if (discountCount <= i)
                         {
                             docCalculation.InsertDiscount(docDiscountType, i);
                         }
@@ -512,13 +512,13 @@ namespace Torrilix.Utilities.OEX
 
                         if (!string.IsNullOrEmpty(strConditionRate))
                         {
-                            decimal dbl = decimal.Parse(strConditionRate, CultureInfo.InvariantCulture.NumberFormat);
-                            docCalculation.SetRelativeDiscount(docDiscountType, i, dbl);
+                            decimal rate = decimal.Parse(strConditionRate, CultureInfo.InvariantCulture.NumberFormat);
+                            docCalculation.SetRelativeDiscount(docDiscountType, i, rate);
                         }
                         else if (!string.IsNullOrEmpty(strConditionValue))
                         {
-                            decimal dbl = decimal.Parse(strConditionValue, CultureInfo.InvariantCulture.NumberFormat);
-                            docCalculation.SetSingleDiscount(docDiscountType, i, dbl);
+                            decimal value = decimal.Parse(strConditionValue, CultureInfo.InvariantCulture.NumberFormat);
+                            docCalculation.SetSingleDiscount(docDiscountType, i, value);
                         }
                     }
                     catch (Exception)
@@ -547,12 +547,12 @@ namespace Torrilix.Utilities.OEX
                 if (XSD_SchemaFile == null) return true;
 
                 // Definition of the Validator
-                var sdcXMLValidator = new System.Xml.XmlReaderSettings();
+                var validationSettings = new System.Xml.XmlReaderSettings();
 
                 // Add the Schema definition in Documents Namespace and loads
                 // those definitions
-                sdcXMLValidator.Schemas.Add(null, System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + "\\" + XSD_SchemaFile);
-                sdcXMLValidator.ValidationType = System.Xml.ValidationType.Schema;
+                validationSettings.Schemas.Add(null, System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) + "\\" + XSD_SchemaFile);
+                validationSettings.ValidationType = System.Xml.ValidationType.Schema;
 
                 // Load functions can only deal with <Type>, so we need to 
                 // create a temporary XmlDocument
@@ -560,7 +560,7 @@ namespace Torrilix.Utilities.OEX
                 document = LoadXml(XmlSource);
 
                 // Define a reader for Validating the Document
-                var vReader = System.Xml.XmlReader.Create(new System.IO.StringReader(document.InnerXml), sdcXMLValidator);
+                var vReader = System.Xml.XmlReader.Create(new System.IO.StringReader(document.InnerXml), validationSettings);
 
                 // Processing Document with the Validator
                 // (Validation takes place during document content reading)
