@@ -59,7 +59,6 @@ namespace Torrilix.Utilities.OEX
 
         public void OpenDocument(bool ReadPrices, bool InAdvancedMode)
         {
-            XmlDocument Document = this.Document;
             Application omsApplication = this.Application;
 
             // Handle document
@@ -156,7 +155,6 @@ namespace Torrilix.Utilities.OEX
                 tempNode = xmlHandler.SelectNode("/oexDocFrame/oexFile/oexDocument/docHeader/hdrAddress/vAddressType[text()='SU']/parent::hdrAddress");
                 if (tempNode != null)
                 {
-                	XmlNode tempNode_cust = tempNode;
                 	belravelAddress custInvoiceAddress = head.AddressData.AddAddress(belravelAddressTypes.SO);
                     belravelAddress custShippingAddress = head.AddressData.AddAddress(belravelAddressTypes.SH);
 
@@ -167,39 +165,39 @@ namespace Torrilix.Utilities.OEX
                         custShippingAddress.AddressNumber = vendorNumberNode.InnerText;
                     }
 
-                    string strTemp = xmlHandler.GetChildNodeValue(tempNode_cust, "vName1");
+                    string strTemp = xmlHandler.GetChildNodeValue(tempNode, "vName1");
                     custInvoiceAddress.Name1 = strTemp;
                     custShippingAddress.Name1 = strTemp;
-                    strTemp = xmlHandler.GetChildNodeValue(tempNode_cust, "vName2");
+                    strTemp = xmlHandler.GetChildNodeValue(tempNode, "vName2");
                     custInvoiceAddress.Name2 = strTemp;
                     custShippingAddress.Name2 = strTemp;
-                    strTemp = xmlHandler.GetChildNodeValue(tempNode_cust, "vStreet");
+                    strTemp = xmlHandler.GetChildNodeValue(tempNode, "vStreet");
                     custInvoiceAddress.Street = strTemp;
                     custShippingAddress.Street = strTemp;
-                    strTemp = xmlHandler.GetChildNodeValue(tempNode_cust, "vStreetNo");
+                    strTemp = xmlHandler.GetChildNodeValue(tempNode, "vStreetNo");
                     custInvoiceAddress.StreetNo = strTemp;
                     custShippingAddress.StreetNo = strTemp;
-                    strTemp = xmlHandler.GetChildNodeValue(tempNode_cust, "vCountryCode");
+                    strTemp = xmlHandler.GetChildNodeValue(tempNode, "vCountryCode");
                     custInvoiceAddress.CountryCode = strTemp;
                     custShippingAddress.CountryCode = strTemp;
-                    strTemp = xmlHandler.GetChildNodeValue(tempNode_cust, "vPostalCode");
+                    strTemp = xmlHandler.GetChildNodeValue(tempNode, "vPostalCode");
                     custInvoiceAddress.PostalCode = strTemp;
                     custShippingAddress.PostalCode = strTemp;
-                    strTemp = xmlHandler.GetChildNodeValue(tempNode_cust, "vLocation");
+                    strTemp = xmlHandler.GetChildNodeValue(tempNode, "vLocation");
                     custInvoiceAddress.Location = strTemp;
                     custShippingAddress.Location = strTemp;
-                    strTemp = xmlHandler.GetChildNodeValue(tempNode_cust, "vPostalCodePOBox");
+                    strTemp = xmlHandler.GetChildNodeValue(tempNode, "vPostalCodePOBox");
                     custInvoiceAddress.PostalCodePOBox = strTemp;
                     custShippingAddress.PostalCodePOBox = strTemp;
-                    strTemp = xmlHandler.GetChildNodeValue(tempNode_cust, "vPOBox");
+                    strTemp = xmlHandler.GetChildNodeValue(tempNode, "vPOBox");
                     custInvoiceAddress.POBox = strTemp;
                     custShippingAddress.POBox = strTemp;
 
-                    List<XmlNode> customerComNodes = xmlHandler.GetChildNodes(tempNode_cust, "hdrCom");
+                    List<XmlNode> customerComNodes = xmlHandler.GetChildNodes(tempNode, "hdrCom");
                     if (customerComNodes != null && customerComNodes.Count > 0)
                     {
                         var CustomerContactPerson = custShippingAddress.AddContact(belravelContactTypes.SU);
-                        foreach (System.Xml.XmlNode comNode in xmlHandler.GetChildNodes(tempNode_cust, "hdrCom"))
+                        foreach (System.Xml.XmlNode comNode in xmlHandler.GetChildNodes(tempNode, "hdrCom"))
                         {
                             try
                             {
@@ -408,10 +406,10 @@ namespace Torrilix.Utilities.OEX
 
                     if (ReadPrices)
                     {
-                        if (OGRO.HasValue) calculation.SetSingleGrossPurchasePrice((object)OGRO);
-                        if (VGRO.HasValue) calculation.SetSinglePurchasePrice((object)VGRO);
-                        if (SGRO.HasValue) calculation.SetSingleSalesPrice((object)SGRO);
-                        if (SNET.HasValue) calculation.SetSingleNetPrice((object)SNET);
+                        if (OGRO.HasValue) calculation.SetSingleGrossPurchasePrice(OGRO);
+                        if (VGRO.HasValue) calculation.SetSinglePurchasePrice(VGRO);
+                        if (SGRO.HasValue) calculation.SetSingleSalesPrice(SGRO);
+                        if (SNET.HasValue) calculation.SetSingleNetPrice(SNET);
                     }
                 }
                 catch (Exception)
@@ -423,10 +421,10 @@ namespace Torrilix.Utilities.OEX
                     calculation.Quantity = dblQnty;
                     if (ReadPrices)
                     {
-                        if (OGRO.HasValue) calculation.SetSingleGrossPurchasePrice((object)OGRO);
-                        if (VGRO.HasValue) calculation.SetSinglePurchasePrice((object)VGRO);
-                        if (SGRO.HasValue) calculation.SetSingleSalesPrice((object)SGRO);
-                        if (SNET.HasValue) calculation.SetSingleNetPrice((object)SNET);
+                        if (OGRO.HasValue) calculation.SetSingleGrossPurchasePrice(OGRO);
+                        if (VGRO.HasValue) calculation.SetSinglePurchasePrice(VGRO);
+                        if (SGRO.HasValue) calculation.SetSingleSalesPrice(SGRO);
+                        if (SNET.HasValue) calculation.SetSingleNetPrice(SNET);
                     }
                     UAitem.BaseArticleNumber = strVendorArticleNo;
                     UAitem.ManufacturerId = strVendorID;
@@ -556,8 +554,7 @@ namespace Torrilix.Utilities.OEX
 
                 // Load functions can only deal with <Type>, so we need to 
                 // create a temporary XmlDocument
-                var document = new System.Xml.XmlDocument();
-                document = LoadXml(XmlSource);
+                var document = LoadXml(XmlSource);
 
                 // Define a reader for Validating the Document
                 var vReader = System.Xml.XmlReader.Create(new System.IO.StringReader(document.InnerXml), validationSettings);
