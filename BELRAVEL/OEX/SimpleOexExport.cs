@@ -42,8 +42,8 @@ namespace Torrilix.Utilities.OEX
 
         private XmlDocument WriteOex(belravelDocument doc, List<string> LanguageCodes)
         {
-            XmlNode xmlnodeDocument = CreateFile();
-            XmlNode nodeDocHeader = AddDocument(xmlnodeDocument);
+            XmlNode nodeFile = CreateFile();
+            XmlNode nodeDocument = AddDocument(nodeFile);
 
             string OrderNumber = doc.Head.VendorCommunicationData.OrderNumber;
             var clientAddress = doc.Head.AddressData.Addresses.Where(a => a.Type == belravelAddressTypes.SO).FirstOrDefault();
@@ -51,7 +51,7 @@ namespace Torrilix.Utilities.OEX
             string CurrencyCode = Application.Locale.Currency;
             var productDataLanguageCode = (string[])Application.Locale.GetEffectiveProductDataLanguages();
             string LanguageCode = productDataLanguageCode[0];
-            XmlNode nodeHeader = SetDocHeader(nodeDocHeader, OrderNumber, ClientNumber, CurrencyCode, LanguageCode);
+            XmlNode nodeHeader = SetDocHeader(nodeDocument, OrderNumber, ClientNumber, CurrencyCode, LanguageCode);
 
             foreach (belravelAddress address in doc.Head.AddressData.Addresses)
                 AddHeaderAddress(nodeHeader, address);
@@ -70,17 +70,17 @@ namespace Torrilix.Utilities.OEX
             }
 
             ProjectSettings projectSettings = Application.ProjectManager.CurrentProject.ProjectSettings;
-            string info1 = projectSettings.ProjectNumber;
-            string info2 = projectSettings.ProjectName;
-            if (!info2.Equals(""))
-                info1 = info1 + " - " + info2;
-            if (!string.IsNullOrEmpty(info1))
-                AddHeaderOrgData(nodeHeader, "PJN", info1);
+            string projectNumber = projectSettings.ProjectNumber;
+            string projectName = projectSettings.ProjectName;
+            if (!projectName.Equals(""))
+                projectNumber = projectNumber + " - " + projectName;
+            if (!string.IsNullOrEmpty(projectNumber))
+                AddHeaderOrgData(nodeHeader, "PJN", projectNumber);
             Basket basket = Application.BasketModule.Basket;
             var basketTextManager = basket.CreateBasketTextManager();
-            string info3 = basketTextManager.GetText(basket, "20", LanguageCode);
-            if (!string.IsNullOrEmpty(info3))
-                AddHeaderOrgData(nodeHeader, "COM", info3);
+            string commission = basketTextManager.GetText(basket, "20", LanguageCode);
+            if (!string.IsNullOrEmpty(commission))
+                AddHeaderOrgData(nodeHeader, "COM", commission);
 
             string[] headerTextTypes = new string[5]
             {
@@ -105,20 +105,20 @@ namespace Torrilix.Utilities.OEX
             {
             }
 
-            int no = 0;
+            int condNo = 0;
 
-            no++;
-            XmlNode nodeCount = XmlDocumentExtended.SetAttribute(XmlDocumentExtended.CreateChildNode(nodeHeader, "hdrPricing"), "aCondNo", no.ToString());
+            condNo++;
+            XmlNode nodeCount = XmlDocumentExtended.SetAttribute(XmlDocumentExtended.CreateChildNode(nodeHeader, "hdrPricing"), "aCondNo", condNo.ToString());
             XmlDocumentExtended.SetAttribute(XmlDocumentExtended.CreateChildNode(nodeCount, "vConditionType", "TPNE"), "aCondArea", "P");
 
-            no++;
-            XmlNode nodeGrossPriceTotal = XmlDocumentExtended.SetAttribute(XmlDocumentExtended.CreateChildNode(nodeHeader, "hdrPricing"), "aCondNo", no.ToString());
+            condNo++;
+            XmlNode nodeGrossPriceTotal = XmlDocumentExtended.SetAttribute(XmlDocumentExtended.CreateChildNode(nodeHeader, "hdrPricing"), "aCondNo", condNo.ToString());
             XmlDocumentExtended.SetAttribute(XmlDocumentExtended.CreateChildNode(nodeGrossPriceTotal, "vConditionType", "TGRO"), "aCondArea", "P");
             XmlDocumentExtended.SetChildNode(nodeGrossPriceTotal, "vConditionText", "PositionGrossTotal");
             XmlDocumentExtended.SetChildNode(nodeGrossPriceTotal, "vConditionValue", doc.Head.Finance.PositionGrossPriceTotal.ToString(CultureInfo.InvariantCulture));
 
-            no++;
-            XmlNode nodeNetPriceTotal = XmlDocumentExtended.SetAttribute(XmlDocumentExtended.CreateChildNode(nodeHeader, "hdrPricing"), "aCondNo", no.ToString());
+            condNo++;
+            XmlNode nodeNetPriceTotal = XmlDocumentExtended.SetAttribute(XmlDocumentExtended.CreateChildNode(nodeHeader, "hdrPricing"), "aCondNo", condNo.ToString());
             XmlDocumentExtended.SetAttribute(XmlDocumentExtended.CreateChildNode(nodeNetPriceTotal, "vConditionType", "TNET"), "aCondArea", "P");
             XmlDocumentExtended.SetChildNode(nodeNetPriceTotal, "vConditionText", "PositionNetTotal");
             XmlDocumentExtended.SetChildNode(nodeNetPriceTotal, "vConditionValue", doc.Head.Finance.PositionNetPriceTotal.ToString(CultureInfo.InvariantCulture));
@@ -127,23 +127,23 @@ namespace Torrilix.Utilities.OEX
             {
                 if (discount.Type == CalculationDiscountTypes.Header)
                 {
-                    no++;
-                    var nodeDiscount = XmlDocumentExtended.SetAttribute(XmlDocumentExtended.CreateChildNode(nodeHeader, "hdrPricing"), "aCondNo", no.ToString());
-                    string str = "";
+                    condNo++;
+                    var nodeDiscount = XmlDocumentExtended.SetAttribute(XmlDocumentExtended.CreateChildNode(nodeHeader, "hdrPricing"), "aCondNo", condNo.ToString());
+                    string aCondRef = "";
                     if (discount.Base == CalculationDiscountBases.Incremental)
                     {
-                        str = (no - 1).ToString();
+                        aCondRef = (condNo - 1).ToString();
                     }
                     else if(discount.Base == CalculationDiscountBases.DocumentGrossPrice)
                     {
-                        str = "3";
+                        aCondRef = "3";
                     }
                     else if (discount.Base == CalculationDiscountBases.PositionGrossPriceTotal)
                     {
-                        str = "2";
+                        aCondRef = "2";
                     }
 
-                    XmlDocumentExtended.SetAttribute(XmlDocumentExtended.SetAttribute(XmlDocumentExtended.CreateChildNode(nodeDiscount, "vConditionType", "DISH"), "aCondArea", "p"), "aCondRef", str);
+                    XmlDocumentExtended.SetAttribute(XmlDocumentExtended.SetAttribute(XmlDocumentExtended.CreateChildNode(nodeDiscount, "vConditionType", "DISH"), "aCondArea", "p"), "aCondRef", aCondRef);
                     if (discount.Method == DiscountMethods.Percentage)
                     {
                         XmlDocumentExtended.SetChildNode(nodeDiscount, "vConditionRate", discount.ValuePercentage.ToString(CultureInfo.InvariantCulture));
@@ -153,16 +153,16 @@ namespace Torrilix.Utilities.OEX
                 }
             }
 
-            no++;
-            XmlNode nodeFabricTotal = XmlDocumentExtended.SetAttribute(XmlDocumentExtended.CreateChildNode(nodeHeader, "hdrPricing"), "aCondNo", no.ToString());
+            condNo++;
+            XmlNode nodeFabricTotal = XmlDocumentExtended.SetAttribute(XmlDocumentExtended.CreateChildNode(nodeHeader, "hdrPricing"), "aCondNo", condNo.ToString());
             XmlDocumentExtended.SetAttribute(XmlDocumentExtended.CreateChildNode(nodeFabricTotal, "vConditionType", "TNEH"), "aCondArea", "P");
             XmlDocumentExtended.SetChildNode(nodeFabricTotal, "vConditionText", "ValueOfGoodsTotal");
             XmlDocumentExtended.SetChildNode(nodeFabricTotal, "vConditionValue", doc.Head.Finance.ValueOfGoods.ToString(CultureInfo.InvariantCulture));
 
             BasketView currentBasketView = Application.BasketModule.CurrentBasketView;
             foreach (BasketViewItem viewItem in (object[])currentBasketView.TopFolder.Children)
-                ParseBasketItem(nodeDocHeader, LanguageCodes, viewItem);
-            return xmlnodeDocument.OwnerDocument;
+                ParseBasketItem(nodeDocument, LanguageCodes, viewItem);
+            return nodeFile.OwnerDocument;
         }
 
         private bool SaveXml(XmlDocument doc, string FullFilename)
@@ -184,8 +184,8 @@ namespace Torrilix.Utilities.OEX
         private XmlNode CreateFile()
         {
             XmlDocument doc = new XmlDocument();
-            XmlDeclaration newChild = doc.CreateXmlDeclaration("1.0", "UTF-8", (string)null);
-            doc.AppendChild((XmlNode)newChild);
+            XmlDeclaration xmldecl = doc.CreateXmlDeclaration("1.0", "UTF-8", (string)null);
+            doc.AppendChild((XmlNode)xmldecl);
             XmlNode nodeDocFrame = XmlDocumentExtended.CreateChildNode((XmlNode)doc, "oexDocFrame");
             XmlDocumentExtended.SetAttribute(nodeDocFrame, "aMajor", "1");
             XmlDocumentExtended.SetAttribute(nodeDocFrame, "xmlns:xsi", "http://www.w3.org/2001/XMLSchema-instance");
@@ -322,8 +322,8 @@ namespace Torrilix.Utilities.OEX
             }, StringSplitOptions.None);
             for (int index = 1; index <= lines.Length; ++index)
             {
-                XmlNode newChild = XmlDocumentExtended.CreateChildNode(childNode, "vTextContent", lines[index - 1]);
-                XmlDocumentExtended.SetAttribute(newChild, "aTextLineNo", index.ToString());
+                XmlNode nodeContent = XmlDocumentExtended.CreateChildNode(childNode, "vTextContent", lines[index - 1]);
+                XmlDocumentExtended.SetAttribute(nodeContent, "aTextLineNo", index.ToString());
             }
             return childNode;
         }
@@ -358,8 +358,8 @@ namespace Torrilix.Utilities.OEX
         {
             XmlNode childNode = XmlDocumentExtended.CreateChildNode(nodeHeader, "hdrDateTime");
             XmlDocumentExtended.CreateChildNode(childNode, "vDateTimeType", Type);
-            XmlNode newChild = XmlDocumentExtended.CreateChildNode(childNode, "vDateValue", Date);
-            XmlDocumentExtended.SetAttribute(newChild, "aDateFormat", Format);
+            XmlNode nodeDateValue = XmlDocumentExtended.CreateChildNode(childNode, "vDateValue", Date);
+            XmlDocumentExtended.SetAttribute(nodeDateValue, "aDateFormat", Format);
             return childNode;
         }
 
@@ -368,31 +368,31 @@ namespace Torrilix.Utilities.OEX
             if (Article == null || nodeDocument == null)
                 return (XmlNode)null;
             string itemNumber = (XmlDocumentExtended.GetChildNodes(nodeDocument, "docItem").Count + 1).ToString();
-            XmlNode xmlNode = XmlDocumentExtended.CreateChildNode(nodeDocument, "docItem");
+            XmlNode nodeItem = XmlDocumentExtended.CreateChildNode(nodeDocument, "docItem");
             XmlDocumentExtended.SetAttribute(nodeDocument, "aItemCount", itemNumber);
 
-            XmlDocumentExtended.SetAttribute(xmlNode, "aItemNo", itemNumber);
+            XmlDocumentExtended.SetAttribute(nodeItem, "aItemNo", itemNumber);
             string orderItemNumber = itemNumber;
             if (Article.ItemNo > 0)
                 orderItemNumber = Article.ItemNo.ToString();
-            XmlDocumentExtended.CreateChildNode(xmlNode, "vOrderItemNumber", orderItemNumber);
+            XmlDocumentExtended.CreateChildNode(nodeItem, "vOrderItemNumber", orderItemNumber);
             if (Article.ParentNo > 0)
-                XmlDocumentExtended.CreateChildNode(xmlNode, "vOrderTopLevelNo", Article.ParentNo.ToString());
-            XmlDocumentExtended.SetAttribute(XmlDocumentExtended.CreateChildNode(xmlNode, "vVendorArticleNo", Article.BaseArticleNumber), "aStatus", Article.Type == SimpleArticleTypes.Special ? "S" : (Article.Type == SimpleArticleTypes.Customized ? "C" : "O"));
+                XmlDocumentExtended.CreateChildNode(nodeItem, "vOrderTopLevelNo", Article.ParentNo.ToString());
+            XmlDocumentExtended.SetAttribute(XmlDocumentExtended.CreateChildNode(nodeItem, "vVendorArticleNo", Article.BaseArticleNumber), "aStatus", Article.Type == SimpleArticleTypes.Special ? "S" : (Article.Type == SimpleArticleTypes.Customized ? "C" : "O"));
 
-            int configNumArray = 0;
-            XmlDocumentExtended.CreateChildNode(xmlNode, "vConfigurationArticleNo", AlnoraHelper.GetConfigurationArticleNo(Article.BaseArticleNumber, Article.BaseArticleNumber, Article.Configurations, out configNumArray));
+            int prinPropertyCount = 0;
+            XmlDocumentExtended.CreateChildNode(nodeItem, "vConfigurationArticleNo", AlnoraHelper.GetConfigurationArticleNo(Article.BaseArticleNumber, Article.BaseArticleNumber, Article.Configurations, out prinPropertyCount));
 
-            XmlDocumentExtended.CreateChildNode(xmlNode, "vVendorID", Article.ManufacturerID);
-            XmlDocumentExtended.CreateChildNode(xmlNode, "vVendorSeries", Article.SeriesID);
-            XmlDocumentExtended.CreateChildNode(xmlNode, "vOrderQuantity", Article.Quantity.ToString());
-            XmlDocumentExtended.CreateChildNode(xmlNode, "vOrderUnit", "C62");
-            XmlNode nodeOrgData = XmlDocumentExtended.CreateChildNode(xmlNode, "itmOrgData");
+            XmlDocumentExtended.CreateChildNode(nodeItem, "vVendorID", Article.ManufacturerID);
+            XmlDocumentExtended.CreateChildNode(nodeItem, "vVendorSeries", Article.SeriesID);
+            XmlDocumentExtended.CreateChildNode(nodeItem, "vOrderQuantity", Article.Quantity.ToString());
+            XmlDocumentExtended.CreateChildNode(nodeItem, "vOrderUnit", "C62");
+            XmlNode nodeOrgData = XmlDocumentExtended.CreateChildNode(nodeItem, "itmOrgData");
             XmlDocumentExtended.CreateChildNode(nodeOrgData, "vOrgDataType", "SER");
             XmlDocumentExtended.CreateChildNode(nodeOrgData, "vOrgDataValue", Article.SeriesName);
             foreach (SimpleArticleConfiguration configuration in Article.Configurations)
             {
-                XmlNode nodeConfiguration = XmlDocumentExtended.CreateChildNode(xmlNode, "itmConfiguration");
+                XmlNode nodeConfiguration = XmlDocumentExtended.CreateChildNode(nodeItem, "itmConfiguration");
                 XmlDocumentExtended.CreateChildNode(nodeConfiguration, "vClassID", configuration.ClassID);
                 XmlDocumentExtended.CreateChildNode(nodeConfiguration, "vOptionID", configuration.OptionID);
                 XmlDocumentExtended.CreateChildNode(nodeConfiguration, "vValueID", configuration.ValueID);
@@ -405,8 +405,8 @@ namespace Torrilix.Utilities.OEX
                 }
             }
             foreach (SimpleArticleText text in Article.Texts)
-                this.AddTextNode(xmlNode, text, true);
-            int lastConfigIndex = configNumArray - 1;
+                this.AddTextNode(nodeItem, text, true);
+            int lastConfigIndex = prinPropertyCount - 1;
             List<string> textLanguages = new List<string>();
             SimpleArticleText textArts = Article.Texts.FirstOrDefault(s => s.Type.Equals("ARTS"));
             if(textArts != null)
@@ -438,7 +438,7 @@ namespace Torrilix.Utilities.OEX
                         catch { }
                     }
                 }
-                this.AddTextNode(xmlNode, text, true);
+                this.AddTextNode(nodeItem, text, true);
             }
             if (Article.Configurations.Count > lastConfigIndex)
             {
@@ -468,15 +468,15 @@ namespace Torrilix.Utilities.OEX
                         }
                         catch { }
                     }
-                    this.AddTextNode(xmlNode, text, true);
+                    this.AddTextNode(nodeItem, text, true);
                 }
             }
             int condNo = 0;
-            int no = 0;
+            int grossPriceCondNo = 0;
             bool isFirstDiscount = true;
-            XmlNode nodeCondition1 = XmlDocumentExtended.CreateChildNode(xmlNode, "itmPricing");
+            XmlNode nodeCondition1 = XmlDocumentExtended.CreateChildNode(nodeItem, "itmPricing");
             XmlDocumentExtended.SetAttribute(nodeCondition1, "aCondNo", (condNo = condNo + 1).ToString());
-            no = condNo;
+            grossPriceCondNo = condNo;
             XmlDocumentExtended.SetAttribute(XmlDocumentExtended.CreateChildNode(nodeCondition1, "vConditionType", "SGRO"), "aCondArea", "P");
             XmlDocumentExtended.CreateChildNode(nodeCondition1, "vConditionValue", Article.PositionGrossPriceSingle.ToString("0.##", (IFormatProvider)CultureInfo.InvariantCulture));
             XmlDocumentExtended.CreateChildNode(nodeCondition1, "vConditionCurrency", Article.Currency);
@@ -485,13 +485,13 @@ namespace Torrilix.Utilities.OEX
 
             foreach (SimpleArticleDiscount discount in (IEnumerable<SimpleArticleDiscount>)Article.Discounts)
             {
-                XmlNode nodeDiscount = XmlDocumentExtended.CreateChildNode(xmlNode, "itmPricing");
+                XmlNode nodeDiscount = XmlDocumentExtended.CreateChildNode(nodeItem, "itmPricing");
                 XmlDocumentExtended.SetAttribute(nodeDiscount, "aCondNo", (condNo = condNo + 1).ToString());
                 XmlNode nodeCondition2 = XmlDocumentExtended.SetAttribute(XmlDocumentExtended.SetAttribute(XmlDocumentExtended.CreateChildNode(nodeDiscount, "vConditionType", discount.Value < 0M ? "SURI" : "DISI"), "aCondArea", "P"), "aCondSign", discount.Value < 0M ? "+" : "-");
                 if (discount.Base == SimpleDiscountBase.Incremental || isFirstDiscount)
                     XmlDocumentExtended.SetAttribute(nodeCondition2, "aCondRef", (condNo - 1).ToString());
                 else
-                    XmlDocumentExtended.SetAttribute(nodeCondition2, "aCondRef", no.ToString());
+                    XmlDocumentExtended.SetAttribute(nodeCondition2, "aCondRef", grossPriceCondNo.ToString());
                 XmlDocumentExtended.CreateChildNode(nodeDiscount, "vConditionValue", (discount.Value < 0M ? discount.Value * new decimal(-1) : discount.Value).ToString("0.##", (IFormatProvider)CultureInfo.InvariantCulture));
                 XmlDocumentExtended.CreateChildNode(nodeDiscount, "vConditionCurrency", Article.Currency);
                 XmlDocumentExtended.CreateChildNode(nodeDiscount, "vConditionRate", (discount.Percentage < 0M ? discount.Percentage * new decimal(-1) : discount.Percentage).ToString("0.###", (IFormatProvider)CultureInfo.InvariantCulture));
@@ -501,24 +501,24 @@ namespace Torrilix.Utilities.OEX
                 isFirstDiscount = false;
             }
 
-            XmlNode nodeCondition3 = XmlDocumentExtended.CreateChildNode(xmlNode, "itmPricing");
+            XmlNode nodeCondition3 = XmlDocumentExtended.CreateChildNode(nodeItem, "itmPricing");
             XmlDocumentExtended.SetAttribute(nodeCondition3, "aCondNo", (condNo = condNo + 1).ToString());
             XmlDocumentExtended.SetAttribute(XmlDocumentExtended.CreateChildNode(nodeCondition3, "vConditionType", "SNET"), "aCondArea", "S");
             XmlDocumentExtended.CreateChildNode(nodeCondition3, "vConditionValue", Article.PositionNetPriceSingle.ToString("0.##", (IFormatProvider)CultureInfo.InvariantCulture));
             XmlDocumentExtended.CreateChildNode(nodeCondition3, "vConditionCurrency", Article.Currency);
             XmlDocumentExtended.CreateChildNode(nodeCondition3, "vPriceUnit", "1");
             XmlDocumentExtended.CreateChildNode(nodeCondition3, "vMeasureUnit", "C62");
-            XmlNode nodeCondition4 = XmlDocumentExtended.CreateChildNode(xmlNode, "itmPricing");
+            XmlNode nodeCondition4 = XmlDocumentExtended.CreateChildNode(nodeItem, "itmPricing");
             XmlDocumentExtended.SetAttribute(nodeCondition4, "aCondNo", (condNo = condNo + 1).ToString());
             XmlDocumentExtended.SetAttribute(XmlDocumentExtended.CreateChildNode(nodeCondition4, "vConditionType", "TGRO"), "aCondArea", "S");
             XmlDocumentExtended.CreateChildNode(nodeCondition4, "vConditionValue", (Article.PositionGrossPriceSingle * (decimal)Article.Quantity).ToString("0.##", (IFormatProvider)CultureInfo.InvariantCulture));
             XmlDocumentExtended.CreateChildNode(nodeCondition4, "vConditionCurrency", Article.Currency);
-            XmlNode nodeCondition5 = XmlDocumentExtended.CreateChildNode(xmlNode, "itmPricing");
+            XmlNode nodeCondition5 = XmlDocumentExtended.CreateChildNode(nodeItem, "itmPricing");
             XmlDocumentExtended.SetAttribute(nodeCondition5, "aCondNo", (condNo = condNo + 1).ToString());
             XmlDocumentExtended.SetAttribute(XmlDocumentExtended.CreateChildNode(nodeCondition5, "vConditionType", "TNET"), "aCondArea", "S");
             XmlDocumentExtended.CreateChildNode(nodeCondition5, "vConditionValue", (Article.PositionNetPriceSingle * (decimal)Article.Quantity).ToString("0.##", (IFormatProvider)CultureInfo.InvariantCulture));
             XmlDocumentExtended.CreateChildNode(nodeCondition5, "vConditionCurrency", Article.Currency);
-            return xmlNode;
+            return nodeItem;
         }
 
         public void ParseBasketItem(
@@ -592,14 +592,14 @@ namespace Torrilix.Utilities.OEX
                         this.Application.Locale.SetProductDataLanguages(LanguageCodeBackup);
                     }
                     TextManager textManager = this.Application.BasketModule.CurrentBasketView.Basket.CreateArticleTextManager();
-                    foreach (KeyValuePair<string, string> keyValuePair in Mapper.TextTypes)
+                    foreach (KeyValuePair<string, string> textType in Mapper.TextTypes)
                     {
                         foreach (string languageIsoCode in LanguageIsoCodes)
                         {
                             try
                             {
-                                string text = textManager.GetText((object)articleItem, keyValuePair.Key, languageIsoCode);
-                                if (keyValuePair.Key.Equals("21"))
+                                string text = textManager.GetText((object)articleItem, textType.Key, languageIsoCode);
+                                if (textType.Key.Equals("21"))
                                 {
                                     if (!string.IsNullOrEmpty(text) || !string.IsNullOrEmpty(articleItem.FeatureText))
                                     {
@@ -610,7 +610,7 @@ namespace Torrilix.Utilities.OEX
                                         SimpleArticleText articleText = new SimpleArticleText()
                                         {
                                             LanguageIso = languageIsoCode,
-                                            Type = keyValuePair.Value,
+                                            Type = textType.Value,
                                             Text = (BasketViewItem.Type == ItemType.SpecialArticle ? articleItem.FeatureText + "\n\n" : "") + text
                                         };
                                         simpleArticle.Texts.Add(articleText);
@@ -621,7 +621,7 @@ namespace Torrilix.Utilities.OEX
                                     SimpleArticleText articleText = new SimpleArticleText()
                                     {
                                         LanguageIso = languageIsoCode,
-                                        Type = keyValuePair.Value,
+                                        Type = textType.Value,
                                         Text = text
                                     };
                                     simpleArticle.Texts.Add(articleText);
@@ -638,8 +638,8 @@ namespace Torrilix.Utilities.OEX
                     simpleArticle.PurchaseValueSingle = (decimal)((object[])((object[])((object[])calculation.GetPurchasePrice())[3])[1])[0];
                     simpleArticle.PositionGrossPriceSingle = (decimal)((object[])((object[])((object[])calculation.GetSalesPrice())[3])[1])[0];
                     simpleArticle.PositionNetPriceSingle = (decimal)((object[])((object[])((object[])calculation.GetNetPrice())[3])[1])[0];
-                    int discounts=calculation.NumDiscounts;
-                    for (int index = 0; index < discounts; ++index)
+                    int discountCount=calculation.NumDiscounts;
+                    for (int index = 0; index < discountCount; ++index)
                     {
                         object discount = calculation.GetDiscount(index);
                         decimal price = (decimal)((object[])((object[])((object[])discount)[3])[1])[0];
@@ -658,8 +658,8 @@ namespace Torrilix.Utilities.OEX
                         }
                     }
                     {
-                        int discounts2=calculation.NumVendorDiscounts;
-                        for (int index = 0; index < discounts2; ++index)
+                        int vendorDiscountCount=calculation.NumVendorDiscounts;
+                        for (int index = 0; index < vendorDiscountCount; ++index)
                         {
                             object discount = calculation.GetVendorDiscount(index);
                             decimal price = (decimal)((object[])((object[])((object[])discount)[3])[1])[0];
@@ -694,13 +694,13 @@ namespace Torrilix.Utilities.OEX
         "\r"
             }, StringSplitOptions.None);
             int lineNo = 1;
-            foreach (string str in lines)
+            foreach (string line in lines)
             {
-                XmlNode newChild = XmlDocumentExtended.CreateChildNode(childNode, "vTextContent", str);
+                XmlNode nodeContent = XmlDocumentExtended.CreateChildNode(childNode, "vTextContent", line);
                 string name = "aTextLineNo";
                 int currentLineNo = lineNo++;
                 string Value = currentLineNo.ToString();
-                XmlDocumentExtended.SetAttribute(newChild, name, Value);
+                XmlDocumentExtended.SetAttribute(nodeContent, name, Value);
             }
         }
 

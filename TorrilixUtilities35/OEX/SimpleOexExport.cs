@@ -164,8 +164,8 @@ namespace Torrilix.Utilities.OEX
             XmlDocumentExtended.SetChildNode(nodeCondTGOO, "vConditionText", "ValueOfGoodsTotal");
             XmlDocumentExtended.SetChildNode(nodeCondTGOO, "vConditionValue", doc.Head.Finance.ValueOfGoods.ToString(System.Globalization.CultureInfo.InvariantCulture));
 
-            EAICOM.BasketView basket = Application.BasketModule.CurrentBasketView;
-            foreach (object child in (object[])basket.TopFolder.Children)
+            EAICOM.BasketView currentBasketView = Application.BasketModule.CurrentBasketView;
+            foreach (object child in (object[])currentBasketView.TopFolder.Children)
             {                
                 // Add Items to document
                 ParseBasketItem(nodeDocument, LanguageCodes, (EAICOM.BasketViewItem)child);
@@ -570,12 +570,12 @@ namespace Torrilix.Utilities.OEX
             
             // Pricing & Discount
             int cond_no = 0;
-            int sort_no = 0;
+            int grossPriceCondNo = 0;
             bool firstDiscount = true;
 
             XmlNode nodePrice = XmlDocumentExtended.CreateChildNode(nodeItem, "itmPricing");
             XmlDocumentExtended.SetAttribute(nodePrice, "aCondNo", (++cond_no).ToString());
-            sort_no = cond_no;
+            grossPriceCondNo = cond_no;
             XmlDocumentExtended.SetAttribute(XmlDocumentExtended.CreateChildNode(nodePrice, "vConditionType", "SGRO"), "aCondArea", "P");
             XmlDocumentExtended.CreateChildNode(nodePrice, "vConditionValue", Article.PositionGrossPriceSingle.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture));
             XmlDocumentExtended.CreateChildNode(nodePrice, "vConditionCurrency", Article.Currency);
@@ -596,7 +596,7 @@ namespace Torrilix.Utilities.OEX
                 if ((discount.Base == SimpleDiscountBase.Incremental) || firstDiscount) // If "Incremental": Position gross price, else all other discounts
                     XmlDocumentExtended.SetAttribute(nodeDiscount, "aCondRef", (cond_no - 1).ToString());
                 else
-                    XmlDocumentExtended.SetAttribute(nodeDiscount, "aCondRef", sort_no.ToString());
+                    XmlDocumentExtended.SetAttribute(nodeDiscount, "aCondRef", grossPriceCondNo.ToString());
                 
                 XmlDocumentExtended.CreateChildNode(nodePrice, "vConditionValue", (discount.Value < 0 ? discount.Value * -1 : discount.Value).ToString("0.##", System.Globalization.CultureInfo.InvariantCulture));
                 XmlDocumentExtended.CreateChildNode(nodePrice, "vConditionCurrency", Article.Currency);
@@ -742,23 +742,23 @@ namespace Torrilix.Utilities.OEX
                 };
 
                     TextManager articleTextManager = Application.BasketModule.CurrentBasketView.Basket.CreateArticleTextManager();
-                    foreach (KeyValuePair<string, string> article in stndTextIDs)
+                    foreach (KeyValuePair<string, string> textType in stndTextIDs)
                     {
                         foreach(string LangIsoCode in LanguageIsoCodes)
                         {
                             try
                             {
-                                string strText = articleTextManager.GetText(artItem, article.Key, LangIsoCode);
+                                string strText = articleTextManager.GetText(artItem, textType.Key, LangIsoCode);
                                 if (!strText.Equals(""))
                                 {
                                     SimpleArticleText articleText = new SimpleArticleText();
                                     articleText.LanguageIso = LangIsoCode;
-                                    articleText.Type = article.Value;
+                                    articleText.Type = textType.Value;
                                     articleText.Text = strText;
 
                                     wrappedArticle.Texts.Add(articleText);
 
-                                    if (article.Key.Equals("21"))
+                                    if (textType.Key.Equals("21"))
                                     {
                                         if (wrappedArticle.Type != SimpleArticleTypes.Special)
                                             wrappedArticle.Type = SimpleArticleTypes.Customized;
@@ -786,8 +786,8 @@ namespace Torrilix.Utilities.OEX
                     wrappedArticle.PositionNetPriceSingle = (decimal)((object[])((object[])((object[])artPrice.GetNetPrice())[3])[1])[0];
 
                     // Discounts (discounted prices)
-                    int length = artPrice.NumDiscounts;
-                    for (int i = 0; i < length; i++)
+                    int discountCount = artPrice.NumDiscounts;
+                    for (int i = 0; i < discountCount; i++)
                     {
                         object entry = artPrice.GetDiscount(i);
                         decimal singleDiscount = (decimal)((object[])((object[])((object[])entry)[3])[1])[0];
@@ -816,8 +816,8 @@ namespace Torrilix.Utilities.OEX
 
                     // Vendor Discounts
 
-                    int length2 = artPrice.NumVendorDiscounts;
-                    for (int i = 0; i < length2; i++)
+                    int vendorDiscountCount = artPrice.NumVendorDiscounts;
+                    for (int i = 0; i < vendorDiscountCount; i++)
                     {
                         object entry = artPrice.GetVendorDiscount(i);
                         decimal singleDiscount = (decimal)((object[])((object[])((object[])entry)[3])[1])[0];
