@@ -184,9 +184,9 @@ namespace Torrilix.Utilities.OEX
         private XmlNode CreateFile()
         {
             XmlDocument doc = new XmlDocument();
-            XmlDeclaration xmldecl = doc.CreateXmlDeclaration("1.0", "UTF-8", (string)null);
-            doc.AppendChild((XmlNode)xmldecl);
-            XmlNode nodeDocFrame = XmlDocumentExtended.CreateChildNode((XmlNode)doc, "oexDocFrame");
+            XmlDeclaration xmldecl = doc.CreateXmlDeclaration("1.0", "UTF-8", null);
+            doc.AppendChild(xmldecl);
+            XmlNode nodeDocFrame = XmlDocumentExtended.CreateChildNode(doc, "oexDocFrame");
             XmlDocumentExtended.SetAttribute(nodeDocFrame, "aMajor", "1");
             XmlDocumentExtended.SetAttribute(nodeDocFrame, "xmlns:xsi", "http://www.w3.org/2001/XMLSchema-instance");
             XmlDocumentExtended.SetAttribute(nodeDocFrame, "xsi:noNamespaceSchemaLocation", "oex-orders_1.1.1.xsd");
@@ -277,7 +277,7 @@ namespace Torrilix.Utilities.OEX
             foreach (belravelContact contact in address.Contacts)
             {
                 XmlNode nodeNewContact = XmlDocumentExtended.CreateChildNode(nodeAddress, "hdrContact");
-                XmlDocumentExtended.CreateChildNode(nodeNewContact, "vContactType", Enum.GetName(typeof(belravelContactTypes), (object)contact.Type));
+                XmlDocumentExtended.CreateChildNode(nodeNewContact, "vContactType", Enum.GetName(typeof(belravelContactTypes), contact.Type));
                 if (!contact.Title.Equals(""))
                     XmlDocumentExtended.CreateChildNode(nodeNewContact, "vTitle", contact.Title);
                 if (!contact.Firstname.Equals(""))
@@ -285,7 +285,7 @@ namespace Torrilix.Utilities.OEX
                 if (!contact.Lastname.Equals(""))
                     XmlDocumentExtended.CreateChildNode(nodeNewContact, "vLastName", contact.Lastname);
                 foreach (belravelCommunication communication in contact.Communications)
-                    this.AddCommunicationType(nodeNewContact, Enum.GetName(typeof(belravelComTypes), (object)communication.Type), communication.Value);
+                    this.AddCommunicationType(nodeNewContact, Enum.GetName(typeof(belravelComTypes), communication.Type), communication.Value);
             }
             return nodeAddress;
         }
@@ -366,7 +366,7 @@ namespace Torrilix.Utilities.OEX
         public XmlNode AddDocItem(XmlNode nodeDocument, SimpleArticle Article)
         {
             if (Article == null || nodeDocument == null)
-                return (XmlNode)null;
+                return null;
             string itemNumber = (XmlDocumentExtended.GetChildNodes(nodeDocument, "docItem").Count + 1).ToString();
             XmlNode nodeItem = XmlDocumentExtended.CreateChildNode(nodeDocument, "docItem");
             XmlDocumentExtended.SetAttribute(nodeDocument, "aItemCount", itemNumber);
@@ -430,9 +430,7 @@ namespace Torrilix.Utilities.OEX
 
                             if (articleConfigurationText != null)
                             {
-                                SimpleArticleText simpleArticleText = text;
-                                string str = simpleArticleText.Text + (count > 0 ? "," : "") + "\n";
-                                simpleArticleText.Text = str + articleConfigurationText.ValueText;
+                                text.Text = text.Text + (count > 0 ? "," : "") + "\n" + articleConfigurationText.ValueText;
                             }
                         }
                         catch { }
@@ -461,9 +459,7 @@ namespace Torrilix.Utilities.OEX
 
                             if (articleConfigurationText != null)
                             {
-                                SimpleArticleText simpleArticleText = text;
-                                string str = simpleArticleText.Text + configuration.ValueID + " " + articleConfigurationText.ValueText + "\n";
-                                simpleArticleText.Text = str;
+                                text.Text = text.Text + configuration.ValueID + " " + articleConfigurationText.ValueText + "\n";
                             }
                         }
                         catch { }
@@ -478,12 +474,12 @@ namespace Torrilix.Utilities.OEX
             XmlDocumentExtended.SetAttribute(nodeCondition1, "aCondNo", (condNo = condNo + 1).ToString());
             grossPriceCondNo = condNo;
             XmlDocumentExtended.SetAttribute(XmlDocumentExtended.CreateChildNode(nodeCondition1, "vConditionType", "SGRO"), "aCondArea", "P");
-            XmlDocumentExtended.CreateChildNode(nodeCondition1, "vConditionValue", Article.PositionGrossPriceSingle.ToString("0.##", (IFormatProvider)CultureInfo.InvariantCulture));
+            XmlDocumentExtended.CreateChildNode(nodeCondition1, "vConditionValue", Article.PositionGrossPriceSingle.ToString("0.##", CultureInfo.InvariantCulture));
             XmlDocumentExtended.CreateChildNode(nodeCondition1, "vConditionCurrency", Article.Currency);
             XmlDocumentExtended.CreateChildNode(nodeCondition1, "vPriceUnit", "1");
             XmlDocumentExtended.CreateChildNode(nodeCondition1, "vMeasureUnit", "C62");
 
-            foreach (SimpleArticleDiscount discount in (IEnumerable<SimpleArticleDiscount>)Article.Discounts)
+            foreach (SimpleArticleDiscount discount in Article.Discounts)
             {
                 XmlNode nodeDiscount = XmlDocumentExtended.CreateChildNode(nodeItem, "itmPricing");
                 XmlDocumentExtended.SetAttribute(nodeDiscount, "aCondNo", (condNo = condNo + 1).ToString());
@@ -492,9 +488,9 @@ namespace Torrilix.Utilities.OEX
                     XmlDocumentExtended.SetAttribute(nodeCondition2, "aCondRef", (condNo - 1).ToString());
                 else
                     XmlDocumentExtended.SetAttribute(nodeCondition2, "aCondRef", grossPriceCondNo.ToString());
-                XmlDocumentExtended.CreateChildNode(nodeDiscount, "vConditionValue", (discount.Value < 0M ? discount.Value * new decimal(-1) : discount.Value).ToString("0.##", (IFormatProvider)CultureInfo.InvariantCulture));
+                XmlDocumentExtended.CreateChildNode(nodeDiscount, "vConditionValue", (discount.Value < 0M ? discount.Value * new decimal(-1) : discount.Value).ToString("0.##", CultureInfo.InvariantCulture));
                 XmlDocumentExtended.CreateChildNode(nodeDiscount, "vConditionCurrency", Article.Currency);
-                XmlDocumentExtended.CreateChildNode(nodeDiscount, "vConditionRate", (discount.Percentage < 0M ? discount.Percentage * new decimal(-1) : discount.Percentage).ToString("0.###", (IFormatProvider)CultureInfo.InvariantCulture));
+                XmlDocumentExtended.CreateChildNode(nodeDiscount, "vConditionRate", (discount.Percentage < 0M ? discount.Percentage * new decimal(-1) : discount.Percentage).ToString("0.###", CultureInfo.InvariantCulture));
                 XmlDocumentExtended.CreateChildNode(nodeDiscount, "vConditionText", discount.Text);
                 XmlDocumentExtended.CreateChildNode(nodeDiscount, "vPriceUnit", "1");
                 XmlDocumentExtended.CreateChildNode(nodeDiscount, "vMeasureUnit", "C62");
@@ -504,19 +500,19 @@ namespace Torrilix.Utilities.OEX
             XmlNode nodeCondition3 = XmlDocumentExtended.CreateChildNode(nodeItem, "itmPricing");
             XmlDocumentExtended.SetAttribute(nodeCondition3, "aCondNo", (condNo = condNo + 1).ToString());
             XmlDocumentExtended.SetAttribute(XmlDocumentExtended.CreateChildNode(nodeCondition3, "vConditionType", "SNET"), "aCondArea", "S");
-            XmlDocumentExtended.CreateChildNode(nodeCondition3, "vConditionValue", Article.PositionNetPriceSingle.ToString("0.##", (IFormatProvider)CultureInfo.InvariantCulture));
+            XmlDocumentExtended.CreateChildNode(nodeCondition3, "vConditionValue", Article.PositionNetPriceSingle.ToString("0.##", CultureInfo.InvariantCulture));
             XmlDocumentExtended.CreateChildNode(nodeCondition3, "vConditionCurrency", Article.Currency);
             XmlDocumentExtended.CreateChildNode(nodeCondition3, "vPriceUnit", "1");
             XmlDocumentExtended.CreateChildNode(nodeCondition3, "vMeasureUnit", "C62");
             XmlNode nodeCondition4 = XmlDocumentExtended.CreateChildNode(nodeItem, "itmPricing");
             XmlDocumentExtended.SetAttribute(nodeCondition4, "aCondNo", (condNo = condNo + 1).ToString());
             XmlDocumentExtended.SetAttribute(XmlDocumentExtended.CreateChildNode(nodeCondition4, "vConditionType", "TGRO"), "aCondArea", "S");
-            XmlDocumentExtended.CreateChildNode(nodeCondition4, "vConditionValue", (Article.PositionGrossPriceSingle * (decimal)Article.Quantity).ToString("0.##", (IFormatProvider)CultureInfo.InvariantCulture));
+            XmlDocumentExtended.CreateChildNode(nodeCondition4, "vConditionValue", (Article.PositionGrossPriceSingle * (decimal)Article.Quantity).ToString("0.##", CultureInfo.InvariantCulture));
             XmlDocumentExtended.CreateChildNode(nodeCondition4, "vConditionCurrency", Article.Currency);
             XmlNode nodeCondition5 = XmlDocumentExtended.CreateChildNode(nodeItem, "itmPricing");
             XmlDocumentExtended.SetAttribute(nodeCondition5, "aCondNo", (condNo = condNo + 1).ToString());
             XmlDocumentExtended.SetAttribute(XmlDocumentExtended.CreateChildNode(nodeCondition5, "vConditionType", "TNET"), "aCondArea", "S");
-            XmlDocumentExtended.CreateChildNode(nodeCondition5, "vConditionValue", (Article.PositionNetPriceSingle * (decimal)Article.Quantity).ToString("0.##", (IFormatProvider)CultureInfo.InvariantCulture));
+            XmlDocumentExtended.CreateChildNode(nodeCondition5, "vConditionValue", (Article.PositionNetPriceSingle * (decimal)Article.Quantity).ToString("0.##", CultureInfo.InvariantCulture));
             XmlDocumentExtended.CreateChildNode(nodeCondition5, "vConditionCurrency", Article.Currency);
             return nodeItem;
         }
@@ -598,7 +594,7 @@ namespace Torrilix.Utilities.OEX
                         {
                             try
                             {
-                                string text = textManager.GetText((object)articleItem, textType.Key, languageIsoCode);
+                                string text = textManager.GetText(articleItem, textType.Key, languageIsoCode);
                                 if (textType.Key.Equals("21"))
                                 {
                                     if (!string.IsNullOrEmpty(text) || !string.IsNullOrEmpty(articleItem.FeatureText))
@@ -697,10 +693,7 @@ namespace Torrilix.Utilities.OEX
             foreach (string line in lines)
             {
                 XmlNode nodeContent = XmlDocumentExtended.CreateChildNode(childNode, "vTextContent", line);
-                string name = "aTextLineNo";
-                int currentLineNo = lineNo++;
-                string Value = currentLineNo.ToString();
-                XmlDocumentExtended.SetAttribute(nodeContent, name, Value);
+                XmlDocumentExtended.SetAttribute(nodeContent, "aTextLineNo", (lineNo++).ToString());
             }
         }
 
