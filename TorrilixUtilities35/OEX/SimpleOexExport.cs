@@ -209,8 +209,7 @@ namespace Torrilix.Utilities.OEX
             doc.AppendChild(xmldecl);
 
             //create the root node
-            XmlNode ret = (XmlNode)doc;
-            XmlNode nodeFrame = XmlDocumentExtended.CreateChildNode(ret, "oexDocFrame");
+            XmlNode nodeFrame = XmlDocumentExtended.CreateChildNode(doc, "oexDocFrame");
             XmlDocumentExtended.SetAttribute(nodeFrame, "aMajor", "1");
             XmlDocumentExtended.SetAttribute(nodeFrame, "xmlns:xsi", "http://www.w3.org/2001/XMLSchema-instance");
             XmlDocumentExtended.SetAttribute(nodeFrame, "xsi:noNamespaceSchemaLocation", "oex-orders_1.1.1.xsd");
