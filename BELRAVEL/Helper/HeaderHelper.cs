@@ -10,7 +10,7 @@ namespace Torrilix.Utilities.Helper
     /// <remarks>
     /// Jedes Zeichen ab U+0080 wird als hexadezimale XML-Zeichenreferenz "&amp;#xFC;" geschrieben (Zeichen außerhalb der BMP als ein Codepunkt),
     /// das Ergebnis besteht also nur aus ASCII-Zeichen. Es ist selbst gültiges XML mit demselben Inhalt: auch Code, der nicht dekodiert
-    /// (die 004-Ausgabe von belravelStructure, belravelConvertHeader, IsValid), liest es mit LoadXml richtig.
+    /// (die 3.5-Ausgabe von belravelStructure, belravelConvertHeader, IsValid), liest es mit LoadXml richtig.
     /// DecodeNonAsciiChars wandelt nur Referenzen dieser Form ab U+0080 zurück. In Text und Attributen von XML, das ein XmlWriter
     /// geschrieben hat, steht "&amp;#x" nur als echte Zeichenreferenz (ein "&amp;" im Text wird zu "&amp;amp;"); sie zurückzuwandeln ändert den
     /// Inhalt nicht. Referenzen unter U+0080 (z. B. "&amp;#xA;" in Attributen) bleiben stehen. Verändert würden nur Kommentare und
