@@ -139,14 +139,14 @@ namespace pelroLio
 
         public override void Activated()
         {
-            Application APPSCE = (Application)Plugin.ApplicationBELRAVEL;
+            Application application = Plugin.ApplicationBELRAVEL;
 
             String priceComponentName = "";
-            foreach (EAICOM.ArticleItem ar in ((EAICOM._Basket)(((OBSApplication)APPSCE).BasketModule).Basket).TopFolder.Children)
+            foreach (EAICOM.ArticleItem article in ((EAICOM._Basket)(((OBSApplication)application).BasketModule).Basket).TopFolder.Children)
             {
-                EAICOM.ArticleCalculation3 calculation = (EAICOM.ArticleCalculation3)ar.GetCalculation(false);
+                EAICOM.ArticleCalculation3 calculation = (EAICOM.ArticleCalculation3)article.GetCalculation(false);
                 int numPriceComponents = calculation.NumSalesPriceComponents;
-                priceComponentName = priceComponentName + ar.BaseArticleNumber + " " + ar.ShortDescription + "\r\n";
+                priceComponentName = priceComponentName + article.BaseArticleNumber + " " + article.ShortDescription + "\r\n";
                 for (int i = 0; i < numPriceComponents; i++)              
                 {
                     EAICOM.SalesPrice priceComponent = calculation.GetSalesPriceComponent(i);
