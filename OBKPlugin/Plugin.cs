@@ -204,7 +204,7 @@ namespace pelroLio
                             var oexImport = new SimpleOexImport(myStream, Plugin.ApplicationBELRAVEL);
                             if (!oexImport.IsValidSchema())
                             {
-                                DialogResult result1 = MessageBox.Show(Language.ErrorText_NotValid, Language.ErrorTitle_NotValid, MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                                MessageBox.Show(Language.ErrorText_NotValid, Language.ErrorTitle_NotValid, MessageBoxButtons.OK, MessageBoxIcon.Stop);
                             }
                             else
                             {

@@ -112,9 +112,9 @@ namespace OBKPlugin
         /// </summary>
         public void UpdateState()
         {
-            foreach (ObkPluginAction i in mActionsTable.Values)
+            foreach (ObkPluginAction action in mActionsTable.Values)
             {
-                i.firePropertyChanged(ActionProp.ActionProp_Visible, i.IsVisible, i.IsVisible);
+                action.firePropertyChanged(ActionProp.ActionProp_Visible, action.IsVisible, action.IsVisible);
             }
         }
 
@@ -571,7 +571,7 @@ namespace OBKPlugin
             ec.Reset();
 
             System.Runtime.InteropServices.ComTypes.CONNECTDATA[] cd = new System.Runtime.InteropServices.ComTypes.CONNECTDATA[1];
-            while (ec.Next(1, cd, default(System.IntPtr)) == 0)
+            while (ec.Next(1, cd, IntPtr.Zero) == 0)
             {
 
                 IActionEvents consumer = (IActionEvents)cd[0].pUnk;
