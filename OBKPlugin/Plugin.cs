@@ -102,7 +102,7 @@ namespace pelroLio
             : base(mIsEnabled, mIsVisible, mIsOn)
         { }
 
-        // Activited starts the plugin when eventy is triggered form GUI
+        // Activated starts the plugin when the event is triggered from the GUI
         public override void Activated()
         {
             try
@@ -180,7 +180,7 @@ namespace pelroLio
         private static NLog.Logger logger = NLog.LogManager.GetLogger("pelroLio:PluginImportAction");
 
 
-        // Activited starts the plugin when eventy is triggered form GUI
+        // Activated starts the plugin when the event is triggered from the GUI
         public override void Activated()
         {
             Stream myStream = null;

@@ -63,7 +63,7 @@ namespace OBKPlugin
         // Private data structures
         //~~~~~~~~~~~~~~~~~~~~~~~~
 
-        //The collection of chidlen
+        //The collection of children
         private Hashtable mActionsTable;
 
         //~~~~~~~~~~~~~
@@ -144,7 +144,7 @@ namespace OBKPlugin
         // Private data structures
         //~~~~~~~~~~~~~~~~~~~~~~~~
 
-        //The collection of chidlen
+        //The collection of children
         private Hashtable mConnectionPoints;
 
 
@@ -266,7 +266,7 @@ namespace OBKPlugin
         // Private data structures
         //~~~~~~~~~~~~~~~~~~~~~~~~
 
-        // Soure Interface-Guid
+        // Source Interface-Guid
         private Guid mIID;
         // Collection of Connections
         private Hashtable mConnections;
@@ -303,7 +303,7 @@ namespace OBKPlugin
         public void Advise(object pUnkSink, out int pdwCookie)
         {
 
-            // Create a new ConnectionDataas
+            // Create a new ConnectionData
             System.Runtime.InteropServices.ComTypes.CONNECTDATA cd;
             cd.dwCookie = mNextCookie;
             cd.pUnk = pUnkSink;
