@@ -150,7 +150,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                     return Convert.ToString((double)Object,CultureInfo.InvariantCulture);
                 }
 
-                // ansonsten $String
+                // ansonsten String
                 else
                     return (string)Object;
             } catch
@@ -181,7 +181,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                     return Convert.ToDouble(Object, CultureInfo.InvariantCulture);
                 }
 
-                // ansonsten $String
+                // ansonsten String
                 else
                     return Object;
             } catch
@@ -761,7 +761,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                             try
                             {
                                 // addressID des kontakts
-                                int contactID = 0;
+                                int addressID = 0;
 
                                 for (int i = 0; i < contactsource.FieldCount; i++)
                                 {
@@ -786,13 +786,13 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                                             contact.PrintTitle = contactsource.GetString(i);
                                             break;
                                         case "AddressID":
-                                            contactID = contactsource.GetInt32(i);
+                                            addressID = contactsource.GetInt32(i);
                                             break;
                                     }
                                 }
 
                                 // füge jeweiligen kontakt der adresszugehörigen struktur hinzu
-                                dctAddresses[contactID].AddContact(contact);
+                                dctAddresses[addressID].AddContact(contact);
                                 lstContacts.Add(contact);
                             }
                             catch (Exception)
@@ -821,7 +821,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                 Dictionary<int, belravelContact> dctContacts = new Dictionary<int, belravelContact>();
 
                 // erzeuge parameter & where condition                
-                SQLiteCommand contactcmd = new SQLiteCommand();
+                SQLiteCommand communicationcmd = new SQLiteCommand();
 
                 string where = "";
                 int index = 0;
@@ -830,18 +830,18 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                     if (!where.Equals(""))
                         where += " OR ";
                     where += "ContactID=:id" + index.ToString();
-                    contactcmd.Parameters.AddWithValue("id" + index.ToString(), Contact.DatabaseID);
+                    communicationcmd.Parameters.AddWithValue("id" + index.ToString(), Contact.DatabaseID);
                     index++;
 
                     dctContacts.Add(Contact.DatabaseID, Contact);
                 }
 
                 
-                contactcmd.CommandText = "SELECT * FROM ContactCommunications WHERE " + where;
-                contactcmd.Connection = dbConnection;
+                communicationcmd.CommandText = "SELECT * FROM ContactCommunications WHERE " + where;
+                communicationcmd.Connection = dbConnection;
 
 
-                using (SQLiteDataReader commsource = contactcmd.ExecuteReader())
+                using (SQLiteDataReader commsource = communicationcmd.ExecuteReader())
                 {
                     if (commsource.HasRows)
                     {
@@ -998,8 +998,8 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                             "[Source] NVARCHAR(50)  NULL,\n" + 
                             "[IsDefault] BOOLEAN DEFAULT 'false' NOT NULL\n" +
                             ")";
-                SQLiteCommand cvscisd = new SQLiteCommand(sql1, dbConnection);
-                cvscisd.ExecuteNonQuery();
+                SQLiteCommand addressescmd = new SQLiteCommand(sql1, dbConnection);
+                addressescmd.ExecuteNonQuery();
 
                 string sql2 = "CREATE TABLE [Contacts] (\n" +
                             "[ContactID] INTEGER  NOT NULL PRIMARY KEY AUTOINCREMENT,\n" +
@@ -1012,8 +1012,8 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                             "[ModifiedOn] DATETIME  NULL\n" +
                             ")";
 
-                SQLiteCommand cvscisc = new SQLiteCommand(sql2, dbConnection);
-                cvscisc.ExecuteNonQuery();
+                SQLiteCommand contactscmd = new SQLiteCommand(sql2, dbConnection);
+                contactscmd.ExecuteNonQuery();
 
                 string sql3 = "CREATE TABLE [ContactCommunications] (\n" +
                             "[CommunicationID] INTEGER  NOT NULL PRIMARY KEY AUTOINCREMENT,\n" +
@@ -1021,8 +1021,8 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                             "[Value] NVARCHAR(255)  NULL\n" +
                             ")";
 
-                SQLiteCommand cvscicc = new SQLiteCommand(sql3, dbConnection);
-                cvscicc.ExecuteNonQuery();
+                SQLiteCommand communicationscmd = new SQLiteCommand(sql3, dbConnection);
+                communicationscmd.ExecuteNonQuery();
 
                 string sql4 = "CREATE TABLE [Configuration] (\n" +
                             "[Variable] NVARCHAR(50)  NOT NULL,\n" +
@@ -1033,8 +1033,8 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                             "PRIMARY KEY ([Variable],[Namespace])\n" +
                             ")";
 
-                SQLiteCommand cvsc = new SQLiteCommand(sql4, dbConnection);
-                cvsc.ExecuteNonQuery();
+                SQLiteCommand configurationcmd = new SQLiteCommand(sql4, dbConnection);
+                configurationcmd.ExecuteNonQuery();
 
                 string sql5 = "CREATE TABLE [HeaderTexts] (\n" +
                             "[ID] INTEGER  PRIMARY KEY AUTOINCREMENT NOT NULL,\n" +
@@ -1046,8 +1046,8 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                             "[ModifiedOn] DATETIME  NULL\n" +
                             ")";
 
-                SQLiteCommand cvsh = new SQLiteCommand(sql5, dbConnection);
-                cvsh.ExecuteNonQuery();
+                SQLiteCommand headertextscmd = new SQLiteCommand(sql5, dbConnection);
+                headertextscmd.ExecuteNonQuery();
 
                 string sql6 = "CREATE TABLE [VendorCommunication] (\n" +
                     "[ManufacturerID] NVARCHAR(20)  PRIMARY KEY NOT NULL,\n" +
@@ -1056,8 +1056,8 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                     "[ModifiedOn] DATETIME  NULL\n" +
                     ")";
 
-                SQLiteCommand cvsv = new SQLiteCommand(sql6, dbConnection);
-                cvsv.ExecuteNonQuery();
+                SQLiteCommand vendorcommunicationcmd = new SQLiteCommand(sql6, dbConnection);
+                vendorcommunicationcmd.ExecuteNonQuery();
 
                 // neue datenbankversion eintragen
                 SetConfig("DatabaseVersion", "Internal", "1.0", "", "Actual database version. Help to initialize automatic datastructure-updates if needed.");
@@ -1071,8 +1071,8 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                 dbConnection.Open();
                 string sql1 = "ALTER TABLE [ContactCommunications]\n" +
                             "ADD COLUMN [Type] NVARCHAR(20) DEFAULT '' NOT NULL";
-                SQLiteCommand cvscisd = new SQLiteCommand(sql1, dbConnection);
-                cvscisd.ExecuteNonQuery();
+                SQLiteCommand communicationtypecmd = new SQLiteCommand(sql1, dbConnection);
+                communicationtypecmd.ExecuteNonQuery();
 
                 SetConfig("DatabaseVersion", "Internal", "1.1", "", "Actual database version. Help to initialize automatic datastructure-updates if needed.");
             }
