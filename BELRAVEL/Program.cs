@@ -12,8 +12,8 @@ namespace Torrilix.Utilities {
             SQLiteConnection connection = new SQLiteConnection(connectionString);
             connection.Open();
 
-            SQLiteCommand deleteCommand = new SQLiteCommand("PRAGMA foreign_keys = ON", connection);
-            deleteCommand.ExecuteNonQuery();
+            SQLiteCommand foreignKeysCommand = new SQLiteCommand("PRAGMA foreign_keys = ON", connection);
+            foreignKeysCommand.ExecuteNonQuery();
                 
             connection.Open();
 

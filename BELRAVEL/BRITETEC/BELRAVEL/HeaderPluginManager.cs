@@ -114,8 +114,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL {
         }
 
         public static KeyValueItem[] GetLanguageItems(List<string> LanguageIsoCodes) {
-            var list = LanguageDic.Where(c => LanguageIsoCodes.Contains(c.Key)).Select(c => new KeyValueItem(c.Key, c.Value)).ToArray();
-            return list;
+            return LanguageDic.Where(c => LanguageIsoCodes.Contains(c.Key)).Select(c => new KeyValueItem(c.Key, c.Value)).ToArray();
         }
 
     }
