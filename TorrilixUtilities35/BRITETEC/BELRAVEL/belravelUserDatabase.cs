@@ -471,14 +471,14 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                 //Read addresses from database
                 List<SQLiteParameter> Parameters = new List<SQLiteParameter>();
                 string WhereCondition = "";
-                int buffer = 0;
+                int index = 0;
                 foreach (int AddressID in AddressIDs)
                 {
                     if (WhereCondition.Equals("") == false)
                         WhereCondition += " OR ";
-                    WhereCondition += "AddressID=:id" + buffer;
-                    Parameters.Add(new SQLiteParameter("id" + buffer, AddressID));
-                    buffer++;
+                    WhereCondition += "AddressID=:id" + index;
+                    Parameters.Add(new SQLiteParameter("id" + index, AddressID));
+                    index++;
                 }
                 lstAddresses = GetAddressList(Parameters, WhereCondition,null);
 
@@ -516,17 +516,17 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                 while (reader.Read())
                 {
                     //Get address header
-                    belravelAddress temp = new belravelAddress();
+                    belravelAddress address = new belravelAddress();
                     for (int Field = 0; Field < reader.FieldCount; Field++)
                     {
                         switch (reader.GetName(Field))
                         {
                             case "AddressID":
-                                temp.DatabaseID = reader.GetInt32(Field);
-                                temp.AddressHashID = (Encryption.GetHash("DB:" + temp.DatabaseID, Encryption.HashType.SHA1));
+                                address.DatabaseID = reader.GetInt32(Field);
+                                address.AddressHashID = (Encryption.GetHash("DB:" + address.DatabaseID, Encryption.HashType.SHA1));
                                 break;
                             case "AddressNumber":
-                                temp.AddressNumber = reader.GetString(Field);
+                                address.AddressNumber = reader.GetString(Field);
                                 break;
                             case "SpecialAddressNumbers":
                                 string[] SpecialNumbers = reader.GetString(Field).Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
@@ -535,60 +535,60 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                                     string Number = SpecialNumbers[SpecialNumber];
                                     string[] Numbers = Number.Split(new char[] { '|' });
                                     if (Numbers.Count() >= 2)
-                                        temp.SpecialAddressNumbers.Add(Numbers[0], Numbers[1]);
+                                        address.SpecialAddressNumbers.Add(Numbers[0], Numbers[1]);
                                 }
                                 break;
                             case "Title":
-                                temp.Title = reader.GetString(Field);
+                                address.Title = reader.GetString(Field);
                                 break;
                             case "Name1":
-                                temp.Name1 = reader.GetString(Field);
+                                address.Name1 = reader.GetString(Field);
                                 break;
                             case "Name2":
-                                temp.Name2 = reader.GetString(Field);
+                                address.Name2 = reader.GetString(Field);
                                 break;
                             case "Street":
-                                temp.Street = reader.GetString(Field);
+                                address.Street = reader.GetString(Field);
                                 break;
                             case "StreetNo":
-                                temp.StreetNo = reader.GetString(Field);
+                                address.StreetNo = reader.GetString(Field);
                                 break;
                             case "Zipcode":
-                                temp.PostalCode = reader.GetString(Field);
+                                address.PostalCode = reader.GetString(Field);
                                 break;
                             case "City":
-                                temp.Location = reader.GetString(Field);
+                                address.Location = reader.GetString(Field);
                                 break;
                             case "ZipcodePOBox":
-                                temp.PostalCodePOBox = reader.GetString(Field);
+                                address.PostalCodePOBox = reader.GetString(Field);
                                 break;
                             case "POBox":
-                                temp.POBox = reader.GetString(Field);
+                                address.POBox = reader.GetString(Field);
                                 break;
                             case "County":
-                                temp.CountyCode = reader.GetString(Field);
+                                address.CountyCode = reader.GetString(Field);
                                 break;
                             case "Country":
-                                temp.CountryCode = reader.GetString(Field);
+                                address.CountryCode = reader.GetString(Field);
                                 break;
                             case "CreatedOn":
-                                temp.CreatedOn = reader.GetDateTime(Field);
+                                address.CreatedOn = reader.GetDateTime(Field);
                                 break;
                             case "ModifiedOn":
-                                temp.ModifiedOn = reader.GetDateTime(Field);
+                                address.ModifiedOn = reader.GetDateTime(Field);
                                 break;
                             case "Source":
-                                temp.Source = reader.GetString(Field);
+                                address.Source = reader.GetString(Field);
                                 break;
                             case "IsDefault":
-                                temp.IsDefault = reader.GetBoolean(Field);
+                                address.IsDefault = reader.GetBoolean(Field);
                                 break;
                             case "Type":
-                                temp.Type = (belravelAddressTypes)Enum.Parse(typeof(belravelAddressTypes), reader.GetString(Field));
+                                address.Type = (belravelAddressTypes)Enum.Parse(typeof(belravelAddressTypes), reader.GetString(Field));
                                 break;
                         }
                     }
-                    lstAddresses.Add(temp);
+                    lstAddresses.Add(address);
                 }
 
                 AddContacts(lstAddresses);
@@ -601,19 +601,19 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
         {
             if (lstAddresses != null && lstAddresses.Count > 0)
             {
-                Dictionary<int, belravelAddress> lstAdd = new Dictionary<int, belravelAddress>();
+                Dictionary<int, belravelAddress> dctAddresses = new Dictionary<int, belravelAddress>();
 
                 SQLiteCommand command = new SQLiteCommand();
                 string where = "";
-                int buffer = 0;
+                int index = 0;
                 foreach (belravelAddress add in lstAddresses)
                 {
                     if (where.Equals("") == false)
                         where += " OR ";
-                    where += "AddressID=:id" + buffer;
-                    command.Parameters.AddWithValue("id" + buffer, add.DatabaseID);
-                    buffer++;
-                    lstAdd.Add(add.DatabaseID, add);
+                    where += "AddressID=:id" + index;
+                    command.Parameters.AddWithValue("id" + index, add.DatabaseID);
+                    index++;
+                    dctAddresses.Add(add.DatabaseID, add);
                 }
 
                 command.CommandText = "SELECT * FROM Contacts WHERE " + where;
@@ -625,7 +625,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                     while (reader.Read())
                     {
                         //Get contact
-                        belravelContact temp = new belravelContact();
+                        belravelContact contact = new belravelContact();
                         try
                         {
                             int addressID = 0;
@@ -634,19 +634,19 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                                 switch (reader.GetName(Field))
                                 {
                                     case "ContactID":
-                                        temp.DatabaseID = reader.GetInt32(Field);
+                                        contact.DatabaseID = reader.GetInt32(Field);
                                         break;
                                     case "Type":
-                                        temp.Type = (belravelContactTypes)Enum.Parse(typeof(belravelContactTypes), reader.GetString(Field));
+                                        contact.Type = (belravelContactTypes)Enum.Parse(typeof(belravelContactTypes), reader.GetString(Field));
                                         break;
                                     case "Title":
-                                        temp.Title = reader.GetString(Field);
+                                        contact.Title = reader.GetString(Field);
                                         break;
                                     case "Firstname":
-                                        temp.Firstname = reader.GetString(Field);
+                                        contact.Firstname = reader.GetString(Field);
                                         break;
                                     case "Lastname":
-                                        temp.Lastname = reader.GetString(Field);
+                                        contact.Lastname = reader.GetString(Field);
                                         break;
                                     case "AddressID":
                                         addressID = reader.GetInt32(Field);
@@ -654,12 +654,12 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                                         break;
                                 }
                             }
-                            lstAdd[addressID].AddContact(temp);
-                            lstContact.Add(temp);
+                            dctAddresses[addressID].AddContact(contact);
+                            lstContact.Add(contact);
                         }
                         catch (Exception)
                         {
-                            temp.Delete();
+                            contact.Delete();
                         }
                     }
                     AddContactCommunications(lstContact);
@@ -671,19 +671,19 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
         {
             if (lstContacts != null && lstContacts.Count > 0)
             {
-                Dictionary<int, belravelContact> lstCon = new Dictionary<int, belravelContact>();
+                Dictionary<int, belravelContact> dctContacts = new Dictionary<int, belravelContact>();
 
                 SQLiteCommand command = new SQLiteCommand();
                 string where = "";
-                int buffer = 0;
+                int index = 0;
                 foreach (belravelContact con in lstContacts)
                 {
                     if (where.Equals("") == false)
                         where += " OR ";
-                    where += "ContactID=:id" + buffer;
-                    command.Parameters.AddWithValue("id" + buffer, con.DatabaseID);
-                    buffer++;
-                    lstCon.Add(con.DatabaseID, con);
+                    where += "ContactID=:id" + index;
+                    command.Parameters.AddWithValue("id" + index, con.DatabaseID);
+                    index++;
+                    dctContacts.Add(con.DatabaseID, con);
                 }
 
                 command.CommandText = "SELECT * FROM ContactCommunications WHERE " + where;
@@ -694,7 +694,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                     while (reader.Read())
                     {
                         //Get communication
-                        belravelCommunication temp = new belravelCommunication();
+                        belravelCommunication comm = new belravelCommunication();
                         try
                         {
                             int conID = 0;
@@ -703,24 +703,24 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                                 switch (reader.GetName(Field))
                                 {
                                     case "CommunicationID":
-                                        temp.DatabaseID = reader.GetInt32(Field);
+                                        comm.DatabaseID = reader.GetInt32(Field);
                                         break;
                                     case "ContactID":
                                         conID = reader.GetInt32(Field);
                                         break;
                                     case "Type":
-                                        temp.Type = (belravelComTypes)Enum.Parse(typeof(belravelComTypes), reader.GetString(Field));
+                                        comm.Type = (belravelComTypes)Enum.Parse(typeof(belravelComTypes), reader.GetString(Field));
                                         break;
                                     case "Value":
-                                        temp.Value = reader.GetString(Field);
+                                        comm.Value = reader.GetString(Field);
                                         break;
                                 }
                             }
-                            lstCon[conID].AddCommunication(temp);
+                            dctContacts[conID].AddCommunication(comm);
                         }
                         catch (Exception)
                         {
-                            temp.Delete();
+                            comm.Delete();
                         }
                     }
                 }
@@ -772,7 +772,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
         public belravelVendorCommunication GetVendorCommunication(string VendorID)
         {
             dbConnection.Open();
-            belravelVendorCommunication temp = null;
+            belravelVendorCommunication returnvalue = null;
 
             SQLiteCommand command = new SQLiteCommand("SELECT * FROM VendorCommunication WHERE ManufacturerID=:manufacturerid",dbConnection);
             command.Parameters.Add("manufacturerid", VendorID);
@@ -781,12 +781,12 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
             if (reader.HasRows)
             {
                 reader.Read();
-                temp = new belravelVendorCommunication(reader["ManufacturerID"].ToString(),(belravelAddressTypes)Enum.Parse(typeof(belravelAddressTypes),reader["AddressType"].ToString()));
+                returnvalue = new belravelVendorCommunication(reader["ManufacturerID"].ToString(),(belravelAddressTypes)Enum.Parse(typeof(belravelAddressTypes),reader["AddressType"].ToString()));
                 reader.Close();
-                return temp;
+                return returnvalue;
             }
 
-            return temp;
+            return returnvalue;
         }
 
         #region "Update Version"
@@ -868,13 +868,13 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                 SQLiteCommand CommandHeaderText = new SQLiteCommand(CreateHeaderTextScript, dbConnection);
                 CommandHeaderText.ExecuteNonQuery();
 
-                string CreateVendorCommand = "CREATE TABLE [VendorCommunication] (\n"
+                string CreateVendorCommunicationScript = "CREATE TABLE [VendorCommunication] (\n"
                                               + "[ManufacturerID] NVARCHAR(20)  PRIMARY KEY NOT NULL,\n"
                                               + "[AddressType] NVARCHAR(2) NOT NULL,\n"
                                               + "[CreatedOn] DATETIME  NULL,\n"
                                               + "[ModifiedOn] DATETIME  NULL\n"
                                               + ")";
-                SQLiteCommand CommandVendorCommunication = new SQLiteCommand(CreateVendorCommand, dbConnection);
+                SQLiteCommand CommandVendorCommunication = new SQLiteCommand(CreateVendorCommunicationScript, dbConnection);
                 CommandVendorCommunication.ExecuteNonQuery();
 
                 SetConfig("DatabaseVersion", "Internal", "1.0", "", "Actual database version. Help to initialize automatic datastructure-updates if needed.");
@@ -884,9 +884,9 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                 dbConnection.Open();
 
                 //ContactCommunication -> Type [1.1]
-                string ContactCommand = "ALTER TABLE [ContactCommunications]\n" +
+                string AddCommunicationTypeScript = "ALTER TABLE [ContactCommunications]\n" +
                                         "ADD COLUMN [Type] NVARCHAR(20) DEFAULT '' NOT NULL";
-                SQLiteCommand CommandContactCommunications = new SQLiteCommand(ContactCommand, dbConnection);
+                SQLiteCommand CommandContactCommunications = new SQLiteCommand(AddCommunicationTypeScript, dbConnection);
                 CommandContactCommunications.ExecuteNonQuery();
 
                 SetConfig("DatabaseVersion", "Internal", "1.1", "", "Actual database version. Help to initialize automatic datastructure-updates if needed.");
