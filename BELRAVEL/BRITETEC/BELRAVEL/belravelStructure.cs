@@ -91,7 +91,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
 
                 XmlNode belravelHead = belravelDocument.GetChildNode("belravelHead");
 
-                #region SimpleStruture
+                #region SimpleStructure
                 #region Project
                 try
                 {
@@ -745,7 +745,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
         /// <returns>Aktuelle Xml-Kopfstruktur</returns>
         public static string Write(belravelDocument Document, OBKServer.Application BELRAVEL)
         {
-            #region ErzeEugung XmlStructure in Headerdaten
+            #region Erzeugung XmlStructure in Headerdaten
             XmlDocument xmlStructure = new XmlDocument();
             xmlStructure.CreateDeclaration("1.0", "UTF-8");
             XmlNode root = xmlStructure.GetRoot();
