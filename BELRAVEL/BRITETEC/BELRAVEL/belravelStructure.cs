@@ -75,7 +75,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
             string XmlStructure = HeaderHelper.DecodeNonAsciiChars(BELRAVEL.ProjectManager.CurrentProject.ProjectSettings.ExternalReferenceText);
 
             belravelDocument doc = new belravelDocument();
-            belravelHead belravelStructure = doc.Head;
+            belravelHead head = doc.Head;
 
             #region Read BELRAVEL-Structure
             if (XmlStructure != null && !XmlStructure.Equals(""))
@@ -107,7 +107,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                         intProjectStatus = 0;
                     }
 
-                    belravelProject project = belravelStructure.SetProject(new belravelProject());
+                    belravelProject project = head.SetProject(new belravelProject());
 
                     project.Notes = (string.IsNullOrEmpty(unterstruktur.GetChildNodeValue("Notes")) ? BELRAVEL.ProjectManager.CurrentProject.ProjectSettings.ProjectDescription : unterstruktur.GetChildNodeValue("Notes"));
                     project.ProjectNumber = (string.IsNullOrEmpty(unterstruktur.GetChildNodeValue("ProjectNumber")) ? BELRAVEL.ProjectManager.CurrentProject.ProjectSettings.ProjectNumber : unterstruktur.GetChildNodeValue("ProjectNumber"));
@@ -116,10 +116,10 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
 
                     if (!unterstruktur.GetChildNodeValue("ValidUntil").Equals(string.Empty))
                     {
-                        belravelStructure.Project.ValidUntil = DateTime.Parse(unterstruktur.GetChildNodeValue("ValidUntil"), CultureInfo.InvariantCulture);
+                        head.Project.ValidUntil = DateTime.Parse(unterstruktur.GetChildNodeValue("ValidUntil"), CultureInfo.InvariantCulture);
                     }
 
-                    belravelStructure.Project.Context.State = belravelObjectStates.Unchanged;
+                    head.Project.Context.State = belravelObjectStates.Unchanged;
                 }
                 catch (Exception ex)
                 {
@@ -175,7 +175,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                     belravelHistoryData hd = new belravelHistoryData();
                     hd.SetHistoryEntries(belravelHistoryEntries);
 
-                    belravelStructure.SetHistoryData(hd);
+                    head.SetHistoryData(hd);
 
                 }
                 catch (Exception ex)
@@ -190,7 +190,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                 {
                     XmlNode unterstruktur = belravelHead.GetChildNode("Phases");
 
-                    BindingList<belravelPhase> belravelBELRAVELPhases = new BindingList<belravelPhase>();
+                    BindingList<belravelPhase> belravelPhases = new BindingList<belravelPhase>();
                     foreach (XmlNode phase in unterstruktur.GetChildNodes("Phase"))
                     {
                         try
@@ -233,7 +233,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
 
                             BELRAVELPhase.Context.State = belravelObjectStates.Unchanged;
 
-                            belravelBELRAVELPhases.Add(BELRAVELPhase);
+                            belravelPhases.Add(BELRAVELPhase);
                         }
                         catch (Exception ex)
                         {
@@ -242,9 +242,9 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                     }
 
                     belravelPhasesData pd = new belravelPhasesData();
-                    pd.SetPhases(belravelBELRAVELPhases);
+                    pd.SetPhases(belravelPhases);
 
-                    belravelStructure.SetPhasesData(pd);
+                    head.SetPhasesData(pd);
                 }
                 catch(Exception ex)
                 {
@@ -257,10 +257,10 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                 {
                     XmlNode unterstruktur = belravelHead.GetChildNode("VendorCommunicationData");
 
-                    belravelStructure.VendorCommunicationData.OrderNumber = unterstruktur.GetChildNodeValue("OrderNumber");
-                    belravelStructure.VendorCommunicationData.DeliveryDate = unterstruktur.GetChildNodeValue("DeliveryDate");
-                    belravelStructure.VendorCommunicationData.DocumentType = unterstruktur.GetChildNodeValue("DocumentType");
-                    belravelStructure.VendorCommunicationData.Context.State = belravelObjectStates.Unchanged;
+                    head.VendorCommunicationData.OrderNumber = unterstruktur.GetChildNodeValue("OrderNumber");
+                    head.VendorCommunicationData.DeliveryDate = unterstruktur.GetChildNodeValue("DeliveryDate");
+                    head.VendorCommunicationData.DocumentType = unterstruktur.GetChildNodeValue("DocumentType");
+                    head.VendorCommunicationData.Context.State = belravelObjectStates.Unchanged;
 
                     XmlNode groundStructure = unterstruktur.GetChildNode("VendorCommunications");
 
@@ -268,7 +268,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                     {
                         try
                         {
-                            belravelStructure.VendorCommunicationData.AddVendorCommunication(new belravelVendorCommunication(
+                            head.VendorCommunicationData.AddVendorCommunication(new belravelVendorCommunication(
                                 structure.GetChildNodeValue("Vendor"),
                                 (belravelAddressTypes)Enum.Parse(typeof(belravelAddressTypes), structure.GetChildNodeValue("AddressType"))
                                 ));
@@ -340,7 +340,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                         }
                         addAddress.Context.State = belravelObjectStates.Unchanged;
 
-                        belravelStructure.AddressData.AddAddress(addAddress);
+                        head.AddressData.AddAddress(addAddress);
 
                         foreach (XmlNode ContactNode in AddressNode.GetChildNodes("Contact"))
                         {
@@ -465,25 +465,25 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
             #region Application: Project
             try
             {
-                if (belravelStructure.Project.Notes == null
-                    || belravelStructure.Project.Notes.Equals(string.Empty))
+                if (head.Project.Notes == null
+                    || head.Project.Notes.Equals(string.Empty))
                 {
-                    belravelStructure.Project.Notes = BELRAVEL.ProjectManager.CurrentProject.ProjectSettings.ProjectDescription;
+                    head.Project.Notes = BELRAVEL.ProjectManager.CurrentProject.ProjectSettings.ProjectDescription;
                 }
-                if (belravelStructure.Project.ProjectNumber == null
-                    || belravelStructure.Project.ProjectNumber.Equals(string.Empty))
+                if (head.Project.ProjectNumber == null
+                    || head.Project.ProjectNumber.Equals(string.Empty))
                 {
-                    belravelStructure.Project.ProjectNumber = BELRAVEL.ProjectManager.CurrentProject.ProjectSettings.ProjectNumber;
+                    head.Project.ProjectNumber = BELRAVEL.ProjectManager.CurrentProject.ProjectSettings.ProjectNumber;
                 }
-                if (belravelStructure.Project.ProjectName == null
-                    || belravelStructure.Project.ProjectName.Equals(string.Empty))
+                if (head.Project.ProjectName == null
+                    || head.Project.ProjectName.Equals(string.Empty))
                 {
-                    belravelStructure.Project.ProjectName = BELRAVEL.ProjectManager.CurrentProject.ProjectSettings.ProjectName;
+                    head.Project.ProjectName = BELRAVEL.ProjectManager.CurrentProject.ProjectSettings.ProjectName;
                 }
 
-                belravelStructure.Project.SetCreatedOn(BELRAVEL.ProjectManager.CurrentProject.CreateDate);
-                belravelStructure.Project.SetEditedOn(BELRAVEL.ProjectManager.CurrentProject.LastModDate);
-                belravelStructure.Project.Context.State = belravelObjectStates.Unchanged;
+                head.Project.SetCreatedOn(BELRAVEL.ProjectManager.CurrentProject.CreateDate);
+                head.Project.SetEditedOn(BELRAVEL.ProjectManager.CurrentProject.LastModDate);
+                head.Project.Context.State = belravelObjectStates.Unchanged;
             }
             catch (Exception ex)
             {
@@ -494,7 +494,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
             try
             {
                 // Finance für Bearbeitung vorbereiten
-                belravelFinance finance = belravelStructure.Finance;
+                belravelFinance finance = head.Finance;
 
                 EAICOM.Basket3 basket = (EAICOM.Basket3)BELRAVEL.ProjectManager.CurrentProject.Basket;
                 BasketConfig basketConfig = (BasketConfig)BELRAVEL.ProjectManager.CurrentProject.Basket;
@@ -517,7 +517,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                 try
                 {
                     // Headertexte für Bearbeitung vorbereiten
-                    belravelHeaderTextData ht = belravelStructure.HeaderTextData;
+                    belravelHeaderTextData ht = head.HeaderTextData;
                     TextManager2 textManager = (TextManager2)BELRAVEL.BasketModule.CurrentBasketView.Basket.CreateBasketTextManager();
                     Basket basket = BELRAVEL.BasketModule.CurrentBasketView.Basket;
 
@@ -570,7 +570,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                         belravelHeaderDiscount discount = ReadHeaderDiscount(HeaderCalc, DiscountType.EAI_DISCOUNT_VALUE, index);
                         if (discount != null)
                         {
-                            belravelStructure.HeaderDiscountData.AddHeaderDiscount(discount);
+                            head.HeaderDiscountData.AddHeaderDiscount(discount);
                         }
                     }
 
@@ -579,12 +579,12 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                         belravelHeaderDiscount discount = ReadHeaderDiscount(HeaderCalc, DiscountType.EAI_DISCOUNT_CHARGE, index);
                         if (discount != null)
                         {
-                            belravelStructure.HeaderDiscountData.AddHeaderDiscount(discount);
+                            head.HeaderDiscountData.AddHeaderDiscount(discount);
                         }
                     }
-                    belravelStructure.Finance.PurchaseValueTotal = ExtractSinglePrice(HeaderCalc.GetPurchasePrice());
-                    belravelStructure.Finance.ValueOfGoods = ExtractSinglePrice(HeaderCalc.GetNetPrice());
-                    belravelStructure.Finance.PositionGrossPriceTotal = ExtractSinglePrice(HeaderCalc.GetSalesPrice());
+                    head.Finance.PurchaseValueTotal = ExtractSinglePrice(HeaderCalc.GetPurchasePrice());
+                    head.Finance.ValueOfGoods = ExtractSinglePrice(HeaderCalc.GetNetPrice());
+                    head.Finance.PositionGrossPriceTotal = ExtractSinglePrice(HeaderCalc.GetSalesPrice());
                 }
                 catch (Exception ex)
                 {
@@ -828,14 +828,14 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                                     Contact.CreateChildNode("Firstname", contact.Firstname);
                                     Contact.CreateChildNode("Lastname", contact.Lastname);
                                     Array belravelComTypNames = Enum.GetValues(typeof(belravelComTypes));
-                                    foreach (belravelComTypes Communication in belravelComTypNames)
+                                    foreach (belravelComTypes comType in belravelComTypNames)
                                     {
-                                        if (Communication != belravelComTypes.None)
+                                        if (comType != belravelComTypes.None)
                                         {
-                                            belravelCommunication ContactDetails = contact.Communications.Where<belravelCommunication>(a => a.Type == Communication).FirstOrDefault<belravelCommunication>();
+                                            belravelCommunication ContactDetails = contact.Communications.Where<belravelCommunication>(a => a.Type == comType).FirstOrDefault<belravelCommunication>();
                                             if (ContactDetails == null)
                                             {
-                                                ContactDetails = new belravelCommunication() { Type = Communication, Value = string.Empty };
+                                                ContactDetails = new belravelCommunication() { Type = comType, Value = string.Empty };
                                             }
 
                                             Contact.CreateChildNode("Com_" + Enum.GetName(typeof(belravelComTypes), ContactDetails.Type), ContactDetails.Value);
@@ -1633,10 +1633,10 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
             try
             {
                 // Value und Type abfangen
-                int indexOfAvailabilityValueSeperator = strValue.IndexOf('|');
-                string strType = strValue.Substring(0, indexOfAvailabilityValueSeperator + 1).TrimEnd('|');
+                int indexOfValueSeparator = strValue.IndexOf('|');
+                string strType = strValue.Substring(0, indexOfValueSeparator + 1).TrimEnd('|');
                 string strTypeObj = "";
-                string strValueConverted = strValue.Remove(0, indexOfAvailabilityValueSeperator + 1);
+                string strValueConverted = strValue.Remove(0, indexOfValueSeparator + 1);
 
                 if (strType.Contains("="))
                 {
@@ -1686,20 +1686,20 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
         {
             BindingList<ProductCalculation> productCalculations = new BindingList<ProductCalculation>();
 
-            foreach (EAICOM.BasketViewItem rootViewItem in (object[])item.Children)
+            foreach (EAICOM.BasketViewItem childViewItem in (object[])item.Children)
             {
-                switch (rootViewItem.Type)
+                switch (childViewItem.Type)
                 {
                     case EAICOM.ItemType.EAI_BASKETITEM_BETA:
                     case EAICOM.ItemType.EAI_BASKETITEM_ZUKAUF:
                     case EAICOM.ItemType.EAI_BASKETITEM_KLON:
-                        EAICOM.ArticleViewItem4 articleViewItem = (EAICOM.ArticleViewItem4)rootViewItem;
+                        EAICOM.ArticleViewItem4 articleViewItem = (EAICOM.ArticleViewItem4)childViewItem;
                         EAICOM.ArticleCalculation4 calculation = (EAICOM.ArticleCalculation4)articleViewItem.GetCalculation(true);
 
                         ProductCalculation addProductCalculation = new ProductCalculation();
                         addProductCalculation.Context.State = State;
 
-                        addProductCalculation.BelravelInternalId = rootViewItem.ItemId;
+                        addProductCalculation.BelravelInternalId = childViewItem.ItemId;
                         addProductCalculation.CalculationId = CalculationId;
 
                         addProductCalculation.PricingQuantity = (int)articleViewItem.Quantity;
@@ -1745,7 +1745,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                             }
 
                             importDiscount.OrderNo = index + 1;
-                            importDiscount.BelravelInternalId = rootViewItem.ItemId;
+                            importDiscount.BelravelInternalId = childViewItem.ItemId;
                             importDiscount.Type = ProductDiscountTypes.Vendor;
                             importDiscount.ValueAmount = ExtractSinglePrice(discount);
                             importDiscount.ValuePercentage = ExtractPercentage(discount);
@@ -1793,7 +1793,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                             }
 
                             importDiscount.OrderNo = index + 1;
-                            importDiscount.BelravelInternalId = rootViewItem.ItemId;
+                            importDiscount.BelravelInternalId = childViewItem.ItemId;
                             importDiscount.Type = ProductDiscountTypes.Product;
                             importDiscount.ValueAmount = ExtractSinglePrice(discount);
                             importDiscount.ValuePercentage = ExtractPercentage(discount);
@@ -1819,7 +1819,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                     case EAICOM.ItemType.EAI_BASKETITEM_PAGEBREAK:
                         break;
                 }
-                productCalculations.AddRange(ParseBasketChildPrices(rootViewItem, State, CalculationId));
+                productCalculations.AddRange(ParseBasketChildPrices(childViewItem, State, CalculationId));
             }
 
             return productCalculations;
@@ -1842,8 +1842,8 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
 
         public static bool IsPercentageSet(object BelravelPriceObject)
         {
-            int test = (int)((object[])((object[])BelravelPriceObject)[2])[0];
-            if (test == 3)
+            int percentageMethod = (int)((object[])((object[])BelravelPriceObject)[2])[0];
+            if (percentageMethod == 3)
             {
                 return true;
             }
@@ -1855,28 +1855,28 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
         /// <summary>
         /// Liest Produktdaten aus.
         /// </summary>
-        private static BindingList<ProcessFlow.Product> ParseBasketChilds(OBKServer.Application App, ProcessFlow.Product XmlParentProduct, EAICOM.BasketViewItem item, ObjectStates State, int DocumentId)
+        private static BindingList<ProcessFlow.Product> ParseBasketChilds(OBKServer.Application App, ProcessFlow.Product parentProduct, EAICOM.BasketViewItem item, ObjectStates State, int DocumentId)
         {
             BindingList<ProcessFlow.Product> Products = new BindingList<ProcessFlow.Product>();
 
             int counter = 0;
 
-            foreach (EAICOM.BasketViewItem rootViewItem in (object[])item.Children)
+            foreach (EAICOM.BasketViewItem childViewItem in (object[])item.Children)
             {
                 counter++;
 
-                EAICOM.BasketViewItem3 relViewItem = (EAICOM.BasketViewItem3)rootViewItem;
+                EAICOM.BasketViewItem3 relViewItem = (EAICOM.BasketViewItem3)childViewItem;
 
                 ProcessFlow.Product Product = new ProcessFlow.Product();
                 Product.Context.State = State;
 
                 Product.DocumentId = DocumentId;
-                Product.BelravelInternalId = rootViewItem.ItemId;
-                Product.ParentProduct = XmlParentProduct;
+                Product.BelravelInternalId = childViewItem.ItemId;
+                Product.ParentProduct = parentProduct;
                 Product.OrderNo = counter;
-                Product.PositionNumber = rootViewItem.PositionNumber;
+                Product.PositionNumber = childViewItem.PositionNumber;
 
-                switch (rootViewItem.Type)
+                switch (childViewItem.Type)
                 {
                     case EAICOM.ItemType.EAI_BASKETITEM_FOLDER:
                     case EAICOM.ItemType.EAI_BASKETITEM_GROUP:
@@ -1891,7 +1891,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                         Product.Type = ProductTypes.Product;
 
 
-                        EAICOM.ArticleViewItem4 articleViewItem = (EAICOM.ArticleViewItem4)rootViewItem;
+                        EAICOM.ArticleViewItem4 articleViewItem = (EAICOM.ArticleViewItem4)childViewItem;
 
                         Product.ArticleNumber = articleViewItem.BaseArticleNumber;
                         Product.IsAlternatePosition = articleViewItem.AlternativePosition;
@@ -1908,13 +1908,13 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                 TextManager2 textManager = (TextManager2)App.BasketModule.Basket.CreateArticleTextManager();
 
                 // alle Texte auslesen
-                foreach (object[] row in (object[])textManager.GetTableRows(rootViewItem))
+                foreach (object[] row in (object[])textManager.GetTableRows(childViewItem))
                 {
 
                     // ID auslesen
                     string strTextID = row[1].ToString();
 
-                    string[] languages = (string[])textManager.GetTextLanguages(rootViewItem, strTextID);
+                    string[] languages = (string[])textManager.GetTextLanguages(childViewItem, strTextID);
 
                     // Wenn Produkttextsprachen leer sind, BELRAVEL-Sprachen vom Projekt bzw Applikation belegen
                     // Ansonsten sind nachher die Texte leer.
@@ -1937,7 +1937,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                     // Texte auslesen
                     foreach (string strLanguageIso in languages)
                     {
-                        string strText = textManager.GetText(rootViewItem, strTextID, strLanguageIso);
+                        string strText = textManager.GetText(childViewItem, strTextID, strLanguageIso);
 
                         if (!strText.Equals(string.Empty))
                         {
@@ -1955,7 +1955,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                 }
                 #endregion
 
-                Product.ChildProducts.AddRange(ParseBasketChilds(App, Product, rootViewItem, State, DocumentId));
+                Product.ChildProducts.AddRange(ParseBasketChilds(App, Product, childViewItem, State, DocumentId));
 
                 Products.Add(Product);
             }
