@@ -586,13 +586,13 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                 foreach (object[] oText in (object[])tmBasketTextManager.GetTableRows(oBasket))
                 {
                     belravelText Text = HeaderTextData.AddText();
-                    string culture = oText[1].ToString();
-                    Text.ID = culture;
+                    string strTextID = oText[1].ToString();
+                    Text.ID = strTextID;
                     Text.Context.State = belravelObjectStates.Unchanged;
 
-                    foreach (string strIso in (object[])tmBasketTextManager.GetTextLanguages(oBasket, culture))
+                    foreach (string strIso in (object[])tmBasketTextManager.GetTextLanguages(oBasket, strTextID))
                     {
-                        string strText = tmBasketTextManager.GetText(oBasket, culture, strIso);
+                        string strText = tmBasketTextManager.GetText(oBasket, strTextID, strIso);
                         if (!string.IsNullOrEmpty(strText))
                         {
                             belravelTextTranslation TextTranslation = Text.AddTextTranslation();
@@ -646,112 +646,112 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
 
         private static belravelHeaderDiscount ReadHeaderDiscount(EAICOM.Calculation HeaderCalc, DiscountType type, int index)
         {
-            object Calc = HeaderCalc.GetDiscount(type, index);
-            decimal Percentage = (decimal)((object[])((object[])((object[])Calc)[2])[1])[0];
-            decimal Amount = (decimal)((object[])((object[])((object[])Calc)[3])[1])[0];
+            object discount = HeaderCalc.GetDiscount(type, index);
+            decimal Percentage = (decimal)((object[])((object[])((object[])discount)[2])[1])[0];
+            decimal Amount = (decimal)((object[])((object[])((object[])discount)[3])[1])[0];
             bool pctOK = false, absOK = false;
-            if ((int)((object[])((object[])Calc)[2])[0] == 3)
+            if ((int)((object[])((object[])discount)[2])[0] == 3)
                 pctOK = true;
-            if ((int)((object[])((object[])Calc)[3])[0] == 3)
+            if ((int)((object[])((object[])discount)[3])[0] == 3)
                 absOK = true;
 
             if (Percentage != 0 || Amount != 0)
             {
-                belravelHeaderDiscount Discount = new belravelHeaderDiscount();
+                belravelHeaderDiscount belravelDiscount = new belravelHeaderDiscount();
                 int _base = HeaderCalc.GetDiscountBase(type, index);
                 switch (_base)
                 {
                     case 0:
-                        Discount.Base = CalculationDiscountBases.PositionGrossPriceTotal;
+                        belravelDiscount.Base = CalculationDiscountBases.PositionGrossPriceTotal;
                         break;
                     case 4:
-                        Discount.Base = CalculationDiscountBases.DocumentGrossPrice;
+                        belravelDiscount.Base = CalculationDiscountBases.DocumentGrossPrice;
                         break;
                     case 16:
-                        Discount.Base = CalculationDiscountBases.Incremental;
+                        belravelDiscount.Base = CalculationDiscountBases.Incremental;
                         break;
                 }
 
                 if (type == DiscountType.Discount)
-                    Discount.Action = DiscountActions.Discount;
+                    belravelDiscount.Action = DiscountActions.Discount;
                 else if (type == DiscountType.UpCharge)
-                    Discount.Action = DiscountActions.Upcharge;
-                Discount.ValueAbsolute = (double)Amount;
-                Discount.ValuePercentage = (double)Percentage;
+                    belravelDiscount.Action = DiscountActions.Upcharge;
+                belravelDiscount.ValueAbsolute = (double)Amount;
+                belravelDiscount.ValuePercentage = (double)Percentage;
                 if (absOK && !pctOK)
                 {
-                    Discount.Base = CalculationDiscountBases.NoneBecauseOfAbsoluteMethod;
-                    Discount.Method = DiscountMethods.Absolute;
+                    belravelDiscount.Base = CalculationDiscountBases.NoneBecauseOfAbsoluteMethod;
+                    belravelDiscount.Method = DiscountMethods.Absolute;
                 }
                 else if (pctOK && !absOK)
                 {
-                    Discount.Method = DiscountMethods.Percentage;
+                    belravelDiscount.Method = DiscountMethods.Percentage;
                 }
                 else
                 {
-                    Discount.Method = DiscountMethods.Unknown;
+                    belravelDiscount.Method = DiscountMethods.Unknown;
                 }
-                Discount.OrderNo = index + 1;
-                Discount.Type = CalculationDiscountTypes.Header;
-                Discount.Name = HeaderCalc.GetDiscountLabel(type, index);
+                belravelDiscount.OrderNo = index + 1;
+                belravelDiscount.Type = CalculationDiscountTypes.Header;
+                belravelDiscount.Name = HeaderCalc.GetDiscountLabel(type, index);
 
-                Discount.Context.State = belravelObjectStates.Unchanged;
-                return Discount;
+                belravelDiscount.Context.State = belravelObjectStates.Unchanged;
+                return belravelDiscount;
             }
              return null;
         }
 
         private static void WriteHeaderDiscount(belravelHeaderDiscount belravelDiscount, EAICOM.Calculation HeaderCalc, DiscountType type, int index)
         {
-            object Calc = HeaderCalc.GetDiscount(type, index);
-            decimal Percentage = (decimal)((object[])((object[])((object[])Calc)[2])[1])[0];
-            decimal Amount = (decimal)((object[])((object[])((object[])Calc)[3])[1])[0];
+            object discount = HeaderCalc.GetDiscount(type, index);
+            decimal Percentage = (decimal)((object[])((object[])((object[])discount)[2])[1])[0];
+            decimal Amount = (decimal)((object[])((object[])((object[])discount)[3])[1])[0];
             bool pctOK = false, absOK = false;
-            if ((int)((object[])((object[])Calc)[2])[0] == 3)
+            if ((int)((object[])((object[])discount)[2])[0] == 3)
                 pctOK = true;
-            if ((int)((object[])((object[])Calc)[3])[0] == 3)
+            if ((int)((object[])((object[])discount)[3])[0] == 3)
                 absOK = true;
 
             if (Percentage != 0)
             {
-                belravelHeaderDiscount Discount = new belravelHeaderDiscount();
+                belravelHeaderDiscount headerDiscount = new belravelHeaderDiscount();
                 int _base = HeaderCalc.GetDiscountBase(type, index);
                 switch (_base)
                 {
                     case 0:
-                        Discount.Base = CalculationDiscountBases.PositionGrossPriceTotal;
+                        headerDiscount.Base = CalculationDiscountBases.PositionGrossPriceTotal;
                         break;
                     case 4:
-                        Discount.Base = CalculationDiscountBases.DocumentGrossPrice;
+                        headerDiscount.Base = CalculationDiscountBases.DocumentGrossPrice;
                         break;
                     case 16:
-                        Discount.Base = CalculationDiscountBases.Incremental;
+                        headerDiscount.Base = CalculationDiscountBases.Incremental;
                         break;
                 }
 
                 if (type == DiscountType.Discount)
-                    Discount.Action = DiscountActions.Discount;
+                    headerDiscount.Action = DiscountActions.Discount;
                 else if (type == DiscountType.UpCharge)
-                    Discount.Action = DiscountActions.Upcharge;
-                Discount.ValuePercentage = (double)Percentage;
-                Discount.ValueAbsolute = (double)Amount;
+                    headerDiscount.Action = DiscountActions.Upcharge;
+                headerDiscount.ValuePercentage = (double)Percentage;
+                headerDiscount.ValueAbsolute = (double)Amount;
                 if (absOK && !pctOK)
                 {
-                    Discount.Method = DiscountMethods.Absolute;
-                    Discount.Base = CalculationDiscountBases.NoneBecauseOfAbsoluteMethod;
+                    headerDiscount.Method = DiscountMethods.Absolute;
+                    headerDiscount.Base = CalculationDiscountBases.NoneBecauseOfAbsoluteMethod;
                 }
                 else if (pctOK && !absOK)
                 {
-                    Discount.Method = DiscountMethods.Percentage;
+                    headerDiscount.Method = DiscountMethods.Percentage;
                 }
                 else
                 {
-                    Discount.Method = DiscountMethods.Unknown;
+                    headerDiscount.Method = DiscountMethods.Unknown;
                 }
-                Discount.OrderNo = index + 1;
-                Discount.Type = CalculationDiscountTypes.Header;
-                Discount.Name = HeaderCalc.GetDiscountLabel(type, index);
-                Discount.Context.State = belravelObjectStates.Unchanged;
+                headerDiscount.OrderNo = index + 1;
+                headerDiscount.Type = CalculationDiscountTypes.Header;
+                headerDiscount.Name = HeaderCalc.GetDiscountLabel(type, index);
+                headerDiscount.Context.State = belravelObjectStates.Unchanged;
             }
         }
 
@@ -848,14 +848,14 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                                     xndContact.CreateChildNode("Firstname", contact.Firstname);
                                     xndContact.CreateChildNode("Lastname", contact.Lastname);
 
-                                    foreach (belravelComTypes Communication in Enum.GetValues(typeof(belravelComTypes)))
+                                    foreach (belravelComTypes comType in Enum.GetValues(typeof(belravelComTypes)))
                                     {
-                                        if (Communication != belravelComTypes.None)
+                                        if (comType != belravelComTypes.None)
                                         {
-                                            belravelCommunication com = contact.Communications.Where(a => a.Type == Communication)
+                                            belravelCommunication com = contact.Communications.Where(a => a.Type == comType)
                                                 .FirstOrDefault();
                                             if (com == null)
-                                                com = new belravelCommunication() { Type = Communication, Value = String.Empty };
+                                                com = new belravelCommunication() { Type = comType, Value = String.Empty };
                                             xndContact.CreateChildNode("Com_" + Enum.GetName(typeof(belravelComTypes), com.Type), com.Value);
                                         }
                                     }
@@ -1639,9 +1639,9 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                         int numVendorDiscounts = oCalculation.NumVendorDiscounts;
                         for (int v = 0; v < numVendorDiscounts; v++)
                         {
-                            object Calc = oCalculation.GetVendorDiscount(v);
-                            decimal Percentage = ExtractPercentage(Calc);
-                            decimal Amount = ExtractSinglePrice(Calc);
+                            object discount = oCalculation.GetVendorDiscount(v);
+                            decimal Percentage = ExtractPercentage(discount);
+                            decimal Amount = ExtractSinglePrice(discount);
 
                             ProductDiscount prodDisc = new ProductDiscount();
                             prodDisc.Context.State = State;
@@ -1651,15 +1651,15 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                                 prodDisc.Base = ProductDiscountBases.Incremental;
                             else
                                 prodDisc.Base = ProductDiscountBases.GrossPrice;
-                            if (IsPercentageSet(Calc))
+                            if (IsPercentageSet(discount))
                                 prodDisc.Method = DiscountMethods.Percentage;
                             else
                                 prodDisc.Method = DiscountMethods.Absolute;
                             prodDisc.OrderNo = v + 1;
                             prodDisc.BelravelInternalId = CItem.ItemId;
                             prodDisc.Type = ProductDiscountTypes.Vendor;
-                            prodDisc.ValueAmount = ExtractSinglePrice(Calc);
-                            prodDisc.ValuePercentage = ExtractPercentage(Calc);
+                            prodDisc.ValueAmount = ExtractSinglePrice(discount);
+                            prodDisc.ValuePercentage = ExtractPercentage(discount);
                             if (prodDisc.ValueAmount < 0)
                                 prodDisc.Action = DiscountActions.Upcharge;
                             else
@@ -1670,9 +1670,9 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                         int numDisc = oCalculation.NumDiscounts;
                         for (int v = 0; v < numDisc; v++)
                         {
-                            object Calc = oCalculation.GetDiscount(v);
-                            decimal Percentage = ExtractPercentage(Calc);
-                            decimal Amount = ExtractSinglePrice(Calc);
+                            object discount = oCalculation.GetDiscount(v);
+                            decimal Percentage = ExtractPercentage(discount);
+                            decimal Amount = ExtractSinglePrice(discount);
 
                             ProductDiscount prodDisc = new ProductDiscount();
                             prodDisc.Context.State = State;
@@ -1682,15 +1682,15 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                                 prodDisc.Base = ProductDiscountBases.Incremental;
                             else
                                 prodDisc.Base = ProductDiscountBases.GrossPrice;
-                            if (IsPercentageSet(Calc))
+                            if (IsPercentageSet(discount))
                                 prodDisc.Method = DiscountMethods.Percentage;
                             else
                                 prodDisc.Method = DiscountMethods.Absolute;
                             prodDisc.OrderNo = v + 1;
                             prodDisc.BelravelInternalId = CItem.ItemId;
                             prodDisc.Type = ProductDiscountTypes.Product;
-                            prodDisc.ValueAmount = ExtractSinglePrice(Calc);
-                            prodDisc.ValuePercentage = ExtractPercentage(Calc);
+                            prodDisc.ValueAmount = ExtractSinglePrice(discount);
+                            prodDisc.ValuePercentage = ExtractPercentage(discount);
                             if (prodDisc.ValueAmount < 0)
                                 prodDisc.Action = DiscountActions.Upcharge;
                             else
@@ -1712,7 +1712,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
         }
         #endregion
         #region products
-        private static BindingList<Product> ParseBasketChilds(OBKServer.Application App, Product soParentProduct, BasketViewItem item, ObjectStates State, int DocumentId)
+        private static BindingList<Product> ParseBasketChilds(OBKServer.Application App, Product parentProduct, BasketViewItem item, ObjectStates State, int DocumentId)
         {
             BindingList<Product> lChildProducts = new BindingList<Product>();
             int Counter = 0;
@@ -1724,7 +1724,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                 Child.Context.State = State;
                 Child.DocumentId = DocumentId;
                 Child.BelravelInternalId = Citem.ItemId;
-                Child.ParentProduct = soParentProduct;
+                Child.ParentProduct = parentProduct;
                 Child.OrderNo = Counter;
                 Child.PositionNumber = Citem.PositionNumber;
 
@@ -1757,21 +1757,21 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                 foreach (object[] oText in (object[])ProductTextManager.GetTableRows(Citem))
                 {
                     string strTextCode = (string)oText[1].ToString();
-                    string[] strExistingTextCodes = (string[])ProductTextManager.GetTextLanguages(Citem, strTextCode);
-                    if (strExistingTextCodes.Length == 0)
+                    string[] languages = (string[])ProductTextManager.GetTextLanguages(Citem, strTextCode);
+                    if (languages.Length == 0)
                     {
                         string[] strEffectiveLanguages = (string[])App.Locale.GetProductDataLanguages();
                         if (strEffectiveLanguages.Length == 0)
                             strEffectiveLanguages = (string[])App.Locale.GetEffectiveProductDataLanguages();
                         if (strEffectiveLanguages.Length > 0)
                         {
-                            List<string> lstConfirmedLanguages = strExistingTextCodes.ToList();
+                            List<string> lstConfirmedLanguages = languages.ToList();
                             lstConfirmedLanguages.Add(strEffectiveLanguages[0]);
 
-                            strExistingTextCodes = lstConfirmedLanguages.ToArray();
+                            languages = lstConfirmedLanguages.ToArray();
                         }
                     }
-                    foreach (string strLanguageIso in strExistingTextCodes)
+                    foreach (string strLanguageIso in languages)
                     {
                         string strText = ProductTextManager.GetText(Citem, strTextCode, strLanguageIso);
                         if (!strText.Equals(string.Empty))
