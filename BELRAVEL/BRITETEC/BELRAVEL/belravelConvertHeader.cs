@@ -23,17 +23,17 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
         }
         public static belravelDocument UpdateHeader(Application BELRAVEL)
         {
-            string hw = ((EAICOM._ProjectManager)BELRAVEL.ProjectManager).CurrentProject.ProjectSettings.ExternalReferenceText;
-            if (IsOldHeader(hw))
+            string headerXml = BELRAVEL.ProjectManager.CurrentProject.ProjectSettings.ExternalReferenceText;
+            if (IsOldHeader(headerXml))
             {
-                Torrilix.Utilities.BRITETEC.BELRAVELCompatibility.ReadHeader header = new Torrilix.Utilities.BRITETEC.BELRAVELCompatibility.ReadHeader(hw);
+                Torrilix.Utilities.BRITETEC.BELRAVELCompatibility.ReadHeader header = new Torrilix.Utilities.BRITETEC.BELRAVELCompatibility.ReadHeader(headerXml);
                 Torrilix.Utilities.BRITETEC.BELRAVELCompatibility.BELRAVEL_Header oldBELRAVEL = header.GetHeader();
                 belravelDocument newBELRAVEL = new belravelDocument();
                 newBELRAVEL.Head.SetProject(new belravelProject()
                 {
-                    ProjectNumber = ((EAICOM._ProjectManager)BELRAVEL.ProjectManager).CurrentProject.ProjectSettings.ProjectNumber,
-                    ProjectName = ((EAICOM._ProjectManager)BELRAVEL.ProjectManager).CurrentProject.ProjectSettings.ProjectName,
-                    Notes = ((EAICOM._ProjectManager)BELRAVEL.ProjectManager).CurrentProject.ProjectSettings.ProjectDescription
+                    ProjectNumber = BELRAVEL.ProjectManager.CurrentProject.ProjectSettings.ProjectNumber,
+                    ProjectName = BELRAVEL.ProjectManager.CurrentProject.ProjectSettings.ProjectName,
+                    Notes = BELRAVEL.ProjectManager.CurrentProject.ProjectSettings.ProjectDescription
                 });
                 newBELRAVEL.Head.VendorCommunicationData.DeliveryDate = oldBELRAVEL.Project.DeliveryDate > DateTime.MinValue ? oldBELRAVEL.Project.DeliveryDate.Year + "-" + Calendar.GetWeekNumber(oldBELRAVEL.Project.DeliveryDate) : "";
                 newBELRAVEL.Head.VendorCommunicationData.OrderNumber = oldBELRAVEL.Project.OrderNumber;
