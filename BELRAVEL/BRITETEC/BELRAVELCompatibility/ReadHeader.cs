@@ -110,11 +110,11 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVELCompatibility
           contact.Communications = new List<Communication>();
           foreach (XmlNode comNode in comNodes)
           {
-            Communication con = new Communication();
-            con.Type = handler.GetChildNodeValue(comNode, "vComType");
-            con.Value = handler.GetChildNodeValue(comNode, "vComValue");
+            Communication com = new Communication();
+            com.Type = handler.GetChildNodeValue(comNode, "vComType");
+            com.Value = handler.GetChildNodeValue(comNode, "vComValue");
 
-            contact.Communications.Add(con);
+            contact.Communications.Add(com);
           }
         }
         catch (Exception)
