@@ -763,8 +763,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
             VendorCommunication.CreateChildNode("DeliveryDate", Document.Head.VendorCommunicationData.DeliveryDate);
             VendorCommunication.CreateChildNode("DocumentType", Document.Head.VendorCommunicationData.DocumentType);
 
-            Array belravelAddressTypNames = Enum.GetValues(typeof(belravelAddressTypes));
-            foreach (belravelAddressTypes addressType in belravelAddressTypNames)
+            foreach (belravelAddressTypes addressType in Enum.GetValues(typeof(belravelAddressTypes)))
             {
                 if (addressType != belravelAddressTypes.None)
                 {
@@ -806,8 +805,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                         Address.CreateChildNode("CountryCode", address.CountryCode);
                         Address.CreateChildNode("Country", address.Country);
 
-                        Array belravelContactTypNames = Enum.GetValues(typeof(belravelContactTypes));
-                        foreach (belravelContactTypes contactType in belravelContactTypNames)
+                        foreach (belravelContactTypes contactType in Enum.GetValues(typeof(belravelContactTypes)))
                         {
                             if (contactType != belravelContactTypes.None)
                             {
@@ -827,8 +825,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                                     Contact.CreateChildNode("Title", contact.Title);
                                     Contact.CreateChildNode("Firstname", contact.Firstname);
                                     Contact.CreateChildNode("Lastname", contact.Lastname);
-                                    Array belravelComTypNames = Enum.GetValues(typeof(belravelComTypes));
-                                    foreach (belravelComTypes comType in belravelComTypNames)
+                                    foreach (belravelComTypes comType in Enum.GetValues(typeof(belravelComTypes)))
                                     {
                                         if (comType != belravelComTypes.None)
                                         {
@@ -1024,13 +1021,10 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                     XmlNode singleEntry = xmlHistory.CreateChildNode("Entry");
 
                     // Attribute setzen
-                    belravelHistorySource source = historyEntry.Source;
                     singleEntry.SetAttribute("Source", Enum.GetName(typeof(belravelHistorySource), historyEntry.Source));
 
-                    belravelHistoryArea area = historyEntry.Area;
                     singleEntry.SetAttribute("Area", Enum.GetName(typeof(belravelHistoryArea), historyEntry.Area));
 
-                    belravelHistoryAction action = historyEntry.Action;
                     singleEntry.SetAttribute("Action", Enum.GetName(typeof(belravelHistoryAction), historyEntry.Action));
 
                     if (historyEntry.TargetElementType != null)
@@ -1686,7 +1680,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
         {
             BindingList<ProductCalculation> productCalculations = new BindingList<ProductCalculation>();
 
-            foreach (EAICOM.BasketViewItem childViewItem in (object[])item.Children)
+            foreach (EAICOM.BasketViewItem childViewItem in item.Children)
             {
                 switch (childViewItem.Type)
                 {
@@ -1861,7 +1855,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
 
             int counter = 0;
 
-            foreach (EAICOM.BasketViewItem childViewItem in (object[])item.Children)
+            foreach (EAICOM.BasketViewItem childViewItem in item.Children)
             {
                 counter++;
 
