@@ -580,8 +580,8 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
             {
                 belravelHeaderTextData HeaderTextData = Document.Head.HeaderTextData;
 
-                TextManager2 tmBasketTextManager = (TextManager2)((Basket)BELRAVEL.BasketModule.CurrentBasketView.Basket).CreateBasketTextManager();
-                Basket oBasket = (Basket)BELRAVEL.BasketModule.CurrentBasketView.Basket;
+                TextManager2 tmBasketTextManager = (TextManager2)BELRAVEL.BasketModule.CurrentBasketView.Basket.CreateBasketTextManager();
+                Basket oBasket = BELRAVEL.BasketModule.CurrentBasketView.Basket;
 
                 foreach (object[] oText in (object[])tmBasketTextManager.GetTableRows(oBasket))
                 {
@@ -613,7 +613,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
             {
                 belravelHeaderDiscountData HeaderDiscountData = Document.Head.HeaderDiscountData;
 
-                EAICOM.Calculation HeaderCalc = (EAICOM.Calculation)((Basket)BELRAVEL.BasketModule.CurrentBasketView.Basket).GetCalculation(true);
+                EAICOM.Calculation HeaderCalc = (EAICOM.Calculation)BELRAVEL.BasketModule.CurrentBasketView.Basket.GetCalculation(true);
                 int numDiscount = HeaderCalc.GetNumDiscounts(DiscountType.Discount);
                 int numUpCharge = HeaderCalc.GetNumDiscounts(DiscountType.UpCharge);
                 DiscountType type;
@@ -627,7 +627,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                 for (int i = 0; i < numUpCharge; i++)
                 {
                     type = DiscountType.UpCharge;
-                    belravelHeaderDiscount NewDiscount = ReadHeaderDiscount(HeaderCalc, type, i); ;
+                    belravelHeaderDiscount NewDiscount = ReadHeaderDiscount(HeaderCalc, type, i);
                     if (NewDiscount != null)
                         HeaderDiscountData.AddHeaderDiscount(NewDiscount);
                 }
@@ -914,8 +914,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
             xndVendorComData.CreateChildNode("DeliveryDate", VendorCommunicationData.DeliveryDate);
             xndVendorComData.CreateChildNode("DocumentType", VendorCommunicationData.DocumentType);
             XmlNode xndVendorCommunications = xndVendorComData.CreateChildNode("VendorCommunications");
-            BindingList<belravelVendorCommunication> lVendorComs = VendorCommunicationData.VendorCommunications;
-            foreach (belravelVendorCommunication item in lVendorComs)
+            foreach (belravelVendorCommunication item in VendorCommunicationData.VendorCommunications)
             {
                 XmlNode xndVendorCommunication = xndVendorCommunications.CreateChildNode("Communication");
                 xndVendorCommunication.CreateChildNode("Vendor", item.Vendor);
@@ -956,9 +955,9 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                         xndAddress.CreateChildNode("DatabaseID", address.DatabaseID.ToString());
                     xndAddress.CreateChildNode("IsDefault", address.IsDefault.ToString());
                     if (address.CreatedOn > DateTime.MinValue)
-                        xndAddress.CreateChildNode("CreatedOn", ((DateTime)address.CreatedOn).ToString("d", CultureInfo.InvariantCulture));
+                        xndAddress.CreateChildNode("CreatedOn", address.CreatedOn.ToString("d", CultureInfo.InvariantCulture));
                     if (address.ModifiedOn > DateTime.MinValue)
-                        xndAddress.CreateChildNode("ModifiedOn", ((DateTime)address.ModifiedOn).ToString("d", CultureInfo.InvariantCulture));
+                        xndAddress.CreateChildNode("ModifiedOn", address.ModifiedOn.ToString("d", CultureInfo.InvariantCulture));
                     foreach (belravelContact contact in address.Contacts)
                     {
                         if (contact.Context.State != belravelObjectStates.Deleted)
@@ -1117,8 +1116,8 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
 
             try
             {
-                TextManager2 HeaderTextManager = (TextManager2)((Basket)BELRAVEL.BasketModule.CurrentBasketView.Basket).CreateBasketTextManager();
-                Basket oBasket = (Basket)BELRAVEL.BasketModule.CurrentBasketView.Basket;
+                TextManager2 HeaderTextManager = (TextManager2)BELRAVEL.BasketModule.CurrentBasketView.Basket.CreateBasketTextManager();
+                Basket oBasket = BELRAVEL.BasketModule.CurrentBasketView.Basket;
                 foreach (belravelText Text in Document.Head.HeaderTextData.Texts)
                 {
                     foreach (belravelTextTranslation TextTranslation in Text.TextTranslations)
@@ -1546,10 +1545,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                     strType = strType + "=" + strAssemblyName;
                 }
 
-                string result = strType + "|" + strValue;
-
-
-                return result;
+                return strType + "|" + strValue;
             }
             catch (Exception)
             {
@@ -1609,7 +1605,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
         {
             BindingList<ProductCalculation> lProductCalculations = new BindingList<ProductCalculation>();
 
-            foreach (BasketViewItem CItem in (object[])item.Children)
+            foreach (BasketViewItem CItem in item.Children)
             {
                 switch (CItem.Type)
                 {
@@ -1716,7 +1712,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
         {
             BindingList<Product> lChildProducts = new BindingList<Product>();
             int Counter = 0;
-            foreach (BasketViewItem Citem in (object[])item.Children)
+            foreach (BasketViewItem Citem in item.Children)
             {
                 Counter++;
                 BasketViewItem3 itemExtended = (BasketViewItem3)Citem;
@@ -1752,11 +1748,11 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                         break;
                 }
 
-                TextManager2 ProductTextManager = (TextManager2)((Basket)App.BasketModule.Basket).CreateArticleTextManager();
+                TextManager2 ProductTextManager = (TextManager2)App.BasketModule.Basket.CreateArticleTextManager();
 
                 foreach (object[] oText in (object[])ProductTextManager.GetTableRows(Citem))
                 {
-                    string strTextCode = (string)oText[1].ToString();
+                    string strTextCode = oText[1].ToString();
                     string[] languages = (string[])ProductTextManager.GetTextLanguages(Citem, strTextCode);
                     if (languages.Length == 0)
                     {
