@@ -11,7 +11,7 @@ using Xunit;
 
 namespace BELRAVEL.Tests
 {
-    /// <summary>J5: the BELRAVEL header in the host project (belravelStructure, 002 edition).</summary>
+    /// <summary>J5: the BELRAVEL header in the host project (belravelStructure, BELRAVEL edition).</summary>
     public class HeaderTests
     {
         internal static HostApplication NewApp() => new HostApplication("BELRAVEL", "de", "EUR", new[] { "de" }, 19m);
@@ -198,7 +198,7 @@ namespace BELRAVEL.Tests
         [Fact]
         public void ReadTakesThePrintTitlesFromThePrintingSection()
         {
-            // The 002 edition writes an empty Printing section; the 3.5 edition writes the print titles that Read takes.
+            // The BELRAVEL edition writes an empty Printing section; the 3.5 edition writes the print titles that Read takes.
             var app = NewApp();
             var doc = new belravelDocument();
             doc.Head.AddressData.AddAddress(belravelAddressTypes.SO).AddContact(belravelContactTypes.SC).Lastname = "Weiß";
