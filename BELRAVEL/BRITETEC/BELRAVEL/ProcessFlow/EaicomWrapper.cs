@@ -12,16 +12,12 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow
         
         public static IEnumerable<Product> GetAllProducts(OBKServer.Application BELRAVEL)
         {
-            var products = new List<Product>();
-            
-            return products;
+            return new List<Product>();
         }
 
         public static Product GetProduct(BasketViewItem3 BasketViewItem)
         {
-            var product = new Product();
-
-            return product;
+            return new Product();
         }
     }
 }
