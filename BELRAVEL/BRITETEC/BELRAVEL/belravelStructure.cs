@@ -1680,7 +1680,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
         {
             BindingList<ProductCalculation> productCalculations = new BindingList<ProductCalculation>();
 
-            foreach (EAICOM.BasketViewItem childViewItem in item.Children)
+            foreach (EAICOM.BasketViewItem childViewItem in (object[])item.Children)
             {
                 switch (childViewItem.Type)
                 {
@@ -1855,7 +1855,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
 
             int counter = 0;
 
-            foreach (EAICOM.BasketViewItem childViewItem in item.Children)
+            foreach (EAICOM.BasketViewItem childViewItem in (object[])item.Children)
             {
                 counter++;
 

@@ -1605,7 +1605,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
         {
             BindingList<ProductCalculation> lProductCalculations = new BindingList<ProductCalculation>();
 
-            foreach (BasketViewItem CItem in item.Children)
+            foreach (BasketViewItem CItem in (object[])item.Children)
             {
                 switch (CItem.Type)
                 {
@@ -1712,7 +1712,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
         {
             BindingList<Product> lChildProducts = new BindingList<Product>();
             int Counter = 0;
-            foreach (BasketViewItem Citem in item.Children)
+            foreach (BasketViewItem Citem in (object[])item.Children)
             {
                 Counter++;
                 BasketViewItem3 itemExtended = (BasketViewItem3)Citem;
