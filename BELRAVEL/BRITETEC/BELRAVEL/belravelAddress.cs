@@ -692,6 +692,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
 
         public event PropertyChangedEventHandler CountryCodeChanged = null;
 
+        [DataMember(Name = "Country")]
         string _Country;
 
         BindingList<belravelElementHistory> _CountryHistory;
@@ -969,9 +970,8 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
         public belravelAddress Clone()
         {
             belravelAddress Address = new belravelAddress(this.Type);
-            Address.Context = this.Context.Clone();
             Address.AddressNumber = this.AddressNumber;
-            Address.SpecialAddressNumbers = this.SpecialAddressNumbers;
+            Address.SpecialAddressNumbers = new Dictionary<string, string>(this.SpecialAddressNumbers);
             Address.AddressHashID = this.AddressHashID;
             Address.Title = this.Title;
             Address.Name1 = this.Name1;
@@ -991,6 +991,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
             Address.Source = this.Source;
             Address.IsDefault = this.IsDefault;
             Address.ProcessFlowID = this.ProcessFlowID;
+            Address.Context = this.Context.Clone();
 
             foreach (belravelContact Contact in Contacts)
             {

@@ -31,13 +31,15 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
         public belravelContact Clone()
         {
             belravelContact newcontact = new belravelContact(Type);
-            newcontact.Context = Context.Clone();
             newcontact.Title = Title;
             newcontact.Firstname = Firstname;
             newcontact.Lastname = Lastname;
+            newcontact.PrintTitle = PrintTitle;
             newcontact.DatabaseID = DatabaseID;
             newcontact.ContactHashID = ContactHashID;
             newcontact.ProcessFlowID = ProcessFlowID;
+            newcontact.ProcessFlowAddressId = ProcessFlowAddressId;
+            newcontact.Context = Context.Clone();
             foreach (belravelCommunication c in Communications)
             {
                 newcontact.AddCommunication(c.Clone());

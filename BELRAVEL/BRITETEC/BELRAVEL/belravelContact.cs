@@ -277,10 +277,10 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
         public belravelCommunication Clone()
         {
             belravelCommunication com= new belravelCommunication();
-            com.Context = this.Context.Clone();
             com.DatabaseID = this.DatabaseID;
             com.Type = this.Type;
             com.Value = this.Value;
+            com.Context = this.Context.Clone();
             return com;
         }
 
