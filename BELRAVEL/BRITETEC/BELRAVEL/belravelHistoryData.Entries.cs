@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.InteropServices;
 using Torrilix.Utilities.BRITETEC.BELRAVEL.ProcessFlow;
 using System.ComponentModel;
@@ -29,7 +30,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
         public belravelHistoryEntry AddHistoryEntry(belravelHistoryEntry HistoryEntry)
         {
             HistoryEntry.Parent = this;
-            HistoryEntry.Identifier = HistoryEntries.Count + 1;
+            HistoryEntry.Identifier = HistoryEntries.Count == 0 ? 1 : HistoryEntries.Max(e => e.Identifier) + 1;
             HistoryEntries.Add(HistoryEntry);
             return HistoryEntry;
         }
