@@ -22,6 +22,9 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL {
 
         public static void SetLanguage(string LangIsoCode) {
             HeaderPluginManager.LangIso = LangIsoCode;
+            _CountryDic = null;
+            _LanguageDic = null;
+            _CountryList = null;
         }
 
         private static Dictionary<string, string> _CountryDic = null;

@@ -24,6 +24,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL {
             foreach (string keyname in rk.GetSubKeyNames()) {
                 PInfos.Add(PluginManager.GetPluginInformation(keyname));
             }
+            rk.Close();
 
             return PInfos;
         }
@@ -46,6 +47,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL {
             else { PInfo.InstallDate = DateTime.MinValue; }
 
             PInfo.Name = Name;
+            rk.Close();
 
             return PInfo;
         }
