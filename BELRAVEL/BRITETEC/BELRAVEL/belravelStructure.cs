@@ -217,7 +217,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                             try { BELRAVELPhase.From = DateTime.Parse(phase.GetAttribute("From"), CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal); } catch (Exception ex) { logger.DebugException("Error while reading Phases->Phase->From", ex); }
                             try { BELRAVELPhase.To = DateTime.Parse(phase.GetAttribute("To"), CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal); } catch (Exception ex) { logger.DebugException("Error while reading Phases->Phase->To", ex); }
                             try { BELRAVELPhase.QuantityUnit = (belravelPhaseQuantityUnit)Enum.Parse(typeof(belravelPhaseQuantityUnit), phase.GetAttribute("QuantityUnit")); } catch (Exception ex) { logger.DebugException("Error while reading Phases->Phase->QuanityUnit", ex); }
-                            try { BELRAVELPhase.Quantity = Double.Parse(phase.GetAttribute("Quantity")); } catch (Exception ex) { logger.DebugException("Error while reading Phases->Phase->Quantity", ex); }
+                            try { BELRAVELPhase.Quantity = Double.Parse(phase.GetAttribute("Quantity"), CultureInfo.InvariantCulture); } catch (Exception ex) { logger.DebugException("Error while reading Phases->Phase->Quantity", ex); }
 
                             try { BELRAVELPhase.Delivery = DateTime.Parse(phase.GetAttribute("Delivery"), CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal); } catch (Exception ex) { logger.DebugException("Error while reading Phases->Phase->Delivery", ex); }
                             try { BELRAVELPhase.Loading = DateTime.Parse(phase.GetAttribute("Loading"), CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal); } catch (Exception ex) { logger.DebugException("Error while reading Phases->Phase->Loading", ex); }
@@ -680,11 +680,11 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
             bool pIsPercentageSet = false;
             bool pIsAbsoluteSet = false;
 
-            if ((decimal)((object[])((object[])discount)[2])[0] == 3)
+            if ((int)((object[])((object[])discount)[2])[0] == 3)
             {
                 pIsPercentageSet = true;
             }
-            if ((decimal)((object[])((object[])discount)[3])[0] == 3)
+            if ((int)((object[])((object[])discount)[3])[0] == 3)
             {
                 pIsAbsoluteSet = true;
             }
@@ -893,8 +893,9 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                         CrmData.CreateChildNode("System", project2.CrmData.System);
                         CrmData.CreateChildNode("ProjectID", project2.CrmData.ProjectID);
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        logger.ErrorException("Error while saving project data", ex);
                     }
                 }
             }
@@ -1101,7 +1102,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                         singlePhase.SetAttribute("Modifier", phase.Modifier);
 
                     singlePhase.SetAttribute("QuantityUnit", Enum.GetName(typeof(belravelPhaseQuantityUnit), phase.QuantityUnit));
-                    singlePhase.SetAttribute("Quantity", phase.Quantity.ToString());
+                    singlePhase.SetAttribute("Quantity", Convert.ToString(phase.Quantity, CultureInfo.InvariantCulture));
                 }
             }
             #endregion
@@ -1124,8 +1125,9 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                     basketConfig.VAT = newFinance.VAT;
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                logger.ErrorException("Error while saving finance", ex);
             }
             #endregion
             #region Application: HeaderTextData
