@@ -59,96 +59,102 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
           @"Data Source=""" + belravelOldHeaderDatabase.strFullFileName + @""";Pooling=False;"
         );
         oConn.Open();
-
-        // Read all addresses
-        string strSQL = "SELECT * FROM address";
-        SQLiteCommand oCmd = new SQLiteCommand(strSQL, oConn);
-        SQLiteDataReader oReader = oCmd.ExecuteReader();
-        if (oReader.HasRows == true)
+        SQLiteDataReader oReader = null;
+        try
         {
-          while (oReader.Read() == true)
+          // Read all addresses
+          string strSQL = "SELECT * FROM address";
+          SQLiteCommand oCmd = new SQLiteCommand(strSQL, oConn);
+          oReader = oCmd.ExecuteReader();
+          if (oReader.HasRows == true)
           {
-            // Create a new address
-            belravelAddress oAddress = new belravelAddress(belravelAddressTypes.SO);
-            oReturn.Add(oAddress);
-            belravelContact oContact = oAddress.AddContact(belravelContactTypes.SU);
-
-            for (int I = 0; I < oReader.FieldCount; I++)
+            while (oReader.Read() == true)
             {
-              if (oReader.IsDBNull(I))
-                continue;
-              switch (oReader.GetName(I))
+              // Create a new address
+              belravelAddress oAddress = new belravelAddress(belravelAddressTypes.SO);
+              oReturn.Add(oAddress);
+              belravelContact oContact = oAddress.AddContact(belravelContactTypes.SU);
+
+              for (int I = 0; I < oReader.FieldCount; I++)
               {
-                case "customernumber":
-                  oAddress.AddressNumber = oReader.GetString(I);
-                  break;
-                case "company":
-                  oAddress.Name1 = oReader.GetString(I);
-                  break;
-                case "organization":
-                  oAddress.Name2 = oReader.GetString(I);
-                  break;
-                case "street":
-                  oAddress.Street = oReader.GetString(I);
-                  break;
-                case "streetnumber":
-                  oAddress.StreetNo = oReader.GetString(I);
-                  break;
-                case "pccity":
-                  oAddress.PostalCode = oReader.GetString(I);
-                  break;
-                case "city":
-                  oAddress.Location = oReader.GetString(I);
-                  break;
-                case "pcpostbox":
-                  oAddress.PostalCodePOBox = oReader.GetString(I);
-                  break;
-                case "postbox":
-                  oAddress.POBox = oReader.GetString(I);
-                  break;
-                case "country":
-                  oAddress.CountryCode = oReader.GetString(I);
-                  break;
-                case "countycode":
-                  oAddress.CountyCode = oReader.GetString(I);
-                  break;
-                case "contacttitle":
-                  oContact.Title = oReader.GetString(I);
-                  break;
-                case "contactfirstname":
-                  oContact.Firstname = oReader.GetString(I);
-                  break;
-                case "contactlastname":
-                  oContact.Lastname = oReader.GetString(I);
-                  break;
-                case "phone":
-                  string strTel = oReader.GetString(I);
-                  if (strTel != null && strTel.Equals(String.Empty) == false)
-                    oContact.AddCommunication(belravelComTypes.TEL, strTel);
-                  break;
-                case "mobile":
-                  string strMob = oReader.GetString(I);
-                  if (strMob != null && strMob.Equals(String.Empty) == false)
-                    oContact.AddCommunication(belravelComTypes.MOB, strMob);
-                  break;
-                case "fax":
-                  string strFax = oReader.GetString(I);
-                  if (strFax != null && strFax.Equals(String.Empty) == false)
-                    oContact.AddCommunication(belravelComTypes.FAX, strFax);
-                  break;
-                case "email":
-                  string strEmail = oReader.GetString(I);
-                  if (strEmail != null && strEmail.Equals(String.Empty) == false)
-                    oContact.AddCommunication(belravelComTypes.EMA, strEmail);
-                  break;
+                if (oReader.IsDBNull(I))
+                  continue;
+                switch (oReader.GetName(I))
+                {
+                  case "customernumber":
+                    oAddress.AddressNumber = oReader.GetString(I);
+                    break;
+                  case "company":
+                    oAddress.Name1 = oReader.GetString(I);
+                    break;
+                  case "organization":
+                    oAddress.Name2 = oReader.GetString(I);
+                    break;
+                  case "street":
+                    oAddress.Street = oReader.GetString(I);
+                    break;
+                  case "streetnumber":
+                    oAddress.StreetNo = oReader.GetString(I);
+                    break;
+                  case "pccity":
+                    oAddress.PostalCode = oReader.GetString(I);
+                    break;
+                  case "city":
+                    oAddress.Location = oReader.GetString(I);
+                    break;
+                  case "pcpostbox":
+                    oAddress.PostalCodePOBox = oReader.GetString(I);
+                    break;
+                  case "postbox":
+                    oAddress.POBox = oReader.GetString(I);
+                    break;
+                  case "country":
+                    oAddress.CountryCode = oReader.GetString(I);
+                    break;
+                  case "countycode":
+                    oAddress.CountyCode = oReader.GetString(I);
+                    break;
+                  case "contacttitle":
+                    oContact.Title = oReader.GetString(I);
+                    break;
+                  case "contactfirstname":
+                    oContact.Firstname = oReader.GetString(I);
+                    break;
+                  case "contactlastname":
+                    oContact.Lastname = oReader.GetString(I);
+                    break;
+                  case "phone":
+                    string strTel = oReader.GetString(I);
+                    if (strTel != null && strTel.Equals(String.Empty) == false)
+                      oContact.AddCommunication(belravelComTypes.TEL, strTel);
+                    break;
+                  case "mobile":
+                    string strMob = oReader.GetString(I);
+                    if (strMob != null && strMob.Equals(String.Empty) == false)
+                      oContact.AddCommunication(belravelComTypes.MOB, strMob);
+                    break;
+                  case "fax":
+                    string strFax = oReader.GetString(I);
+                    if (strFax != null && strFax.Equals(String.Empty) == false)
+                      oContact.AddCommunication(belravelComTypes.FAX, strFax);
+                    break;
+                  case "email":
+                    string strEmail = oReader.GetString(I);
+                    if (strEmail != null && strEmail.Equals(String.Empty) == false)
+                      oContact.AddCommunication(belravelComTypes.EMA, strEmail);
+                    break;
+                }
               }
             }
           }
         }
-
-        // Clean up
-        oReader.Close();
-        oConn.Close();
+        finally
+        {
+          // Clean up
+          if (oReader != null)
+            oReader.Close();
+          oConn.Close();
+        }
       }
 
       // Return value
