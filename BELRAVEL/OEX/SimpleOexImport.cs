@@ -50,7 +50,15 @@ namespace Torrilix.Utilities.OEX
                     document = (System.Xml.XmlDocument)XmlSource;
                     break;
                 default:
-                    throw new Exception("Wrong XmlSource type (allowed is Stream, String, TextReader, XmlReader)");
+                    if (XmlSource is System.IO.Stream)
+                        document.Load((System.IO.Stream)XmlSource);
+                    else if (XmlSource is System.IO.TextReader)
+                        document.Load((System.IO.TextReader)XmlSource);
+                    else if (XmlSource is System.Xml.XmlReader)
+                        document.Load((System.Xml.XmlReader)XmlSource);
+                    else
+                        throw new Exception("Wrong XmlSource type (allowed is Stream, String, TextReader, XmlReader)");
+                    break;
             }
             return document;
         }
@@ -229,7 +237,13 @@ namespace Torrilix.Utilities.OEX
 
                         foreach (XmlNode comNode in xmlHandler.GetChildNodes(contactNode, "hdrCom"))
                         {
-                            salesPerson.AddCommunication((belravelComTypes)Enum.Parse(typeof(belravelComTypes), xmlHandler.GetChildNodeValue(comNode, "vComType")), xmlHandler.GetChildNodeValue(comNode, "vComValue"));
+                            try
+                            {
+                                salesPerson.AddCommunication((belravelComTypes)Enum.Parse(typeof(belravelComTypes), xmlHandler.GetChildNodeValue(comNode, "vComType")), xmlHandler.GetChildNodeValue(comNode, "vComValue"));
+                            }
+                            catch (Exception)
+                            {
+                            }
                         }
                     }
 
@@ -252,7 +266,13 @@ namespace Torrilix.Utilities.OEX
 
                         foreach (XmlNode comNode in xmlHandler.GetChildNodes(employeeNode, "hdrCom"))
                         {
-                            contactPerson.AddCommunication((belravelComTypes)Enum.Parse(typeof(belravelComTypes), xmlHandler.GetChildNodeValue(comNode, "vComType")), xmlHandler.GetChildNodeValue(comNode, "vComValue"));
+                            try
+                            {
+                                contactPerson.AddCommunication((belravelComTypes)Enum.Parse(typeof(belravelComTypes), xmlHandler.GetChildNodeValue(comNode, "vComType")), xmlHandler.GetChildNodeValue(comNode, "vComValue"));
+                            }
+                            catch (Exception)
+                            {
+                            }
                         }
                     }
                 }
@@ -390,7 +410,7 @@ namespace Torrilix.Utilities.OEX
                 UserArticleItem2 UAitem = null;
 
 
-                string itemId;
+                string itemId = null;
 
                 try
                 {
@@ -412,7 +432,7 @@ namespace Torrilix.Utilities.OEX
                         if (SNET.HasValue) calculation.SetSingleNetPrice(SNET);
                     }
                 }
-                catch (Exception)
+                catch (Exception) when (itemId == null)
                 {
                     itemId = vDoc.InsertUserArticle(vDoc.TopFolderId, string.Empty, "");
                     aItem = (ArticleItem4)vDoc.GetItem(itemId);
