@@ -143,7 +143,7 @@ namespace Torrilix.Utilities.OEX
                         aCondRef = "2";
                     }
 
-                    XmlDocumentExtended.SetAttribute(XmlDocumentExtended.SetAttribute(XmlDocumentExtended.CreateChildNode(nodeDiscount, "vConditionType", "DISH"), "aCondArea", "p"), "aCondRef", aCondRef);
+                    XmlDocumentExtended.SetAttribute(XmlDocumentExtended.SetAttribute(XmlDocumentExtended.CreateChildNode(nodeDiscount, "vConditionType", "DISH"), "aCondArea", "P"), "aCondRef", aCondRef);
                     if (discount.Method == DiscountMethods.Percentage)
                     {
                         XmlDocumentExtended.SetChildNode(nodeDiscount, "vConditionRate", discount.ValuePercentage.ToString(CultureInfo.InvariantCulture));
@@ -170,9 +170,11 @@ namespace Torrilix.Utilities.OEX
             try
             {
                 UTF8Encoding noBom = new UTF8Encoding(false);
-                XmlTextWriter xmlTextWriter = new XmlTextWriter(FullFilename, noBom);
-                doc.Save(xmlTextWriter);
-                xmlTextWriter.Close();
+                using (XmlTextWriter xmlTextWriter = new XmlTextWriter(FullFilename, noBom))
+                {
+                    doc.Save(xmlTextWriter);
+                    xmlTextWriter.Close();
+                }
                 return true;
             }
             catch (Exception)
@@ -340,8 +342,8 @@ namespace Torrilix.Utilities.OEX
             XmlDocumentExtended.SetAttribute(childNode, "aCondNo", Convert.ToString(No));
             XmlNode nodeConditionType = XmlDocumentExtended.CreateChildNode(childNode, "vConditionType");
             XmlDocumentExtended.SetAttribute(nodeConditionType, "aCondArea", CondArea);
-            XmlDocumentExtended.CreateChildNode(nodeConditionType, Type);
-            XmlDocumentExtended.CreateChildNode(childNode, "vConditionValue", Convert.ToString(Math.Round(Price, 2)));
+            nodeConditionType.InnerText = Type;
+            XmlDocumentExtended.CreateChildNode(childNode, "vConditionValue", Convert.ToString(Math.Round(Price, 2), CultureInfo.InvariantCulture));
             XmlDocumentExtended.CreateChildNode(childNode, "vCondCurrency", Currency);
             return childNode;
         }
@@ -684,8 +686,9 @@ namespace Torrilix.Utilities.OEX
             XmlNode childNode = XmlDocumentExtended.CreateChildNode(father, item ? "itmText" : "hdrText");
             XmlDocumentExtended.CreateChildNode(childNode, "vTextType", text.Type);
             XmlDocumentExtended.CreateChildNode(childNode, "vTextLanguage", text.LanguageIso.ToLower());
-            string[] lines = string.IsNullOrEmpty(text.Text) ? new string[0] : text.Text.Split(new string[2]
+            string[] lines = string.IsNullOrEmpty(text.Text) ? new string[0] : text.Text.Split(new string[3]
             {
+        "\r\n",
         "\n",
         "\r"
             }, StringSplitOptions.None);
