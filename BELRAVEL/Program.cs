@@ -19,7 +19,8 @@ namespace Torrilix.Utilities {
 
             SQLiteCommand selectOWCommand = new SQLiteCommand("SELECT AddressID FROM Addresses WHERE Type = :type ORDER BY ModifiedOn DESC LIMIT 1", connection);
             selectOWCommand.Parameters.AddWithValue("type", "OW");
-            int? id = Convert.ToInt32(selectOWCommand.ExecuteScalar());
+            object scalar = selectOWCommand.ExecuteScalar();
+            int? id = scalar == null ? (int?)null : Convert.ToInt32(scalar);
 
         }
 
