@@ -242,7 +242,10 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
         /// <returns>Erfolgreich oder nicht erfolgreich.</returns>
         public bool SetConfig(belravelUserDatabaseProperty Property, object Value)
         {
-            return SetConfig(Property.Name, Property.Namespace, ConvertToDatabaseType(Property.Type, Value));
+            string value = ConvertToDatabaseType(Property.Type, Value);
+            if (value == null && Value != null)
+                return false;
+            return SetConfig(Property.Name, Property.Namespace, value);
         }
 
         /// <summary>
@@ -713,6 +716,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                 // kontakte
                 AddContacts(lstAddresses);
             }
+            source.Close();
 
             return lstAddresses;
         }
@@ -729,24 +733,21 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                 // stelle assoziiertes dictionary auf um auf diese zugreifen zu können                
                 Dictionary<int, belravelAddress> dctAddresses = new Dictionary<int, belravelAddress>();
 
-                // erzeuge parameter & where condition                
+                // erzeuge where condition                
                 SQLiteCommand contactcmd = new SQLiteCommand();
 
                 string where = "";
-                int index = 0;
                 foreach (belravelAddress Address in lstAddresses)
                 {
                     if (!where.Equals(""))
-                        where += " OR ";
-                    where += "AddressID=:id" + index.ToString();
-                    contactcmd.Parameters.AddWithValue("id" + index.ToString(), Address.DatabaseID);
-                    index++;
+                        where += ",";
+                    where += Address.DatabaseID.ToString();
 
                     dctAddresses.Add(Address.DatabaseID, Address);
                 }
 
                 
-                contactcmd.CommandText = "SELECT * FROM Contacts WHERE " + where;
+                contactcmd.CommandText = "SELECT * FROM Contacts WHERE AddressID IN (" + where + ")";
                 contactcmd.Connection = dbConnection;
 
 
@@ -820,24 +821,21 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                 // stelle assoziiertes dictionary auf um auf diese zugreifen zu können                
                 Dictionary<int, belravelContact> dctContacts = new Dictionary<int, belravelContact>();
 
-                // erzeuge parameter & where condition                
+                // erzeuge where condition                
                 SQLiteCommand communicationcmd = new SQLiteCommand();
 
                 string where = "";
-                int index = 0;
                 foreach (belravelContact Contact in lstContacts)
                 {
                     if (!where.Equals(""))
-                        where += " OR ";
-                    where += "ContactID=:id" + index.ToString();
-                    communicationcmd.Parameters.AddWithValue("id" + index.ToString(), Contact.DatabaseID);
-                    index++;
+                        where += ",";
+                    where += Contact.DatabaseID.ToString();
 
                     dctContacts.Add(Contact.DatabaseID, Contact);
                 }
 
                 
-                communicationcmd.CommandText = "SELECT * FROM ContactCommunications WHERE " + where;
+                communicationcmd.CommandText = "SELECT * FROM ContactCommunications WHERE ContactID IN (" + where + ")";
                 communicationcmd.Connection = dbConnection;
 
 
@@ -951,16 +949,18 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
 
             SQLiteCommand cmd = new SQLiteCommand("SELECT * FROM VendorCommunication WHERE ManufacturerID=:manufacturerid", dbConnection);
             cmd.Parameters.AddWithValue("manufacturerid", VendorID);
-            SQLiteDataReader reader = cmd.ExecuteReader();
-            if (reader.HasRows)
+            using (SQLiteDataReader reader = cmd.ExecuteReader())
             {
-                reader.Read();
-                returnvalue = new belravelVendorCommunication(reader["ManufacturerID"].ToString(), (belravelAddressTypes)Enum.Parse(typeof(belravelAddressTypes), reader["AddressType"].ToString()));
-                reader.Close();                
-                return returnvalue;
+                if (reader.HasRows)
+                {
+                    reader.Read();
+                    returnvalue = new belravelVendorCommunication(reader["ManufacturerID"].ToString(), (belravelAddressTypes)Enum.Parse(typeof(belravelAddressTypes), reader["AddressType"].ToString()));
+                    reader.Close();                
+                    return returnvalue;
+                }
+                else
+                    return returnvalue;
             }
-            else
-                return returnvalue;
         }
         #endregion
 
