@@ -151,7 +151,7 @@ namespace Torrilix.Utilities.OEX
                     aCondRef = "3";
                 else if (discount.Base == BRITETEC.BELRAVEL.ProcessFlow.CalculationDiscountBases.PositionGrossPriceTotal)
                     aCondRef = "2";
-                XmlDocumentExtended.SetAttribute(XmlDocumentExtended.SetAttribute(XmlDocumentExtended.CreateChildNode(nodeDiscount, "vConditionType", "DISH"), "aCondArea", "p"), "aCondRef", aCondRef);
+                XmlDocumentExtended.SetAttribute(XmlDocumentExtended.SetAttribute(XmlDocumentExtended.CreateChildNode(nodeDiscount, "vConditionType", "DISH"), "aCondArea", "P"), "aCondRef", aCondRef);
                 if (discount.Method == BRITETEC.BELRAVEL.ProcessFlow.DiscountMethods.Percentage)
                     XmlDocumentExtended.SetChildNode(nodeDiscount, "vConditionRate", discount.ValuePercentage.ToString(System.Globalization.CultureInfo.InvariantCulture));
                 XmlDocumentExtended.SetChildNode(nodeDiscount, "vConditionText", discount.Name);
@@ -185,9 +185,11 @@ namespace Torrilix.Utilities.OEX
         {
             try
             {
-                XmlTextWriter xtw = new XmlTextWriter(FullFilename, new UTF8Encoding(false));
-                doc.Save(xtw);
-                xtw.Close();
+                using (XmlTextWriter xtw = new XmlTextWriter(FullFilename, new UTF8Encoding(false)))
+                {
+                    doc.Save(xtw);
+                    xtw.Close();
+                }
                 return true;
             }
             catch (Exception)
@@ -381,8 +383,8 @@ namespace Torrilix.Utilities.OEX
             XmlDocumentExtended.SetAttribute(nodeItemPrice, "aCondNo", System.Convert.ToString(No));
             XmlNode nodeType = XmlDocumentExtended.CreateChildNode(nodeItemPrice, "vConditionType");
             XmlDocumentExtended.SetAttribute(nodeType, "aCondArea", CondArea);
-            XmlDocumentExtended.CreateChildNode(nodeType, Type);
-            XmlDocumentExtended.CreateChildNode(nodeItemPrice, "vConditionValue", System.Convert.ToString(Math.Round(Price, 2)));
+            nodeType.InnerText = Type;
+            XmlDocumentExtended.CreateChildNode(nodeItemPrice, "vConditionValue", System.Convert.ToString(Math.Round(Price, 2), System.Globalization.CultureInfo.InvariantCulture));
             XmlDocumentExtended.CreateChildNode(nodeItemPrice, "vCondCurrency", Currency);
 
             return nodeItemPrice;

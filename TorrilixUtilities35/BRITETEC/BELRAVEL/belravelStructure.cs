@@ -260,7 +260,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                             }
                             try
                             {
-                                currentItem.Quantity = (double.Parse(xndPhase.GetAttribute("Quantity")));
+                                currentItem.Quantity = (double.Parse(xndPhase.GetAttribute("Quantity"), CultureInfo.InvariantCulture));
                             }
                             catch (Exception ex)
                             {
@@ -902,8 +902,9 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                     xndCrmData.CreateChildNode("System", projectNode.CrmData.System);
                     xndCrmData.CreateChildNode("ProjectID", projectNode.CrmData.ProjectID);
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    logger.ErrorException("Error while saving project data", ex);
                 }
             }
             // ENDE------------------------------------------------------------------------------------
@@ -1093,7 +1094,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                     if (Phase.Modifier != null)
                         xndPhase.SetAttribute("Modifier", Phase.Modifier);
                     xndPhase.SetAttribute("QuantityUnit", Enum.GetName(typeof(belravelPhaseQuantityUnit), Phase.QuantityUnit));
-                    xndPhase.SetAttribute("Quantity", Phase.Quantity.ToString());
+                    xndPhase.SetAttribute("Quantity", Convert.ToString(Phase.Quantity, CultureInfo.InvariantCulture));
                 }
             }
             // ENDE--------------------------------------------------------------------------
@@ -1108,8 +1109,9 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                 if (belravelFinance.VAT != null)
                     oBasketConfig.VAT = belravelFinance.VAT;
             }
-            catch
+            catch (Exception ex)
             {
+                logger.ErrorException("Error while saving finance", ex);
             }
             // ENDE Financial Data
             // START Texts

@@ -174,7 +174,10 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
         /// <returns>Returns true if successfully else false</returns>
         public bool SetConfig(belravelUserDatabaseProperty Property, object Value)
         {
-            return SetConfig(Property.Name, Property.Namespace, ConvertToDatabaseType(Property.Type, Value));
+            string value = ConvertToDatabaseType(Property.Type, Value);
+            if (value == null && Value != null)
+                return false;
+            return SetConfig(Property.Name, Property.Namespace, value);
         }
 
         /// <summary>
@@ -593,6 +596,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
 
                 AddContacts(lstAddresses);
             }
+            reader.Close();
 
             return lstAddresses;
         }
@@ -605,18 +609,15 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
 
                 SQLiteCommand command = new SQLiteCommand();
                 string where = "";
-                int index = 0;
                 foreach (belravelAddress add in lstAddresses)
                 {
                     if (where.Equals("") == false)
-                        where += " OR ";
-                    where += "AddressID=:id" + index;
-                    command.Parameters.AddWithValue("id" + index, add.DatabaseID);
-                    index++;
+                        where += ",";
+                    where += add.DatabaseID;
                     dctAddresses.Add(add.DatabaseID, add);
                 }
 
-                command.CommandText = "SELECT * FROM Contacts WHERE " + where;
+                command.CommandText = "SELECT * FROM Contacts WHERE AddressID IN (" + where + ")";
                 command.Connection = dbConnection;
                 SQLiteDataReader reader = command.ExecuteReader();
                 if (reader.HasRows)
@@ -664,6 +665,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                     }
                     AddContactCommunications(lstContact);
                 }
+                reader.Close();
             }
         }
 
@@ -675,18 +677,15 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
 
                 SQLiteCommand command = new SQLiteCommand();
                 string where = "";
-                int index = 0;
                 foreach (belravelContact con in lstContacts)
                 {
                     if (where.Equals("") == false)
-                        where += " OR ";
-                    where += "ContactID=:id" + index;
-                    command.Parameters.AddWithValue("id" + index, con.DatabaseID);
-                    index++;
+                        where += ",";
+                    where += con.DatabaseID;
                     dctContacts.Add(con.DatabaseID, con);
                 }
 
-                command.CommandText = "SELECT * FROM ContactCommunications WHERE " + where;
+                command.CommandText = "SELECT * FROM ContactCommunications WHERE ContactID IN (" + where + ")";
                 command.Connection = dbConnection;
                 SQLiteDataReader reader = command.ExecuteReader();
                 if (reader.HasRows)
@@ -724,6 +723,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                         }
                     }
                 }
+                reader.Close();
             }
         }
 
@@ -785,6 +785,7 @@ namespace Torrilix.Utilities.BRITETEC.BELRAVEL
                 reader.Close();
                 return returnvalue;
             }
+            reader.Close();
 
             return returnvalue;
         }
