@@ -107,8 +107,8 @@ namespace pelroLio
         {
             try
             {
-                var form = new GUI.Forms.Export(Plugin.ApplicationBELRAVEL);
-                form.ShowDialog();
+                using (var form = new GUI.Forms.Export(Plugin.ApplicationBELRAVEL))
+                    form.ShowDialog();
             }
             catch (Exception e)
             {
@@ -228,6 +228,7 @@ namespace pelroLio
                     MessageBox.Show(Language.Error + ": " + ex.Message);
                 }
             }
+            openFile.Dispose();
         }
     }
 
